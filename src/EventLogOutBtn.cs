@@ -1,0 +1,37 @@
+using UnityEngine;
+using Holoville.HOTween;
+using Holoville.HOTween.Core;
+
+public class EventLogOutBtn : MonoBehaviour {
+
+	public Transform tfTop;
+	private Vector3 destPos = new Vector3( 0f, 10f, 0f );
+
+	/// <summary>
+	/// The log is re-initialised each time the panel closes, after Out, so the next opening starts
+	/// fresh.
+	/// </summary>
+	void OnClick() {
+		GameManager.instance.RobbyBtnOverlapController( true );
+		EventLogPanalManager.instance.Out();
+		EventLogPanalManager.instance.InitEventLog();
+		MonoSingleton<AudioManager>.instance.OneShot( SOUND_ONESHOT.EVENT_LOG_CLOSE );
+	}
+
+	/// <summary>
+	/// Press lifts tfTop 10 units over 0.1s and release drops it back; the tween with this object's
+	/// name is killed first.
+	/// </summary>
+	void OnPress( bool isPress ) {
+		if ( isPress ) {
+			this.tfTop.localPosition = Vector3.zero;
+			HOTween.Kill( this.name );
+			HOTween.To( this.tfTop, 0.1f, new TweenParms().Prop( "localPosition", this.destPos ).Id( this.name ) );
+		}
+		else {
+			this.tfTop.localPosition = this.destPos;
+			HOTween.Kill( this.name );
+			HOTween.To( this.tfTop, 0.1f, new TweenParms().Prop( "localPosition", Vector3.zero ).Id( this.name ) );
+		}
+	}
+}

@@ -1,0 +1,112 @@
+using UnityEngine;
+
+/// <summary>
+/// Map button for the wasteland. The first click selects it. A second click while it is selected
+/// enters the area.
+/// </summary>
+public class GoToWastelandBtn : GoToBaseBtn 
+{
+    public static GoToWastelandBtn instance;
+
+    public GameObject objBossMark;
+    public GameObject objMe;
+
+    public UISprite spOut;
+    private Color initOutColor;
+
+    public UILabel lbTextName;
+    public UILabel[] lbTextNameArr;
+
+    void Start()
+    {
+        lbTextName.text = LocalData.languagePack.commonDic["wasteland"];
+        for (int i = 0; i < lbTextNameArr.Length; i++)
+        {
+            lbTextNameArr[i].text = LocalData.languagePack.commonDic["battle"];
+        }
+    }
+
+    void Awake()
+    {
+        instance = this;
+        // The outline colour is captured here so that SetFocus(false) can restore it once the
+        // colour tween has changed it.
+        initOutColor = spOut.color;
+    }
+
+    /// <summary>
+    /// Hides the boss marker and drops the selection.
+    /// </summary>
+    public void Reset()
+    {
+        objBossMark.SetActive(false);
+        SetFocus(false);
+    }
+
+    /// <summary>
+    /// objMe doubles as the selected flag checked by OnClick. Unfocusing stops the outline tween
+    /// and brings back the saved colour.
+    /// </summary>
+    public void SetFocus(bool able)
+    {
+        objMe.SetActive(able);
+        spOut.gameObject.GetComponent<TweenColor>().enabled = able;
+
+        if (!able)
+        {
+            spOut.color = initOutColor;
+        }
+    }
+
+    public void BossAppear()
+    {
+        base.BossAppear(objBossMark);
+    }
+
+    public void OnClick()
+    {
+        if (objMe.activeSelf)
+        {
+            GameManager.instance.RobbyBtnOverlapController(true);
+            // mapState has to be set before base.OnClick, which records the explore count and the
+            // guide for this area.
+            ShareInternalDataManager.instance.mapState = MAP_STATE.WASTE_LAND;
+
+                base.OnClick();
+
+                MonoSingleton<AudioManager>.instance.OneShot(SOUND_ONESHOT.CLICK);
+
+        }
+        else
+        {
+            // The five other area buttons lose focus here so that only one is selected. Any added
+            // area must be listed in every button.
+            SetFocus(true);
+            GoToSwampBtn.instance.SetFocus(false);
+            GoToForestBtn.instance.SetFocus(false);
+            GoToCaveBtn.instance.SetFocus(false);
+            GoToRuinsBtn.instance.SetFocus(false);
+            GoToRolandBtn.instance.SetFocus(false);
+
+            MonoSingleton<AudioManager>.instance.OneShot(SOUND_ONESHOT.SELECT);
+
+            if (LocalData.activeSlot == null && LocalData.curSeasonData.dayState == DAY_STATE.NIGHT_TIME)
+            {
+                if (LocalData.curSeasonData.dayState != DAY_STATE.NIGHT_TIME)
+                {
+                    DefaultComfirmPanalManager.instance.In(LocalData.languagePack.commonDic["caution"], LocalData.languagePack.confirmPanalDic["night_caution_click_explore"], false);
+                }
+            }
+        }
+    }
+
+    public new void Activate()
+    {
+        base.Activate();
+    }
+
+    public new void Deactivate()
+    {
+        base.Deactivate();
+    }
+}
