@@ -1,0 +1,192 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Action box for equipment in the backpack: put on or take off, delete, upgrade, repair.
+/// The caller sets item, equipmentData and objStoredItemBtn, then CheckEquip.
+/// </summary>
+public class ItemEquipPanalManager : DefaultPanal
+{
+    public static ItemEquipPanalManager instance;
+
+    [HideInInspector]
+    public List<EventDelegate> onFinished = new List<EventDelegate>();
+
+    public Item item;
+    public EquipmentData equipmentData;
+    public GameObject objStoredItemBtn;
+
+    public UISprite spEquip;
+    public GameObject objUpgradeBtn;
+    public GameObject objRepairBtn;
+
+    public UILabel lbDelete;
+    public UILabel lbCancel;
+    public UILabel lbUpgrade;
+    public UILabel lbRepair;
+
+    bool isEquip;
+
+    public override void Awake()
+    {
+        instance = this;
+
+        base.Awake();
+    }
+
+    public void SetText(string delete, string cancel, string upgrade, string repair)
+    {
+        lbDelete.text = delete;
+        lbCancel.text = cancel;
+        lbUpgrade.text = upgrade;
+        lbRepair.text = repair;
+    }
+
+    /// <summary>
+    /// Upgrade needs an upgraded piece with a blueprint, repair a blueprint of this piece.
+    /// </summary>
+    public override void In()
+    {
+        base.In();
+
+        objUpgradeBtn.SetActive(GetUpgradeData() != null);
+        objRepairBtn.SetActive(GetBlueprint(item.name) != null);
+    }
+
+    /// <summary>
+    /// Clamped like the other item boxes, then dropped 200 local units below the button.
+    /// </summary>
+    public void SetPosition(Vector3 pos)
+    {
+        pos.x = Mathf.Clamp(pos.x, -0.2152778f, 0.2152778f);
+        if (pos.y < -0.7986112f)
+            pos.y = -0.7986112f;
+
+        Transform tf = objTargetPanal != null ? objTargetPanal.transform : transform;
+        tf.position = pos;
+
+        pos = tf.localPosition;
+        pos.y -= 200f;
+        tf.localPosition = pos;
+    }
+
+    /// <summary>
+    /// A positive slot means the piece is worn, so the button offers to take it off.
+    /// </summary>
+    public void CheckEquip()
+    {
+        isEquip = equipmentData != null && equipmentData.slot > 0;
+        spEquip.spriteName = isEquip ? "release" : "equip";
+    }
+
+    /// <summary>
+    /// The equip button. The tutorial waits on onFinished, which runs once.
+    /// </summary>
+    public void Equip()
+    {
+        if (equipmentData == null)
+            return;
+
+        EquipAndRelease();
+
+        MonoSingleton<AudioManager>.instance.OneShot(SOUND_ONESHOT.SELECT);
+
+        if (onFinished.Count > 0)
+        {
+            EventDelegate.Execute(onFinished);
+            onFinished.Clear();
+        }
+    }
+
+    /// <summary>
+    /// Toggles the piece through GameManager.UpdateEquipment (slot sign, stats, model, XML save),
+    /// then refreshes the equipment icons and the info view.
+    /// </summary>
+    public void EquipAndRelease()
+    {
+        Out();
+
+        GameManager.instance.UpdateEquipment(equipmentData);
+
+        MonoSingleton<EquipmentStateUI>.instance.CheckAll();
+        CharacterInfoPanalManager.instance.UpdateInfo();
+
+        isEquip = !isEquip;
+
+        ItemPanalManager.instance.OutCurrentStoredItem();
+        ItemPanalManager.instance.lbTextName.gameObject.SetActive(true);
+    }
+
+    public void Delete()
+    {
+        if (item == null)
+            return;
+
+        Out();
+        ItemConfirmPanalManager.instance.Confirm(item);
+        ItemPanalManager.instance.OutCurrentStoredItem();
+        ItemPanalManager.instance.UpdateBackpackCount();
+        ItemPanalManager.instance.lbTextName.gameObject.SetActive(true);
+    }
+
+    public void Cancel()
+    {
+        Out();
+
+        ItemPanalManager.instance.OutCurrentStoredItem();
+        item = null;
+        MonoSingleton<AudioManager>.instance.OneShot(SOUND_ONESHOT.CANCEL);
+        ItemPanalManager.instance.lbTextName.gameObject.SetActive(true);
+    }
+
+    public void Upgrade()
+    {
+        if (equipmentData == null || GetUpgradeData() == null)
+            return;
+
+        Out();
+
+        EquipmentUpgradePanalManager.instance.dataA = equipmentData;
+        EquipmentUpgradePanalManager.instance.objStoredItemBtn = objStoredItemBtn;
+        EquipmentUpgradePanalManager.instance.UpdateItem(item);
+        EquipmentUpgradePanalManager.instance.In();
+
+        MonoSingleton<AudioManager>.instance.OneShot(SOUND_ONESHOT.CLICK);
+    }
+
+    public void Repair()
+    {
+        if (equipmentData == null || GetBlueprint(item.name) == null)
+            return;
+
+        Out();
+
+        EquipmentRepairPanalManager.instance.dataA = equipmentData;
+        EquipmentRepairPanalManager.instance.objStoredItemBtn = objStoredItemBtn;
+        EquipmentRepairPanalManager.instance.UpdateItem(item);
+        EquipmentRepairPanalManager.instance.In();
+
+        MonoSingleton<AudioManager>.instance.OneShot(SOUND_ONESHOT.CLICK);
+    }
+
+    EquipmentData GetUpgradeData()
+    {
+        if (item == null)
+            return null;
+
+        EquipmentData data = LocalData.equipmentDataList.Find(value => value.name.Equals(item.name));
+        if (data == null || string.IsNullOrEmpty(data.upgradeName))
+            return null;
+
+        EquipmentData upgradeData = LocalData.equipmentDataList.Find(value => value.name.Equals(data.upgradeName));
+        if (upgradeData == null || GetBlueprint(upgradeData.name) == null)
+            return null;
+
+        return upgradeData;
+    }
+
+    EquipmentBlueprintData GetBlueprint(string name)
+    {
+        return LocalData.equipmentBlueprintDataList.Find(value => value.name.Equals(name));
+    }
+}

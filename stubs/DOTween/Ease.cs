@@ -1,0 +1,5 @@
+// Stand-in for DOTween's Ease: the easing curves src names.
+namespace DG.Tweening
+{
+	public enum Ease { Linear, OutQuad, InOutSine }
+}
