@@ -19,13 +19,112 @@ public static class Scene {
 	/// <summary>Awake order: the data loader first, then what other Awakes read.</summary>
 	static readonly string[] first = { "XmlDataLoader", "ShareInternalDataManager", "LandController", "LocalData" };
 
-	/// <summary>Array lengths the code's indexing implies ("Class.field").</summary>
-	static readonly Dictionary<string, int> arrayLengths = new Dictionary<string, int> {
-	};
+	/// <summary>Array lengths the code's indexing implies: "Class: field length, ...".</summary>
+	static readonly Dictionary<string, string> arrays = Table(
+		"AttributesPanalManager: objUpAndDownBtnArr 8",
+		"AudioManager: oneShotClipArr 49, loopClipArr 25",
+		"BG_ItemManager: bgItemArr 1",
+		"BackgroundMapController: texArr 16",
+		"BoomEffectController: standArr 7",
+		"CautionArrowManager: tfArr 4",
+		"Chest: mrArr 2",
+		"ChestsManager: chestArr 3, tfSpotArr 3",
+		"CloudManager: rainCloudArr 1",
+		"EventConfirmPanalManager: objBtnRoots 2",
+		"FightPanalManager: targetBtnArr 3, tfExtraBtnArr 3",
+		"GameManager: tfTopUIs 1",
+		"GameOverPanalManager: appearArr 7",
+		"GoToCaveBtn: lbTextNameArr 1",
+		"GoToForestBtn: lbTextNameArr 1",
+		"GoToRolandBtn: lbTextNameArr 1",
+		"GoToRuinsBtn: lbTextNameArr 1",
+		"GoToSwampBtn: lbTextNameArr 1",
+		"GoToWastelandBtn: lbTextNameArr 1",
+		"GuidePanalManager: lbTextNameArr 1",
+		"InGameEventScheduleManager: objEventObjectArr 19",
+		"ItemPanalManager: spOutLineArr 1",
+		"LandController: objLandArr 2",
+		"MapPanalManager: objLockArr 5, lbPiecesArr 5",
+		"MaskPanalManager: texMaskArr 1",
+		"MeshManager: msLand 2, msWasteland 2, msSwamp 2, msCave 1, msRuins 2, msRoland 1, matLand 2, matWasteland 2, matSwamp 2, matCave 1, matRuins 2, matRoland 1, msWall 2, msFence 2, msCookpot 2, msWorkbench 2, msCampfire 2, msTree 2, msWastelandCactus 2, msWastelandPlant 2, msSwampTree 2, msRuinsObject 10, matWall 2, matFence 2, matCookpot 2, matWorkbench 2, matCampfire 2, matTree 2, matWastelandCactus 2, matWastelandPlant 2, matSwampTree 2, matRuinsObject 10, tfRobbyAndFarmExtraTreeRoot 2",
+		"Model: mhHeadArr 3, mhBodyArr 3, mhHairArr 3, mtHeadArr 3, mtBodyArr 3, mtHairArr 3",
+		"MonsterManager: objMonsterArr 39, objRaidMonsterArr 4, objBossMonsterArr 6, mhRaidMonsterArr 3, matRaidMonsterArr 3, posRaidMonsterArr 4, lookPosRaidMonsterArr 4, UI_PosRaidMonsterArr 4",
+		"ParticleManager: pfParticleArr 14",
+		"PostEffectController: textureArr 11, amplifyColorEffect 2, amplifyOcclusion 2",
+		"RobbyEventScheduleManager: objNPC_List 4, ioNPC_List 4",
+		"RobbyObject: meshArr 2, textureArr 2",
+		"SelectionGuidePanalManager: arrows 2",
+		"TakeItemManager: tfPathArr 4",
+		"Tool: objTierArr 4",
+		"ToolMenuPanalManager: objToolMenuBtnArr 4, objToolBtnArr 4, collArr 4",
+		"ToolsManager: pfArr 4, objBaseArr 4, tfBaseRootArr 4",
+		"WeatherEffect: objSeasonEffectArr 4"
+	);
 
-	/// <summary>Components a prefab template carries (the code looks them up on its copies); "child:" puts the next ones on a child.</summary>
-	static readonly Dictionary<string, string> prefabs = new Dictionary<string, string> {
-	};
+	/// <summary>Components a field's object (each element of an array field; "." the class's own object) carries besides its own type.</summary>
+	static readonly Dictionary<string, string> components = Table(
+		"ADS_Manager: . UISprite", "AD_Btn: . BoxCollider", "LanguageSettingBtn: . UISprite", "BackpackBtn: . UISprite BoxCollider",
+		"CharacterInfoBtn: . BoxCollider", "CharacterInfoShortcutBtn: . BoxCollider", "ConversationNextBtn: . BoxCollider, tcOutImg UISprite",
+		"BackgroundColorController: . MeshRenderer", "BackgroundMapController: . MeshRenderer", "NPC: . MeshRenderer",
+		"AutoBtn: . UISprite TweenAlpha, tc UISprite, tcByLabel UILabel", "EventLogBtn: . TweenAlpha", "EventLog_BTN_Controller: . TweenAlpha",
+		"FarmBtn: . TweenAlpha", "JOMT_BTN_Controller: . TweenAlpha", "OpenMapBtn: . TweenAlpha",
+		"GoToForestBtn: . TweenAlpha BoxCollider, spOut TweenColor", "GoToWastelandBtn: . TweenAlpha BoxCollider, spOut TweenColor",
+		"GoToSwampBtn: . TweenAlpha BoxCollider, spOut TweenColor", "GoToCaveBtn: . TweenAlpha BoxCollider, spOut TweenColor",
+		"GoToRuinsBtn: . TweenAlpha BoxCollider, spOut TweenColor", "GoToRolandBtn: . TweenAlpha BoxCollider, spOut TweenColor",
+		"EquipmentRepairPanalManager: . UIPanel, tfGrid UIGrid", "EquipmentUpgradePanalManager: . UIPanel, tfGrid UIGrid",
+		"EventConfirmPanalManager: . UIPanel, objGiveOrRepairBtn UISprite BoxCollider, tfNPC_GiveItemViewGrid UIGrid",
+		"ItemPanalManager: . UIPanel, tfStoredItemGrid UIGrid, tfBluePrintGrid UIGrid",
+		"CampfireBtn: tfLabel UILabel, tfNameLabel UILabel", "CautionArrowManager: tfArrow TweenAlpha",
+		"DemagedEffect: spEffect TweenAlpha", "MentalEffect: spEffect TweenAlpha", "FarmAlarmUI: spAlarm TweenAlpha",
+		"HpBarUI: spDmged TweenAlpha", "HungerBarUI: spDmged TweenAlpha", "MentalBarUI: spDmged TweenAlpha",
+		"CharacterPanalManager: tfCharacterGrid UIGrid, objCharacterPanal UIPanel", "CookingPanalManager: tfCombinedItemGrid UIGrid",
+		"WorkBenchPanalManager: tfCombinedItemGrid UIGrid", "EventLogPanalManager: tfPanalGrid UIGrid", "TradePanalManager: tfTradeItemGrid UIGrid",
+		"JOMT_PanalManager: tfJOMT_ItemGrid UIGrid, objJOMT_Btn UISprite BoxCollider, objJOMT_TurnLabel UILabel",
+		"FightPanalManager: objTargetPanal TweenAlpha", "Message: objTargetPanal TweenAlpha, objLabel UILabel",
+		"DeadToRobbyPanalManager: objPanal UIPanel", "MaskPanalManager: objMaskPanal UIPanel",
+		"InGameEventScheduleManager: objEventBtn InGameEventBtn TweenAlpha, objEventObjectArr ItemObject",
+		"GuidePanalManager: objLinkEnd GuideItem", "LightManager: objFire Light, objSun Light", "MeshManager: objCampfire MeshFilter",
+		"Model: objHead MeshFilter MeshRenderer, objBody MeshFilter MeshRenderer, objHair MeshFilter MeshRenderer",
+		"GameOverPanalManager: appearArr UILabel", "MonsterManager: objMonsterArr Monster, objBossMonsterArr Monster, objRaidMonsterArr Monster",
+		"LandController: objLandArr MeshFilter MeshRenderer", "RobbyManager: objCookPotRoot ItemObject, objWorkBenchRoot ItemObject",
+		"SelectionGuidePanalManager: arrows TweenPosition, guide UISprite BoxCollider, left UISprite, right UISprite, top UISprite, bottom UISprite, topL UISprite, topR UISprite, bottomL UISprite, bottomR UISprite",
+		"ToolMenuPanalManager: objToolBtnArr ToolBtn UISprite BoxCollider, objToolMenuBtnArr ToolMenuBtn", "ToolMenuPopPanalManager: tfSingleSlot ToolMenuSlot"
+	);
+
+	/// <summary>Children the code walks under a field's object: "count components / components of child(0) / ...", or "names: a b c".</summary>
+	static readonly Dictionary<string, string> children = Table(
+		"AttributesPanalManager: tfAttrubuteRoot 8 AttributeInfoItem", "CampfirePanalManager: tfSourceItemRoot 4 CampfireSourceItemBtn",
+		"Character: objHeadRoot 8 MeshRenderer, objBodyRoot 7 MeshRenderer, objHandRoot 20 MeshRenderer",
+		"CharacterInfoPanalManager: tfBuffInfo 18 InfoBuff", "BG_Item: . 8", "TakeItemManager: . 5 TakeItem, tfPathArr 3",
+		"CookpotController: . 4 RobbyObject MeshFilter MeshRenderer", "WorkbenchController: . 5 RobbyObject MeshFilter MeshRenderer",
+		"EquipmentRepairPanalManager: tfGrid 6 SourceItemBtn", "EquipmentUpgradePanalManager: tfGrid 6 SourceItemBtn, tfInfoRoot 6 UpgradeInfoItem",
+		"EventConfirmPanalManager: tfNPC_GiveItemViewGrid 6 SourceItemBtn", "ItemPanalManager: tfBluePrintGrid 6 SourceItemBtn, tfInfoItemsRoot 9 InfoItem",
+		"ToolMenuPopPanalManager: grid 6 SourceItemBtn", "JOMT_PanalManager: tfInfoItemsRoot 9 InfoItem",
+		"GuidePanalManager: tfGuideRoot 4 GuideItem, tfLinkRoot 4 GuideItem", "ItemBtnManager: tfBtnRoot 3 UISprite InGameItemBtn / / UISprite",
+		"MonsterManager: objRaidMonsterArr 1 / MeshFilter MeshRenderer", "Model: objClothes 2",
+		"ItemDummyCharacter: objCharacterRoot names: daisy jack alice", "ChestsManager: tfFieldItemRoot names: log log_swamp log_winter"
+	);
+
+	/// <summary>Components a prefab template carries (the code looks them up on its copies); after "child:" they go on a child.</summary>
+	static readonly Dictionary<string, string> prefabs = Table(
+		"BoomEffectController: pfCube CubeParticle MeshRenderer Rigidbody", "CharacterBuffUI: pfBuffIcon UISprite child: UILabel",
+		"CharacterPanalManager: pfCharacterBtn CharacterBtn", "CookingPanalManager: pfCombinedItemBtn CombinedItemBtn",
+		"WorkBenchPanalManager: pfCombinedItemBtn CombinedItemBtn", "DoTManager: pfScoreLabel ScoreEffectForce UILabel TweenAlpha Rigidbody",
+		"ScoreEffectManager: pfScoreLabel ScoreEffectForce UILabel TweenAlpha Rigidbody", "EventLogPanalManager: pfEventLogItemBtn EventLogItemBtn",
+		"ItemPanalManager: pfStoredItemBtn StoredItemBtn, pfSourceItemBtn SourceItemBtn", "JOMT_PanalManager: pfJOMT_ItemBtn JOMT_ItemBtn",
+		"TradePanalManager: pfTradeItemBtn TradeItemBtn", "ToolsManager: pfArr Tool"
+	);
+
+	/// <summary>Public fields the code sets while it runs: the scene leaves them empty.</summary>
+	static readonly string[] leftEmpty = { "WorkBenchPanalManager.introTmpBtn", "CharacterPanalManager.objCurrentSelectedCharacterBtn",
+		"EquipmentRepairPanalManager.objStoredItemBtn", "EquipmentUpgradePanalManager.objStoredItemBtn", "ItemEquipPanalManager.objStoredItemBtn",
+		"MonsterManager.objCurrentMonster", "BattleManager.monster" };
+
+	/// <summary>Classes that walk every child of their own object: their fields' objects sit beside them.</summary>
+	static readonly string[] fieldsBeside = { "MeshManager", "TakeItemManager" };
+
+	/// <summary>Panels whose Awake reads active widgets: their objTargetPanal starts active at alpha 0.</summary>
+	static readonly string[] startActive = { "EquipmentUpgradePanalManager" };
 
 	/// <summary>Panel methods that buttons wired in the scene call: each gets a button named Class.Method.</summary>
 	static readonly string[] wiredButtons = {
@@ -65,17 +164,45 @@ public static class Scene {
 			singletons[t] = new GameObject(t.Name).AddComponent(t);
 		foreach (Type t in scene)
 			Fill(singletons[t], 0);
+		BuildLand((MeshManager)singletons[typeof(MeshManager)]);
 		// The buttons the player clicks that no panel or prefab holds get an object of their own.
 		foreach (Type t in types.Where(t => !singletons.ContainsKey(t) && !onPrefabs.Contains(t) && IsButton(t)))
-			if (UnityEngine.Object.FindObjectsOfType(t).Length == 0)
+			if (AllOf(t).Count() == 0)
 				Fill(new GameObject(t.Name).AddComponent(t), 0);
 		foreach (string line in wiredButtons) {
 			string[] parts = line.Split(':');
-			foreach (MonoBehaviour owner in AllOf(game.GetType(parts[0])))
+			foreach (MonoBehaviour owner in AllOf(game.GetType(parts[0])).ToList())
 				foreach (string method in parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries))
 					Wire(owner, method);
 		}
 		Wire((MonoBehaviour)singletons[typeof(SettingPanalManager)], "In", "SettingBtn", null);
+	}
+
+	/// <summary>MeshManager's land sets: each holds wall, tree, cactus or plant, swamp tree, stalactites, ruins, spare and fence.</summary>
+	static void BuildLand(MeshManager meshManager) {
+		string[] parts = { "wall", "tree", "cactus", "swamp_tree", "stalactite", "ruins", "spare", "fence" };
+		for (int i = 0; i < 2; i++) {
+			Transform set = Child("land" + i, meshManager.transform).transform;
+			foreach (string part in parts) {
+				GameObject go = Child(i == 1 && part == "cactus" ? "plant" : part, set);
+				go.AddComponent<MeshFilter>();
+				go.AddComponent<MeshRenderer>();
+			}
+			Child("stalactite0", set.GetChild(4));
+			AddComponents(Child("land_ruins_wall", set.GetChild(5)), "MeshFilter MeshRenderer");
+		}
+	}
+
+	static Dictionary<string, string> Table(params string[] lines) {
+		var table = new Dictionary<string, string>();
+		foreach (string line in lines) {
+			string[] parts = line.Split(':', 2);
+			foreach (string entry in parts[1].Split(',')) {
+				string[] words = entry.Trim().Split(' ', 2);
+				table[parts[0] + "." + words[0].TrimStart('.')] = words.Length > 1 ? words[1] : "";
+			}
+		}
+		return table;
 	}
 
 	static bool IsSingleton(Type t) {
@@ -91,6 +218,9 @@ public static class Scene {
 		foreach (Component c in singletons.Values.ToList())
 			foreach (MonoBehaviour m in c.GetComponentsInChildren<MonoBehaviour>(true).Where(t.IsInstanceOfType))
 				yield return m;
+		foreach (GameObject root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(tf => tf.parent == null).Select(tf => tf.gameObject))
+			if (root.GetComponent(t) is MonoBehaviour m && !singletons.ContainsKey(root.GetComponents<MonoBehaviour>()[0].GetType()))
+				yield return m;
 	}
 
 	static void Wire(MonoBehaviour owner, string method) {
@@ -105,11 +235,15 @@ public static class Scene {
 
 	/// <summary>Where a component's widgets go: a panel's under its objTargetPanal.</summary>
 	static Transform Container(Component c) {
+		string name = c.GetType().Name;
+		if (fieldsBeside.Contains(name))
+			return (c.transform.parent ?? Child(name + "Fields", null).transform);
 		if (c is DefaultPanal panal) {
 			if (panal.objTargetPanal == null) {
 				panal.objTargetPanal = Child("objTargetPanal", c.transform);
-				panal.objTargetPanal.AddComponent<UIPanel>();
-				panal.objTargetPanal.SetActive(false);
+				UIPanel ui = panal.objTargetPanal.AddComponent<UIPanel>();
+				ui.alpha = 0f;
+				panal.objTargetPanal.SetActive(startActive.Contains(name));
 			}
 			return panal.objTargetPanal.transform;
 		}
@@ -123,27 +257,56 @@ public static class Scene {
 		return go;
 	}
 
+	static void AddComponents(GameObject go, string names) {
+		foreach (string name in (names ?? "").Split(' ', StringSplitOptions.RemoveEmptyEntries)) {
+			Type t = TypeOf(name);
+			if (go.GetComponent(t) == null)
+				go.AddComponent(t);
+		}
+	}
+
+	static Type TypeOf(string name) {
+		return game.GetType(name) ?? typeof(Component).Assembly.GetType("UnityEngine." + name) ?? typeof(Component).Assembly.GetType(name);
+	}
+
 	/// <summary>Fills the serialized fields of c as the scene's inspector would.</summary>
 	static void Fill(Component c, int depth) {
+		string self = c.GetType().Name + ".";
+		AddComponents(c.gameObject, components.GetValueOrDefault(self));
+		if (children.TryGetValue(self, out string own))
+			MakeChildren(c.transform, own, c.GetType().Name);
 		Transform parent = Container(c);
 		for (Type t = c.GetType(); t != null && t.Assembly == game; t = t.BaseType) {
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 				if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(HideInInspector)) || f.IsInitOnly)
 					continue;
-				string key = t.Name + "." + f.Name;
+				string key = c.GetType().Name + "." + f.Name;
+				if (leftEmpty.Contains(key))
+					continue;
 				if (f.FieldType.IsArray) {
 					Type e = f.FieldType.GetElementType();
-					if (!IsSceneType(e) || !arrayLengths.TryGetValue(key, out int n))
+					if (!IsSceneType(e) || !arrays.TryGetValue(key, out string n))
 						continue;
-					Array arr = Array.CreateInstance(e, n);
-					for (int i = 0; i < n; i++)
+					Array arr = Array.CreateInstance(e, int.Parse(n));
+					for (int i = 0; i < arr.Length; i++)
 						arr.SetValue(Make(e, f.Name + i, key, parent, depth), i);
 					f.SetValue(c, arr);
 				} else if (IsSceneType(f.FieldType) && f.GetValue(c) as UnityEngine.Object == null) {
-					f.SetValue(c, Make(f.FieldType, f.Name, key, parent, depth));
+					f.SetValue(c, Own(c, f.FieldType, f.Name) ?? Make(f.FieldType, f.Name, key, parent, depth));
 				}
 			}
 		}
+	}
+
+	/// <summary>A field the scene points at its own object: a tweener or collider it carries, or objX for the scene object of class X.</summary>
+	static object Own(Component c, Type type, string name) {
+		if ((typeof(UITweener).IsAssignableFrom(type) || typeof(Collider).IsAssignableFrom(type)) && c.GetComponent(type) != null)
+			return c.GetComponent(type);
+		if (type == typeof(GameObject) && name.StartsWith("obj") && singletons.Keys.FirstOrDefault(t => t.Name == name.Substring(3)) is Type owner) {
+			AddComponents(singletons[owner].gameObject, components.GetValueOrDefault(c.GetType().Name + "." + name));
+			return singletons[owner].gameObject;
+		}
+		return null;
 	}
 
 	static bool IsSceneType(Type t) {
@@ -156,33 +319,72 @@ public static class Scene {
 			return single;
 		if (type == typeof(GameObject) && name.StartsWith("pf"))
 			return Template(name, key);
-		if (type == typeof(GameObject))
-			return Child(name, parent);
-		if (type == typeof(Transform))
-			return Child(name, parent).transform;
-		if (typeof(Component).IsAssignableFrom(type)) {
-			Type concrete = type.IsAbstract ? typeof(Component).Assembly.GetTypes().First(s => s.IsSubclassOf(type) && !s.IsAbstract) : type;
-			Component comp = Child(name, parent).AddComponent(concrete);
-			if (concrete.Assembly == game && depth < 4)
-				Fill(comp, depth + 1);
-			return comp;
+		if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject)) {
+			UnityEngine.Object asset = (UnityEngine.Object)Activator.CreateInstance(type, true);
+			asset.name = name;
+			return asset;
 		}
-		UnityEngine.Object asset = (UnityEngine.Object)Activator.CreateInstance(type, true);
-		asset.name = name;
-		return asset;
+		GameObject go;
+		if (components.GetValueOrDefault(key, "").Contains("UIGrid")) {
+			// A scroll list: holder / scroll view / grid, as the panels toggle the grid's parents.
+			Transform view = Child("ScrollView", Child(name + "Holder", parent).transform).transform;
+			view.gameObject.AddComponent<UIPanel>();
+			go = Child(name, view);
+		} else {
+			go = Child(name, parent);
+		}
+		if (children.TryGetValue(key, out string spec))
+			MakeChildren(go.transform, spec, name);
+		AddComponents(go, components.GetValueOrDefault(key));
+		Component comp = null;
+		if (type != typeof(GameObject) && type != typeof(Transform)) {
+			Type concrete = type.IsAbstract ? typeof(Component).Assembly.GetTypes().First(s => s.IsSubclassOf(type) && !s.IsAbstract) : type;
+			comp = go.GetComponent(concrete) ?? go.AddComponent(concrete);
+			// Tweeners wait in the scene until the code plays them.
+			if (comp is UITweener tweener)
+				tweener.enabled = false;
+		}
+		foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>())
+			if (m.GetType().Assembly == game && depth < 4)
+				Fill(m, depth + 1);
+		if (type == typeof(GameObject))
+			return go;
+		return type == typeof(Transform) ? go.transform : comp;
 	}
 
-	/// <summary>A prefab: an inactive template (kept under an inactive root) carrying what its copies need.</summary>
+	/// <summary>Children from a spec: "count components / child(0)'s components / ..." or "names: a b c".</summary>
+	static void MakeChildren(Transform parent, string spec, string name) {
+		if (spec.StartsWith("names:")) {
+			foreach (string childName in spec.Substring(6).Split(' ', StringSplitOptions.RemoveEmptyEntries))
+				Child(childName, parent);
+			return;
+		}
+		string[] levels = spec.Split('/');
+		string[] first = levels[0].Trim().Split(' ', 2);
+		for (int i = 0; i < int.Parse(first[0]); i++) {
+			GameObject go = Child(name + "_" + i, parent);
+			GameObject level = go;
+			for (int l = 1; l < levels.Length; l++) {
+				level = Child(name + "_" + i + "_" + l, level.transform);
+				AddComponents(level, levels[l]);
+			}
+			AddComponents(go, first.Length > 1 ? first[1] : "");
+			foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>())
+				if (m.GetType().Assembly == game)
+					Fill(m, 1);
+		}
+	}
+
+	/// <summary>A prefab: a template under an inactive root, carrying what its copies need.</summary>
 	static GameObject Template(string name, string key) {
 		GameObject go = Child(name, prefabRoot.transform);
-		prefabs.TryGetValue(key.Contains("[") ? key : key, out string spec);
 		GameObject target = go;
-		foreach (string part in (spec ?? "").Split(' ', StringSplitOptions.RemoveEmptyEntries)) {
+		foreach (string part in prefabs.GetValueOrDefault(key, "").Split(' ', StringSplitOptions.RemoveEmptyEntries)) {
 			if (part == "child:") {
 				target = Child(name + "Child", target.transform);
 				continue;
 			}
-			Type t = game.GetType(part) ?? typeof(Component).Assembly.GetType("UnityEngine." + part) ?? typeof(UIWidget).Assembly.GetType(part);
+			Type t = TypeOf(part);
 			Component comp = target.AddComponent(t);
 			onPrefabs.Add(t);
 			if (t.Assembly == game)

@@ -66,6 +66,8 @@ namespace UnityEngine
             return null;
         }
 
+        public T[] GetComponents<T>() { return comps.FindAll(c => c is T && !c.destroyed).ConvertAll(c => (T)(object)c).ToArray(); }
+
         /// <summary>Depth first over this object and its children; inactive objects only when asked.</summary>
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
