@@ -9,6 +9,8 @@ using System.IO;
 /// </summary>
 public sealed class GameRun {
 	public readonly string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	/// <summary>Seeds the game's Random (GAME_SEED), so a run repeats.</summary>
+	public int seed = 1;
 
 	public GameRun() {
 		Directory.CreateDirectory(dir);
@@ -21,6 +23,7 @@ public sealed class GameRun {
 			WorkingDirectory = dir,
 		};
 		info.Environment["GAME_DATA_DIR"] = dir;
+		info.Environment["GAME_SEED"] = seed.ToString();
 		using Process p = Process.Start(info);
 		var error = p.StandardError.ReadToEndAsync();
 		p.StandardInput.Write(string.Join("\n", commands) + "\n");
@@ -40,6 +43,12 @@ public sealed class GameRun {
 			prefs[p[1]] = p[2];
 		}
 		return prefs;
+	}
+
+	/// <summary>Writes a saved value before the game starts, as an earlier run would have left it.</summary>
+	public void SetPref(string key, object value) {
+		string type = value is int ? "i" : value is float ? "f" : "s";
+		File.AppendAllText(Path.Combine(dir, "PlayerPrefs.txt"), type + "\t" + key + "\t" + Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture) + "\n");
 	}
 
 	public int Pref(string key) {
