@@ -27,7 +27,7 @@ namespace UnityEngine
         public static string version { get { return "1.0.0"; } }
         public static int targetFrameRate { get; set; } = -1;
 
-        /// <summary>Sends OnApplicationQuit, then sets EngineLoop.quitRequested.</summary>
+        /// <summary>Ends the run after the current frame (EngineLoop.quitRequested).</summary>
         public static void Quit() { EngineLoop.Quit(); }
         public static void OpenURL(string url) { Console.WriteLine("OpenURL " + url); }
     }

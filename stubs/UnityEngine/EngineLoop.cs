@@ -12,6 +12,7 @@ namespace UnityEngine
         public static event Action frameTick;
         /// <summary>Set by Application.Quit().</summary>
         public static bool quitRequested;
+        static bool quitSent;
 
         internal static bool loading;
         internal static int phase;
@@ -40,10 +41,15 @@ namespace UnityEngine
         /// <summary>Input.GetKeyDown(key) is true during the next frame.</summary>
         public static void PressKey(KeyCode key) { pendingKeys.Add(key); }
 
-        /// <summary>Frame() repeated for that much game time; stops early once quit was requested.</summary>
+        /// <summary>Frame() repeated for that much game time; once quit was requested, no more frames and OnApplicationQuit once.</summary>
         public static void RunSeconds(float seconds)
         {
             for (int n = (int)Math.Round(seconds * 60.0); n > 0 && !quitRequested; n--) Frame();
+            if (quitRequested && !quitSent)
+            {
+                quitSent = true;
+                foreach (var b in behaviours.ToArray()) if (!b.destroyed && b.go.activeInHierarchy) Send(b, "OnApplicationQuit");
+            }
         }
 
         /// <summary>One frame of 1/60 s.</summary>
@@ -252,12 +258,7 @@ namespace UnityEngine
             objects.RemoveAll(g => g.destroyed);
         }
 
-        /// <summary>Application.Quit: OnApplicationQuit to the live behaviours of active objects, then quitRequested.</summary>
-        internal static void Quit()
-        {
-            if (quitRequested) return;
-            foreach (var b in behaviours.ToArray()) if (!b.destroyed && b.go.activeInHierarchy) Send(b, "OnApplicationQuit");
-            quitRequested = true;
-        }
+        /// <summary>Application.Quit: as in Unity, the caller's code and frame go on; RunSeconds then sends OnApplicationQuit.</summary>
+        internal static void Quit() { quitRequested = true; }
     }
 }
