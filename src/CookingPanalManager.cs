@@ -152,6 +152,8 @@ public class CookingPanalManager : DefaultPanal
 			}else{
 				tfCombinedItemGrid.GetChild(i).gameObject.SetActive(true);
 			}
+			// Recipes above the pot level stay in the list, locked.
+			tfCombinedItemGrid.GetChild(i).GetComponent<CombinedItemBtn>().SetLock(item.reqTier < 0 && LocalData.cookBlueprintDataList.Exists(d => d.name == item.name && d.reqTier > LocalData.curCookingPotLevel));
 		}
 
 		if(bReflash){

@@ -3276,7 +3276,7 @@ public class GameManager : MonoBehaviour
                 {
                     sb.Append(sentence[a]);
                  
-                    if (a < sentence.Length)
+                    if (a < sentence.Length - 1)
                     {
                         sb.Append(' ');
                     }
@@ -3291,7 +3291,7 @@ public class GameManager : MonoBehaviour
                 {
                     sb.Append(sentence[a]);
 
-                    if (a < sentence.Length)
+                    if (a < sentence.Length - 1)
                     {
                         sb.Append(' ');
                     }

@@ -967,7 +967,8 @@ public class ItemPanalManager : DefaultPanal
                     {
                         // Locked material and equipment blueprints show the workbench tier as the
                         // requirement, not the item itself.
-                        objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName("workbench"), "workbench", 1, item.reqTier), true);
+                        objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName("workbench"), "workbench", 1, materialData.reqTier), true);
+                        objSourceItemList[cnt].SetActive(true);
                         ++recordCnt;
                     }
 
@@ -1015,7 +1016,8 @@ public class ItemPanalManager : DefaultPanal
                     recordCnt = 0;
                     if(equipmentData.reqTier > 0 && isLock)     // backpack or workbench 제작 하려는 경우, 잠금 상태라면 reqTier의 level이 표시됨.
                     {
-                        objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName("workbench"), "workbench", 1, item.reqTier), true);
+                        objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName("workbench"), "workbench", 1, equipmentData.reqTier), true);
+                        objSourceItemList[cnt].SetActive(true);
                         ++recordCnt;
                     }
 
@@ -1115,7 +1117,8 @@ public class ItemPanalManager : DefaultPanal
                     if(cookData.reqTier > 0 && isLock)     // cookingpot, Cooking 제작 하려는 경우, 잠금 상태라면 reqTier의 level이 표시됨.
                     {
                         // Locked cooking blueprints show the cookingpot tier as the requirement.
-                        objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName("cookingpot"), "cookingpot", 1, item.reqTier), true);
+                        objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName("cookingpot"), "cookingpot", 1, cookData.reqTier), true);
+                        objSourceItemList[cnt].SetActive(true);
                         ++recordCnt;
                     }
 

@@ -289,6 +289,8 @@ public class WorkBenchPanalManager : DefaultPanal
 				tfCombinedItemGrid.GetChild(i).gameObject.SetActive(true);
 			}
 			
+			// Blueprints above the workbench level stay in the list, locked.
+			tfCombinedItemGrid.GetChild(i).GetComponent<CombinedItemBtn>().SetLock(item.reqTier < 0 && (LocalData.equipmentBlueprintDataList.Exists(d => d.name == item.name && d.reqTier > LocalData.curWorkbenchLevel) || LocalData.materialBlueprintDataList.Exists(d => d.name == item.name && d.reqTier > LocalData.curWorkbenchLevel)));
 		}
 
 		if(bReflash)
