@@ -639,6 +639,10 @@ public class ToolMenuPopPanalManager : DefaultPanal
 				break;
 
 			case TOOL_MENU_TYPE.UPGRADE:
+				foreach (var item in curtoolUpgradeData.upgradeData[curReqTier].dicData)
+				{
+					GameManager.instance.SubTractItemWithCalculation(item.Key, -item.Value);
+				}
 				ToolsManager.instance.UpgradeTool(clickedToolBtnIndex);
 				
 				MonoSingleton<AudioManager>.instance.OneShot(SOUND_ONESHOT.SAWING);

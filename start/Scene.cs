@@ -56,7 +56,7 @@ public static class Scene {
 		"SelectionGuidePanalManager: arrows 2",
 		"TakeItemManager: tfPathArr 4",
 		"Tool: objTierArr 4",
-		"ToolMenuPanalManager: objToolMenuBtnArr 4, objToolBtnArr 4, collArr 4",
+		"ToolMenuPanalManager: objToolMenuBtnArr 4, objToolBtnArr 4",
 		"ToolsManager: pfArr 4, objBaseArr 4, tfBaseRootArr 4",
 		"WeatherEffect: objSeasonEffectArr 4"
 	);
@@ -88,7 +88,7 @@ public static class Scene {
 		"GameOverPanalManager: appearArr UILabel", "MonsterManager: objMonsterArr Monster, objBossMonsterArr Monster, objRaidMonsterArr Monster",
 		"LandController: objLandArr MeshFilter MeshRenderer", "RobbyManager: objCookPotRoot ItemObject, objWorkBenchRoot ItemObject",
 		"SelectionGuidePanalManager: arrows TweenPosition, guide UISprite BoxCollider, left UISprite, right UISprite, top UISprite, bottom UISprite, topL UISprite, topR UISprite, bottomL UISprite, bottomR UISprite",
-		"ToolMenuPanalManager: objToolBtnArr ToolBtn UISprite BoxCollider, objToolMenuBtnArr ToolMenuBtn", "ToolMenuPopPanalManager: tfSingleSlot ToolMenuSlot"
+		"ToolMenuPanalManager: objToolBtnArr ToolBtn UISprite BoxCollider, objToolMenuBtnArr ToolMenuBtn BoxCollider", "ToolMenuPopPanalManager: tfSingleSlot ToolMenuSlot"
 	);
 
 	/// <summary>Children the code walks under a field's object: "count components / components of child(0) / ...", or "names: a b c".</summary>
@@ -176,6 +176,15 @@ public static class Scene {
 					Wire(owner, method);
 		}
 		Wire((MonoBehaviour)singletons[typeof(SettingPanalManager)], "In", "SettingBtn", null);
+		// The tool buttons stand over the farm (shown there), outside the tool menu; the menu's colliders are its buttons', the popup's Ok its wired Ok.
+		ToolMenuPanalManager tools = (ToolMenuPanalManager)singletons[typeof(ToolMenuPanalManager)];
+		foreach (GameObject btn in tools.objToolBtnArr) {
+			btn.transform.SetParent(tools.transform, false);
+			btn.SetActive(false);
+		}
+		tools.collArr = tools.objToolMenuBtnArr.Select(b => b.GetComponent<BoxCollider>()).ToArray();
+		ToolMenuPopPanalManager pop = (ToolMenuPopPanalManager)singletons[typeof(ToolMenuPopPanalManager)];
+		pop.collOk = pop.objTargetPanal.transform.Find("ToolMenuPopPanalManager.Ok").GetComponent<BoxCollider>();
 	}
 
 	/// <summary>MeshManager's land sets: each holds wall, tree, cactus or plant, swamp tree, stalactites, ruins, spare and fence.</summary>
