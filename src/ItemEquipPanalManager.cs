@@ -100,13 +100,14 @@ public class ItemEquipPanalManager : DefaultPanal
 
     /// <summary>
     /// Toggles the piece through GameManager.UpdateEquipment (slot sign, stats, model, XML save),
-    /// then refreshes the equipment icons and the info view.
+    /// then refreshes the bars (new maxima), the equipment icons and the info view.
     /// </summary>
     public void EquipAndRelease()
     {
         Out();
 
         GameManager.instance.UpdateEquipment(equipmentData);
+        GameManager.instance.UpdateCharacterState(0, 0, 0);
 
         MonoSingleton<EquipmentStateUI>.instance.CheckAll();
         CharacterInfoPanalManager.instance.UpdateInfo();
