@@ -43,9 +43,13 @@ public class ShareInternalDataManager : MonoBehaviour
     /// </summary>
     public bool ableCaution = false;
 
-    public bool rainProtect = false;
-    public bool coldProtect = false;
-    public bool darkProtect = false;
+    /// <summary>
+    /// Protected until a round finds otherwise; the environment speech complains once and sets
+    /// them back.
+    /// </summary>
+    public bool rainProtect = true;
+    public bool coldProtect = true;
+    public bool darkProtect = true;
     #endregion
 
     #region progress (loaded from PlayerPrefs by LocalData)
@@ -120,9 +124,9 @@ public class ShareInternalDataManager : MonoBehaviour
         passBoss = false;
         bossEffectAble = false;
 
-        rainProtect = false;
-        coldProtect = false;
-        darkProtect = false;
+        rainProtect = true;
+        coldProtect = true;
+        darkProtect = true;
 
         curSurvivalDay = 1;
     }

@@ -27,8 +27,8 @@ public class WeatherManager : MonoSingleton<WeatherManager> {
 
 	private int remainRainPeriod;
 
-	// enum rain state
-	private RAIN_STATE curRainState = RAIN_STATE.NONE;
+	// enum rain state, kept in LocalData where UpdateWetCount reads it
+	private RAIN_STATE curRainState { get { return LocalData.currentRainForce; } set { LocalData.currentRainForce = value; } }
 
 	public override void Init() {
 		base.Init();

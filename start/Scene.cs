@@ -83,7 +83,7 @@ public static class Scene {
 		"FightPanalManager: objTargetPanal TweenAlpha", "Message: objTargetPanal TweenAlpha, objLabel UILabel",
 		"DeadToRobbyPanalManager: objPanal UIPanel", "MaskPanalManager: objMaskPanal UIPanel",
 		"InGameEventScheduleManager: objEventBtn InGameEventBtn TweenAlpha, objEventObjectArr ItemObject",
-		"GuidePanalManager: objLinkEnd GuideItem", "LightManager: objFire Light, objSun Light", "MeshManager: objCampfire MeshFilter",
+		"GuidePanalManager: objLinkEnd GuideItem", "MapPanalManager: objLockArr LockBtn BoxCollider", "LightManager: objFire Light, objSun Light", "MeshManager: objCampfire MeshFilter",
 		"Model: objHead MeshFilter MeshRenderer, objBody MeshFilter MeshRenderer, objHair MeshFilter MeshRenderer",
 		"GameOverPanalManager: appearArr UILabel", "MonsterManager: objMonsterArr Monster, objBossMonsterArr Monster, objRaidMonsterArr Monster",
 		"LandController: objLandArr MeshFilter MeshRenderer", "RobbyManager: objCookPotRoot ItemObject, objWorkBenchRoot ItemObject",
@@ -136,7 +136,7 @@ public static class Scene {
 		"LanguageChangeConfirmPanalManager: Ok Cancel",
 		"DiamondConfirmPanal: Ok Cancel",
 		"FightConfirmPanalManager: Ok Cancel",
-		"EventConfirmPanalManager: GiveOrRepair Ok Cancel",
+		"EventConfirmPanalManager: Ok Cancel",
 		"ItemConfirmPanalManager: Delete Cancel",
 		"LivingThingsPanalManager: Kill Delete Cancel",
 		"JOMT_ItemConfirmPanalManager: Buy Cancel",
@@ -176,6 +176,9 @@ public static class Scene {
 					Wire(owner, method);
 		}
 		Wire((MonoBehaviour)singletons[typeof(SettingPanalManager)], "In", "SettingBtn", null);
+		// The give button is the panel's own objGiveOrRepairBtn, whose collider it turns off when items are short.
+		EventConfirmPanalManager eventPanal = (EventConfirmPanalManager)singletons[typeof(EventConfirmPanalManager)];
+		eventPanal.objGiveOrRepairBtn.AddComponent<UIButton>().onClick.Add(new EventDelegate(eventPanal, "GiveOrRepair"));
 	}
 
 	/// <summary>MeshManager's land sets: each holds wall, tree, cactus or plant, swamp tree, stalactites, ruins, spare and fence.</summary>
