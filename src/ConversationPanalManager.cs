@@ -85,7 +85,7 @@ public class ConversationPanalManager : DefaultPanal
     public void Skip()
     {
         YesOrNoConfirmPanalManager.instance.confirmPanalType = CONFIRM_PANAL_TYPE.CONVERSATION_SKIP_COMFIRM;
-        YesOrNoConfirmPanalManager.instance.In(LocalData.languagePack.commonDic["notice"], LocalData.languagePack.confirmPanalDic["tutorial_exit_title"], LocalData.languagePack.commonDic["ok"], LocalData.languagePack.commonDic["cancel"]);
+        YesOrNoConfirmPanalManager.instance.In(LocalData.languagePack.commonDic["notice"], LocalData.languagePack.confirmPanalDic["tutorial_skip_text"], LocalData.languagePack.commonDic["ok"], LocalData.languagePack.commonDic["cancel"]);
     }
 
     public void SetOutAroundClickLock(bool value)

@@ -617,7 +617,7 @@ public class LocalData : MonoBehaviour {
 
         // Review Reward
         if (!PlayerPrefs.HasKey("review_reward")) {
-            PlayerPrefs.SetInt("review_reward", 1);
+            PlayerPrefs.SetInt("review_reward", 0);
         }
 
         // 라운지 경험치
@@ -701,8 +701,7 @@ public class LocalData : MonoBehaviour {
             remainDonated = true;
         }        
 
-        // Also inverted: 0 means the reward is still available. The key is seeded with 1, so a
-        // fresh install starts with bAbleReviewReward false.
+        // Also inverted: 0 means the reward is still available.
         if (PlayerPrefs.GetInt("review_reward") == 0) {
             bAbleReviewReward = true;
         } else {

@@ -25,7 +25,7 @@ public class StoryPanalManager : MonoSingleton<StoryPanalManager>
     {
         if (LocalData.isFirst)
         {
-            Next();
+            StartCoroutine(CorStoryOn());
         }
         else
         {

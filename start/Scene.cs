@@ -109,7 +109,7 @@ public static class Scene {
 	static readonly Dictionary<string, string> prefabs = Table(
 		"BoomEffectController: pfCube CubeParticle MeshRenderer Rigidbody", "CharacterBuffUI: pfBuffIcon UISprite child: UILabel",
 		"CharacterPanalManager: pfCharacterBtn CharacterBtn", "CookingPanalManager: pfCombinedItemBtn CombinedItemBtn",
-		"WorkBenchPanalManager: pfCombinedItemBtn CombinedItemBtn", "DoTManager: pfScoreLabel ScoreEffectForce UILabel TweenAlpha Rigidbody",
+		"WorkBenchPanalManager: pfCombinedItemBtn CombinedItemBtn UIDragScrollView", "DoTManager: pfScoreLabel ScoreEffectForce UILabel TweenAlpha Rigidbody",
 		"ScoreEffectManager: pfScoreLabel ScoreEffectForce UILabel TweenAlpha Rigidbody", "EventLogPanalManager: pfEventLogItemBtn EventLogItemBtn",
 		"ItemPanalManager: pfStoredItemBtn StoredItemBtn, pfSourceItemBtn SourceItemBtn", "JOMT_PanalManager: pfJOMT_ItemBtn JOMT_ItemBtn",
 		"TradePanalManager: pfTradeItemBtn TradeItemBtn", "ToolsManager: pfArr Tool"
@@ -120,6 +120,12 @@ public static class Scene {
 		"EquipmentRepairPanalManager.objStoredItemBtn", "EquipmentUpgradePanalManager.objStoredItemBtn", "ItemEquipPanalManager.objStoredItemBtn",
 		"MonsterManager.objCurrentMonster", "BattleManager.monster" };
 
+	/// <summary>Fields whose objects start hidden until the code shows them.</summary>
+	static readonly string[] startHidden = { "CombinedItemBtn.objLock" };
+
+	/// <summary>Classes the code adds to its own objects while it runs: the scene holds none.</summary>
+	static readonly string[] addedByCode = { "ActionEventCallbackBtn" };
+
 	/// <summary>Classes that walk every child of their own object: their fields' objects sit beside them.</summary>
 	static readonly string[] fieldsBeside = { "MeshManager", "TakeItemManager" };
 
@@ -128,7 +134,7 @@ public static class Scene {
 
 	/// <summary>Panel methods that buttons wired in the scene call: each gets a button named Class.Method.</summary>
 	static readonly string[] wiredButtons = {
-		"YesOrNoConfirmPanalManager: Ok Cancel Toggle",
+		"YesOrNoConfirmPanalManager: Ok Cancel",
 		"DefaultComfirmPanalManager: Ok",
 		"TutorialConfirmPanalManager: Ok",
 		"CautionPanalManager: Out",
@@ -158,13 +164,22 @@ public static class Scene {
 	public static void Build() {
 		prefabRoot = new GameObject("Prefabs");
 		prefabRoot.SetActive(false);
-		List<Type> types = game.GetTypes().Where(t => t.IsSubclassOf(typeof(MonoBehaviour)) && !t.IsAbstract && !t.IsGenericType).ToList();
+		List<Type> types = game.GetTypes().Where(t => t.IsSubclassOf(typeof(MonoBehaviour)) && !t.IsAbstract && !t.IsGenericType && !addedByCode.Contains(t.Name)).ToList();
 		List<Type> scene = types.Where(IsSingleton).OrderBy(t => Array.IndexOf(first, t.Name) is int i && i >= 0 ? i : first.Length).ThenBy(t => t.Name).ToList();
 		foreach (Type t in scene)
 			singletons[t] = new GameObject(t.Name).AddComponent(t);
 		foreach (Type t in scene)
 			Fill(singletons[t], 0);
 		BuildLand((MeshManager)singletons[typeof(MeshManager)]);
+		// The language panel's flag buttons, one per language the game has texts for.
+		foreach (SystemLanguage language in new[] { SystemLanguage.English, SystemLanguage.Korean })
+			Child("LanguageSelectBtn" + language, Container(singletons[typeof(LanguagePanalManager)])).AddComponent<LanguageSelectBtn>().type = language;
+		// Each camp panel's help button ("?"), opening the card of its state.
+		foreach (string help in new[] { "CHARACTER CharacterInfoPanalManager", "BACKPACK ItemPanalManager", "WORKBENCH WorkBenchPanalManager", "COOKINGPOT CookingPanalManager",
+				"CAMPFIRE CampfirePanalManager", "UPGRADE EquipmentUpgradePanalManager", "JOMT JOMT_PanalManager", "TRADE TradePanalManager" }) {
+			string[] parts = help.Split(' ');
+			Child("TutorialBtn", Container(singletons[game.GetType(parts[1])])).AddComponent<TutorialBtn>().state = Enum.Parse<TUTORIAL_STATE>(parts[0]);
+		}
 		// The buttons the player clicks that no panel or prefab holds get an object of their own.
 		foreach (Type t in types.Where(t => !singletons.ContainsKey(t) && !onPrefabs.Contains(t) && IsButton(t)))
 			if (AllOf(t).Count() == 0)
@@ -176,6 +191,16 @@ public static class Scene {
 					Wire(owner, method);
 		}
 		Wire((MonoBehaviour)singletons[typeof(SettingPanalManager)], "In", "SettingBtn", null);
+		Wire((MonoBehaviour)singletons[typeof(DiamondConfirmPanal)], "In", "DiamondBtn", singletons[typeof(GemManager)].transform);
+		ConversationPanalManager talk = (ConversationPanalManager)singletons[typeof(ConversationPanalManager)];
+		talk.conversationNextBtn.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(talk, "Next"));
+		// The review prompt's "don't show again" check box with its line: each click flips it and hands its value on.
+		YesOrNoConfirmPanalManager yesOrNo = (YesOrNoConfirmPanalManager)singletons[typeof(YesOrNoConfirmPanalManager)];
+		bool check = false;
+		yesOrNo.objToggle.AddComponent<BoxCollider>();
+		yesOrNo.objToggle.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => yesOrNo.Toggle(check = !check)));
+		yesOrNo.lbSubText.transform.SetParent(yesOrNo.objToggle.transform, false);
+		yesOrNo.objToggle.SetActive(false);
 	}
 
 	/// <summary>MeshManager's land sets: each holds wall, tree, cactus or plant, swamp tree, stalactites, ruins, spare and fence.</summary>
@@ -293,6 +318,8 @@ public static class Scene {
 					f.SetValue(c, arr);
 				} else if (IsSceneType(f.FieldType) && f.GetValue(c) as UnityEngine.Object == null) {
 					f.SetValue(c, Own(c, f.FieldType, f.Name) ?? Make(f.FieldType, f.Name, key, parent, depth));
+					if (startHidden.Contains(key))
+						((GameObject)f.GetValue(c)).SetActive(false);
 				}
 			}
 		}
