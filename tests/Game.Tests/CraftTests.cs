@@ -33,7 +33,7 @@ public class CraftTests {
 		Assert.Contains("CombinedItem_Workbench_4/lbCount = lv 2", shows[0]);
 		Assert.Contains("BackpackBtn/lbText = lv 1\\nBackpack", shows[1]);
 		Assert.Contains("lbBackpackCnt = 4/14", shows[1]);
-		Assert.Contains("Message/objLabel = Made a Grass Hat.", shows[2]);
+		Assert.Contains("Message/objLabel = Made a Wooden Helmet.", shows[2]);
 		Assert.DoesNotContain("WorkBenchPanalManager/objTargetPanal", shows[3]);
 		Assert.Equal(new[] { 1, 1, 0, 0, 0, 0, 1, 1 }, new[] { "workbench_level", "backpack_level", "log", "stone", "fur", "grass", "branch", "rope" }.Select(game.Pref));
 		Assert.Contains("name=\"tier0_helmet\"", game.SaveFile("equipment.xml"));
