@@ -95,7 +95,7 @@ public static class Scene {
 	static readonly Dictionary<string, string> children = Table(
 		"AttributesPanalManager: tfAttrubuteRoot 8 AttributeInfoItem", "CampfirePanalManager: tfSourceItemRoot 4 CampfireSourceItemBtn",
 		"Character: objHeadRoot 8 MeshRenderer, objBodyRoot 7 MeshRenderer, objHandRoot 20 MeshRenderer",
-		"CharacterInfoPanalManager: tfBuffInfo 18 InfoBuff", "BG_Item: . 8", "TakeItemManager: . 5 TakeItem, tfPathArr 3",
+		"CharacterInfoPanalManager: tfBuffInfo 18 InfoBuff, tfInfo 6 CharacterStateInfoBtn", "BG_Item: . 8", "TakeItemManager: . 5 TakeItem, tfPathArr 3",
 		"CookpotController: . 4 RobbyObject MeshFilter MeshRenderer", "WorkbenchController: . 5 RobbyObject MeshFilter MeshRenderer",
 		"EquipmentRepairPanalManager: tfGrid 6 SourceItemBtn", "EquipmentUpgradePanalManager: tfGrid 6 SourceItemBtn, tfInfoRoot 6 UpgradeInfoItem",
 		"EventConfirmPanalManager: tfNPC_GiveItemViewGrid 6 SourceItemBtn", "ItemPanalManager: tfBluePrintGrid 6 SourceItemBtn, tfInfoItemsRoot 9 InfoItem",
@@ -114,6 +114,9 @@ public static class Scene {
 		"ItemPanalManager: pfStoredItemBtn StoredItemBtn, pfSourceItemBtn SourceItemBtn", "JOMT_PanalManager: pfJOMT_ItemBtn JOMT_ItemBtn",
 		"TradePanalManager: pfTradeItemBtn TradeItemBtn", "ToolsManager: pfArr Tool"
 	);
+
+	/// <summary>Enum fields of counted children that the scene sets to the child's index (its row).</summary>
+	static readonly string[] enumByIndex = { "AttributeInfoItem.infoDisplayState", "CharacterStateInfoBtn.state" };
 
 	/// <summary>Public fields the code sets while it runs: the scene leaves them empty.</summary>
 	static readonly string[] leftEmpty = { "WorkBenchPanalManager.introTmpBtn", "CharacterPanalManager.objCurrentSelectedCharacterBtn",
@@ -370,8 +373,11 @@ public static class Scene {
 			}
 			AddComponents(go, first.Length > 1 ? first[1] : "");
 			foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>())
-				if (m.GetType().Assembly == game)
+				if (m.GetType().Assembly == game) {
+					foreach (FieldInfo f in m.GetType().GetFields().Where(f => enumByIndex.Contains(m.GetType().Name + "." + f.Name)))
+						f.SetValue(m, Enum.ToObject(f.FieldType, i));
 					Fill(m, 1);
+				}
 		}
 	}
 
