@@ -165,7 +165,7 @@ public class RobbyEventScheduleManager : MonoSingleton<RobbyEventScheduleManager
                 MonoSingleton<VisiterUI>.instance.SetNPC(currentNPC);
                 TradePanalManager.instance.npcIndex = currentNPC;
 
-                if (ShareInternalDataManager.instance.gameState == GAME_STATE.MAIN_MENU) // Robby Scene
+                if (ShareInternalDataManager.instance.gameState == GAME_STATE.ROBBY) // Robby Scene
                 {
                     ActiveNPC_AndIcon();
                 }
@@ -185,7 +185,7 @@ public class RobbyEventScheduleManager : MonoSingleton<RobbyEventScheduleManager
             if (curVisitTurn == 0)
             {
                 objVisiterUI.SetActive(false);
-                if (ShareInternalDataManager.instance.gameState == GAME_STATE.MAIN_MENU) // Robby Scene
+                if (ShareInternalDataManager.instance.gameState == GAME_STATE.ROBBY) // Robby Scene
                 {
                     DeactiveNPC_AndIcon();
                     // currentNPC is cleared only in the main menu. In game it keeps the last

@@ -16,8 +16,8 @@ public static class Scene {
 	static readonly HashSet<Type> onPrefabs = new HashSet<Type>();
 	static GameObject prefabRoot;
 
-	/// <summary>Awake order: the data loader first, then what other Awakes read.</summary>
-	static readonly string[] first = { "XmlDataLoader", "ShareInternalDataManager", "LandController", "LocalData" };
+	/// <summary>Awake order: the data loader first, then what other Awakes read (VisiterUI before the schedule hides it).</summary>
+	static readonly string[] first = { "XmlDataLoader", "ShareInternalDataManager", "LandController", "LocalData", "VisiterUI" };
 
 	/// <summary>Array lengths the code's indexing implies: "Class: field length, ...".</summary>
 	static readonly Dictionary<string, string> arrays = Table(
