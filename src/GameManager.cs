@@ -4475,6 +4475,7 @@ public class GameManager : MonoBehaviour
         GuidePanalManager.instance.Reset();
         RaidUI.instance.SetRaid((int)LocalData.curRaidData.x, (int)LocalData.curRaidData.z);
         ChangeRoundBuffController();
+        JOMT_PanalManager.instance.DisplayJOMT_Turn();
         AudioManager.instance.LoopSoundController(
             ShareInternalDataManager.instance.mapState,
             LocalData.curSeasonData.dayState,

@@ -179,6 +179,8 @@ public static class Scene {
 					Wire(owner, method);
 		}
 		Wire((MonoBehaviour)singletons[typeof(SettingPanalManager)], "In", "SettingBtn", null);
+		// The shop's "turn n" label sits on the shop button, on screen while the shop is closed.
+		((JOMT_PanalManager)singletons[typeof(JOMT_PanalManager)]).objJOMT_TurnLabel.transform.SetParent(singletons[typeof(JOMT_Btn)].transform, false);
 	}
 
 	/// <summary>MeshManager's land sets: each holds wall, tree, cactus or plant, swamp tree, stalactites, ruins, spare and fence.</summary>
