@@ -16,8 +16,8 @@ public static class Scene {
 	static readonly HashSet<Type> onPrefabs = new HashSet<Type>();
 	static GameObject prefabRoot;
 
-	/// <summary>Awake and Start order: the data loader first, then what other Awakes read; the backpack fills before GameManager.Start counts it.</summary>
-	static readonly string[] first = { "XmlDataLoader", "ShareInternalDataManager", "LandController", "LocalData", "ItemPanalManager" };
+	/// <summary>Awake and Start order: the data loader first, then what other Awakes read; the backpack fills before GameManager.Start counts it, VisiterUI wakes before the schedule hides it.</summary>
+	static readonly string[] first = { "XmlDataLoader", "ShareInternalDataManager", "LandController", "LocalData", "ItemPanalManager", "VisiterUI" };
 
 	/// <summary>Array lengths the code's indexing implies: "Class: field length, ...".</summary>
 	static readonly Dictionary<string, string> arrays = Table(
@@ -95,7 +95,7 @@ public static class Scene {
 	static readonly Dictionary<string, string> children = Table(
 		"AttributesPanalManager: tfAttrubuteRoot 8 AttributeInfoItem", "CampfirePanalManager: tfSourceItemRoot 4 CampfireSourceItemBtn",
 		"Character: objHeadRoot 8 MeshRenderer, objBodyRoot 7 MeshRenderer, objHandRoot 20 MeshRenderer",
-		"CharacterInfoPanalManager: tfBuffInfo 18 InfoBuff", "BG_Item: . 8", "TakeItemManager: . 5 TakeItem, tfPathArr 3",
+		"CharacterInfoPanalManager: tfBuffInfo 18 InfoBuff, tfInfo 6 CharacterStateInfoBtn", "BG_Item: . 8", "TakeItemManager: . 5 TakeItem, tfPathArr 3",
 		"CookpotController: . 4 RobbyObject MeshFilter MeshRenderer", "WorkbenchController: . 5 RobbyObject MeshFilter MeshRenderer",
 		"EquipmentRepairPanalManager: tfGrid 6 SourceItemBtn", "EquipmentUpgradePanalManager: tfGrid 6 SourceItemBtn, tfInfoRoot 6 UpgradeInfoItem",
 		"EventConfirmPanalManager: tfNPC_GiveItemViewGrid 6 SourceItemBtn", "ItemPanalManager: tfBluePrintGrid 6 SourceItemBtn, tfInfoItemsRoot 9 InfoItem",
@@ -114,6 +114,9 @@ public static class Scene {
 		"ItemPanalManager: pfStoredItemBtn StoredItemBtn, pfSourceItemBtn SourceItemBtn", "JOMT_PanalManager: pfJOMT_ItemBtn JOMT_ItemBtn",
 		"TradePanalManager: pfTradeItemBtn TradeItemBtn", "ToolsManager: pfArr Tool"
 	);
+
+	/// <summary>Enum fields of counted children that the scene sets to the child's index (its row).</summary>
+	static readonly string[] enumByIndex = { "AttributeInfoItem.infoDisplayState", "CharacterStateInfoBtn.state" };
 
 	/// <summary>Public fields the code sets while it runs: the scene leaves them empty.</summary>
 	static readonly string[] leftEmpty = { "WorkBenchPanalManager.introTmpBtn", "CharacterPanalManager.objCurrentSelectedCharacterBtn",
@@ -213,6 +216,11 @@ public static class Scene {
 		yesOrNo.objToggle.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => yesOrNo.Toggle(check = !check)));
 		yesOrNo.lbSubText.transform.SetParent(yesOrNo.objToggle.transform, false);
 		yesOrNo.objToggle.SetActive(false);
+		// The barter panel's close button: the panel out, the camp buttons back on.
+		TradePanalManager trade = (TradePanalManager)singletons[typeof(TradePanalManager)];
+		Wire(trade, "Out", "TradePanalManager.Out", trade.objTargetPanal.transform).onClick.Add(new EventDelegate(() => GameManager.instance.RobbyBtnOverlapController(true)));
+		// The shop's "turn n" label sits on the shop button, on screen while the shop is closed.
+		((JOMT_PanalManager)singletons[typeof(JOMT_PanalManager)]).objJOMT_TurnLabel.transform.SetParent(singletons[typeof(JOMT_Btn)].transform, false);
 	}
 
 	/// <summary>MeshManager's land sets: each holds wall, tree, cactus or plant, swamp tree, stalactites, ruins, spare and fence.</summary>
@@ -264,10 +272,12 @@ public static class Scene {
 		Wire(owner, method, owner.GetType().Name + "." + method, Container(owner));
 	}
 
-	static void Wire(MonoBehaviour owner, string method, string name, Transform parent) {
+	static UIButton Wire(MonoBehaviour owner, string method, string name, Transform parent) {
 		GameObject btn = Child(name, parent);
 		btn.AddComponent<BoxCollider>();
-		btn.AddComponent<UIButton>().onClick.Add(new EventDelegate(owner, method));
+		UIButton button = btn.AddComponent<UIButton>();
+		button.onClick.Add(new EventDelegate(owner, method));
+		return button;
 	}
 
 	/// <summary>Where a component's widgets go: a panel's under its objTargetPanal.</summary>
@@ -409,8 +419,11 @@ public static class Scene {
 			}
 			AddComponents(go, first.Length > 1 ? first[1] : "");
 			foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>())
-				if (m.GetType().Assembly == game)
+				if (m.GetType().Assembly == game) {
+					foreach (FieldInfo f in m.GetType().GetFields().Where(f => enumByIndex.Contains(m.GetType().Name + "." + f.Name)))
+						f.SetValue(m, Enum.ToObject(f.FieldType, i));
 					Fill(m, 1);
+				}
 		}
 	}
 
