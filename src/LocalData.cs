@@ -1688,14 +1688,13 @@ public class LocalData : MonoBehaviour {
     }
 
     /// <summary>
-    /// Same as above, with the slot taken from logData.logNumber, which must be a valid index into
-    /// the 13 slots.
+    /// Same as above, with the slot of logData's own type.
     /// </summary>
     public void RevertLogEvent(LogData logData) {
         logEventCount[(int)logData.logEventType]--;
-        logEventNextCount[logData.logNumber] = logEventRevertCount;
+        logEventNextCount[(int)logData.logEventType] = logEventRevertCount;
 
-        PlayerPrefs.SetInt("LOG_EVENT_" + ((LOG_EVENT_TYPE)logData.logNumber).ToString() + "_NEXT_COUNT", logEventNextCount[logData.logNumber]);
+        PlayerPrefs.SetInt("LOG_EVENT_" + logData.logEventType.ToString() + "_NEXT_COUNT", logEventNextCount[(int)logData.logEventType]);
         PlayerPrefs.SetInt("LOG_EVENT_" + logData.logEventType.ToString(), logEventCount[(int)logData.logEventType]);
     }
 

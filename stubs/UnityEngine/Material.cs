@@ -19,7 +19,8 @@ namespace UnityEngine
             textures = new Dictionary<string, Texture>(source.textures);
         }
 
-        public Shader shader { get; set; }
+        /// <summary>As in Unity, a material always has a shader (a blank one starts on "Standard").</summary>
+        public Shader shader { get; set; } = Shader.Find("Standard");
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
 
