@@ -91,6 +91,9 @@ public static class Scene {
 		"ToolMenuPanalManager: objToolBtnArr ToolBtn UISprite BoxCollider, objToolMenuBtnArr ToolMenuBtn", "ToolMenuPopPanalManager: tfSingleSlot ToolMenuSlot"
 	);
 
+	/// <summary>Fields that hold a button of another name (the fight panel's own home and escape buttons): the object carries it and is named after it.</summary>
+	static readonly Dictionary<string, string> held = Table("FightPanalManager: objHomeBtn HomeBtnByInBattle, objEscapeBtn EscapeBtn");
+
 	/// <summary>Children the code walks under a field's object: "count components / components of child(0) / ...", or "names: a b c".</summary>
 	static readonly Dictionary<string, string> children = Table(
 		"AttributesPanalManager: tfAttrubuteRoot 8 AttributeInfoItem", "CampfirePanalManager: tfSourceItemRoot 4 CampfireSourceItemBtn",
@@ -292,7 +295,8 @@ public static class Scene {
 						arr.SetValue(Make(e, f.Name + i, key, parent, depth), i);
 					f.SetValue(c, arr);
 				} else if (IsSceneType(f.FieldType) && f.GetValue(c) as UnityEngine.Object == null) {
-					f.SetValue(c, Own(c, f.FieldType, f.Name) ?? Make(f.FieldType, f.Name, key, parent, depth));
+					string button = held.GetValueOrDefault(key);
+					f.SetValue(c, (button == null ? Own(c, f.FieldType, f.Name) : null) ?? Make(f.FieldType, button ?? f.Name, key, parent, depth));
 				}
 			}
 		}
@@ -335,7 +339,7 @@ public static class Scene {
 		}
 		if (children.TryGetValue(key, out string spec))
 			MakeChildren(go.transform, spec, name);
-		AddComponents(go, components.GetValueOrDefault(key));
+		AddComponents(go, components.GetValueOrDefault(key) + " " + held.GetValueOrDefault(key));
 		Component comp = null;
 		if (type != typeof(GameObject) && type != typeof(Transform)) {
 			Type concrete = type.IsAbstract ? typeof(Component).Assembly.GetTypes().First(s => s.IsSubclassOf(type) && !s.IsAbstract) : type;

@@ -133,10 +133,12 @@ public class FightTests {
 	}
 
 	[Fact]
-	public void RaidAtZeroFightsWolvesAndAQuitRunComesBackFromTheBackup() {
+	public void RaidAtZeroFightsWolvesInCampOrFieldAndAQuitRunComesBackFromTheBackup() {
 		GameRun game = Saved("raid_count", 1);
-		string[] shows = Shows(game.Play(Continue, "click SleepBtn", "wait 5", "show"));
-		Assert.Contains("lbTargetName = Wolf", shows[0]);
+		string screen = game.Play(Continue, "click SleepBtn", "wait 5", "show", "click HomeBtnByInBattle", "click EscapeBtn");
+		Assert.Contains("lbTargetName = Wolf", screen);
+		Assert.Contains("nothing to click: HomeBtnByInBattle", screen);
+		Assert.Contains("nothing to click: EscapeBtn", screen);
 		Assert.Equal(1, game.Pref("isRaiding"));
 		Assert.Equal(1, game.Pref("raid_count_backup"));
 		// The next raid's countdown was rolled 2 or 3 below the one just used.
@@ -145,9 +147,12 @@ public class FightTests {
 		Assert.Equal(next, game.Pref("current_raid_max"));
 		Assert.InRange(game.Pref("next_raid_remain_time"), next - 3, next - 2);
 
-		shows = Shows(game.Play(Continue, "show", "click SleepBtn", "wait 5", Repeat("click targetBtnArr1\nwait 3", 12), "show"));
+		// The quit run restarts one turn before the raid, which now falls on entering the forest.
+		string[] shows = Shows(game.Play(Continue, "show", Forest, "wait 2", "show", Repeat("click targetBtnArr1\nwait 3", 12), "click HomeBtn", "wait 3", "show"));
 		Assert.Contains("RaidUI/lbCount = 1", shows[0]);
-		Assert.DoesNotContain("FightPanalManager", shows[1]);
+		Assert.Contains("lbTargetName = Wolf", shows[1]);
+		Assert.DoesNotContain("FightPanalManager", shows[2]);
+		Assert.DoesNotContain("GuidePanalManager", shows[2]);
 		Assert.Equal(0, game.Pref("isRaiding"));
 		Assert.Equal(1, game.Pref("meat") + game.Pref("fur") + game.Pref("wolf_teeth"));
 		Assert.True(game.Pref("raid_level") > 0);
@@ -169,12 +174,13 @@ public class FightTests {
 	public void BossFoughtWithOkDropsItsWholeLootPack() {
 		GameRun game = Saved("boss_index", 0);
 		File.WriteAllText(Path.Combine(game.dir, "equipment.xml"), Gear);
-		string[] shows = Shows(game.Play(Continue, Forest, "wait 2", "click FightConfirmPanalManager.Ok", "wait 3", "show",
+		string[] shows = Shows(game.Play(Continue, Forest, "wait 2", "click FightConfirmPanalManager.Ok", "wait 3", "show", "click EscapeBtn",
 			Repeat("click targetBtnArr1\nwait 2", 14), "wait 3", "click HomeBtn", "wait 3", "show"));
 		Assert.Contains("lbTargetName = Bear", shows[0]);
 		// Knight sword, armour and helmet: 22-31 damage; the bear's 14 ± 1/3 less defence 13 bottoms out at 0.5.
 		Assert.Contains("lbTargetDmg01 = 22.0 - 31.0", shows[0]);
 		Assert.Contains("lbTargetDmg = 0.5 - 5.7", shows[0]);
+		Assert.Contains("nothing to click: EscapeBtn", shows[0]);
 		Assert.DoesNotContain("FightPanalManager", shows[1]);
 		Assert.Equal(-1, game.Pref("boss_index"));
 		Assert.Equal(2, game.Pref("bear_fur"));
