@@ -19,7 +19,7 @@ namespace UnityEngine
             textures = new Dictionary<string, Texture>(source.textures);
         }
 
-        /// <summary>As in Unity, a material always has a shader (a blank one the default shader).</summary>
+        /// <summary>As in Unity, a material always has a shader (a blank one starts on "Standard").</summary>
         public Shader shader { get; set; } = Shader.Find("Standard");
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
