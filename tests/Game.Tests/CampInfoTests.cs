@@ -102,6 +102,8 @@ public class CampInfoTests {
 	[Fact]
 	public void UnlockedNpcVisitsTheCampAfterSomeRounds() {
 		GameRun game = NewRun(("bitmask_by_npc_trade_able", 4));
+		// Under this seed the goblin comes on the third sleep.
+		game.seed = 8;
 		string screen = game.Play(Start, NewGame, "wait 3", "show", "click SleepBtn", "wait 6", "click SleepBtn", "wait 6", "click SleepBtn", "wait 6",
 			"click NPC_TradeBtn", "wait 1", "show");
 		Assert.DoesNotContain("VisiterUI/lbName", Shows(screen)[0]);

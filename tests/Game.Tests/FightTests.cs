@@ -8,7 +8,8 @@ public class FightTests {
 	const string NewGame = "wait 3\nclick NewGameBtn\nwait 3";
 	const string Continue = "wait 3\nclick ContinueBtn\nwait 3";
 	const string Forest = "click OpenMapBtn\nclick GoToForestBtn\nclick GoToForestBtn\nwait 3";
-	/// <summary>The first forest round after entering is a battle with a squirrel under seed 1.</summary>
+	/// <summary>Under this seed the first forest round after entering is a battle with a squirrel.</summary>
+	const int BattleSeed = 30;
 	const string Battle = NewGame + "\n" + Forest + "\nclick NextBtn\nwait 3";
 	const string Gear = "<equipments><equipment name='tier5_sword' native_id='1' condition='80' slot='3'/>"
 		+ "<equipment name='tier5_armor' native_id='2' condition='80' slot='2'/><equipment name='tier5_helmet' native_id='3' condition='80' slot='1'/></equipments>";
@@ -34,15 +35,15 @@ public class FightTests {
 
 	[Fact]
 	public void ManualFightLowersTheMonsterAndLootsItOnItsDeath() {
-		GameRun game = new GameRun();
+		GameRun game = new GameRun { seed = BattleSeed };
 		game.SetPref("able_tutorial", 1);
-		string[] shows = Shows(game.Play(Battle, "show", Repeat("click targetBtnArr2\nwait 3", 4), "show", "click targetBtnArr2", "wait 3", "show"));
+		string[] shows = Shows(game.Play(Battle, "show", Repeat("click targetBtnArr2\nwait 3", 2), "show", Repeat("click targetBtnArr2\nwait 3", 2), "show"));
 		Assert.Contains("lbTargetName = Squirrel", shows[0]);
 		// The three attacks scale Alice's 4-7 by 0.7, 1 and 1.5; the squirrel's 2 ± 1/3 less defence 1 is floored at 0.5.
 		Assert.Contains("lbTargetDmg00 = 2.8 - 4.9", shows[0]);
 		Assert.Contains("lbTargetDmg02 = 6.0 - 10.5", shows[0]);
 		Assert.Contains("lbTargetDmg = 0.5 - 1.7", shows[0]);
-		Assert.Contains("lbTargetHp = 2.7 / 10", shows[1]);
+		Assert.Contains("lbTargetHp = 0.3 / 10", shows[1]);
 		Assert.DoesNotContain("FightPanalManager", shows[2]);
 		Assert.Contains("tfBtnRoot_0/lbTextName = Search", shows[2]);
 		Assert.DoesNotContain("HpBarUI/lbValue = 100/100", shows[2]);
@@ -66,7 +67,7 @@ public class FightTests {
 
 	[Fact]
 	public void EscapeAndFleeEndTheFightForTheirGemCost() {
-		GameRun game = new GameRun();
+		GameRun game = new GameRun { seed = BattleSeed };
 		game.SetPref("able_tutorial", 1);
 		string[] shows = Shows(game.Play(Battle, "click EscapeBtn", "wait 3", "show",
 			"click NextBtn\nwait 3\nclick NextBtn\nwait 3\nclick NextBtn\nwait 3", "show", "click HomeBtnByInBattle", "wait 3", "show"));
@@ -82,7 +83,7 @@ public class FightTests {
 
 	[Fact]
 	public void TooFewGemsShowNotEnoughGemAndTheFightGoesOn() {
-		GameRun game = new GameRun();
+		GameRun game = new GameRun { seed = BattleSeed };
 		game.SetPref("able_tutorial", 1);
 		game.SetPref("diamond", 5);
 		string[] shows = Shows(game.Play(Battle, "click EscapeBtn", "click HomeBtnByInBattle", "show", "click targetBtnArr1", "wait 3", "show"));
