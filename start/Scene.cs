@@ -127,7 +127,7 @@ public static class Scene {
 		"MonsterManager.objCurrentMonster", "BattleManager.monster" };
 
 	/// <summary>Fields whose objects start hidden until the code shows them.</summary>
-	static readonly string[] startHidden = { "CombinedItemBtn.objLock" };
+	static readonly string[] startHidden = { "CombinedItemBtn.objLock", "InGameEventScheduleManager.objEventBtn" };
 
 	/// <summary>Classes the code adds to its own objects while it runs: the scene holds none.</summary>
 	static readonly string[] addedByCode = { "ActionEventCallbackBtn" };

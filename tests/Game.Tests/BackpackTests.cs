@@ -24,6 +24,18 @@ public class BackpackTests {
 	}
 
 	[Fact]
+	public void BackpackStaysShutDuringABattle() {
+		// Under seed 30 the first forest round after entering is a battle.
+		GameRun game = new GameRun { seed = 30 };
+		game.SetPref("able_tutorial", 1);
+		string screen = game.Play("wait 3", "click NewGameBtn", "wait 3", "click OpenMapBtn", "click GoToForestBtn", "click GoToForestBtn", "wait 3",
+			"click NextBtn", "wait 3", "click BackpackBtn", "wait 1", "show");
+		Assert.Contains("not clickable (collider off): BackpackBtn", screen);
+		Assert.Contains("FightPanalManager/objTargetPanal,", screen);
+		Assert.DoesNotContain("ItemPanalManager/objTargetPanal,", screen);
+	}
+
+	[Fact]
 	public void BackpackShowsTheStartPackAndATapOpensThePanelOfItsCategory() {
 		GameRun game = new GameRun();
 		game.SetPref("able_tutorial", 1);
