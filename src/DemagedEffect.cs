@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Red frame around the screen: one flash when the hero is hit, and a steady pulse while HP is
-/// low.
+/// low. MentalEffect is the same overlay with a slower pulse.
 /// </summary>
 public class DemagedEffect : MonoBehaviour
 {
@@ -34,14 +34,19 @@ public class DemagedEffect : MonoBehaviour
 		TweenAlpha.Begin(spEffect.gameObject, 0.4f, 0f);
 	}
 
-	public void AlphaLoopTween()
+	public virtual void AlphaLoopTween()
+	{
+		LoopTween(0.6f, 0f, 0.8f);
+	}
+
+	protected void LoopTween(float duration, float from, float to)
 	{
 		if (isLoop)
 			return;
 
 		isLoop = true;
-		TweenAlpha ta = TweenAlpha.Begin(spEffect.gameObject, 0.6f, 0.8f);
-		ta.from = 0f;
+		TweenAlpha ta = TweenAlpha.Begin(spEffect.gameObject, duration, to);
+		ta.from = from;
 		ta.style = UITweener.Style.PingPong;
 	}
 

@@ -3,7 +3,8 @@ using System.Collections;
 
 /// <summary>
 /// HP bar: fill and "hp/max" label, a red flash over the bar when hurt (once, or looping while HP
-/// is low), and the round's change shown briefly beside it.
+/// is low), and the round's change shown briefly beside it. HungerBarUI and MentalBarUI are the same
+/// bar for whole values.
 /// </summary>
 public class HpBarUI : MonoBehaviour
 {

@@ -5,14 +5,13 @@ using System.Collections.Generic;
 /// Action box for equipment in the backpack: put on or take off, delete, upgrade, repair.
 /// The caller sets item, equipmentData and objStoredItemBtn, then CheckEquip.
 /// </summary>
-public class ItemEquipPanalManager : DefaultPanal
+public class ItemEquipPanalManager : ItemMaterialPanalManager
 {
-    public static ItemEquipPanalManager instance;
+    public static new ItemEquipPanalManager instance;
 
     [HideInInspector]
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-    public Item item;
     public EquipmentData equipmentData;
     public GameObject objStoredItemBtn;
 
@@ -20,24 +19,22 @@ public class ItemEquipPanalManager : DefaultPanal
     public GameObject objUpgradeBtn;
     public GameObject objRepairBtn;
 
-    public UILabel lbDelete;
-    public UILabel lbCancel;
     public UILabel lbUpgrade;
     public UILabel lbRepair;
 
     bool isEquip;
 
+    /// <summary>
+    /// DefaultPanal's Awake is empty; the material box's would set its own instance.
+    /// </summary>
     public override void Awake()
     {
         instance = this;
-
-        base.Awake();
     }
 
     public void SetText(string delete, string cancel, string upgrade, string repair)
     {
-        lbDelete.text = delete;
-        lbCancel.text = cancel;
+        SetText(delete, cancel);
         lbUpgrade.text = upgrade;
         lbRepair.text = repair;
     }
@@ -51,23 +48,6 @@ public class ItemEquipPanalManager : DefaultPanal
 
         objUpgradeBtn.SetActive(GetUpgradeData() != null);
         objRepairBtn.SetActive(GetBlueprint(item.name) != null);
-    }
-
-    /// <summary>
-    /// Clamped like the other item boxes, then dropped 200 local units below the button.
-    /// </summary>
-    public void SetPosition(Vector3 pos)
-    {
-        pos.x = Mathf.Clamp(pos.x, -0.2152778f, 0.2152778f);
-        if (pos.y < -0.7986112f)
-            pos.y = -0.7986112f;
-
-        Transform tf = objTargetPanal != null ? objTargetPanal.transform : transform;
-        tf.position = pos;
-
-        pos = tf.localPosition;
-        pos.y -= 200f;
-        tf.localPosition = pos;
     }
 
     /// <summary>
@@ -115,28 +95,6 @@ public class ItemEquipPanalManager : DefaultPanal
         isEquip = !isEquip;
 
         ItemPanalManager.instance.OutCurrentStoredItem();
-        ItemPanalManager.instance.lbTextName.gameObject.SetActive(true);
-    }
-
-    public void Delete()
-    {
-        if (item == null)
-            return;
-
-        Out();
-        ItemConfirmPanalManager.instance.Confirm(item);
-        ItemPanalManager.instance.OutCurrentStoredItem();
-        ItemPanalManager.instance.UpdateBackpackCount();
-        ItemPanalManager.instance.lbTextName.gameObject.SetActive(true);
-    }
-
-    public void Cancel()
-    {
-        Out();
-
-        ItemPanalManager.instance.OutCurrentStoredItem();
-        item = null;
-        MonoSingleton<AudioManager>.instance.OneShot(SOUND_ONESHOT.CANCEL);
         ItemPanalManager.instance.lbTextName.gameObject.SetActive(true);
     }
 

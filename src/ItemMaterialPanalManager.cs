@@ -2,6 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Action box for materials and other plain backpack items: delete (after a confirm) or cancel.
+/// The food and equipment boxes add their own buttons to it.
 /// </summary>
 public class ItemMaterialPanalManager : DefaultPanal
 {

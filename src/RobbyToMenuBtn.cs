@@ -1,23 +1,12 @@
-using UnityEngine;
-
 /// <summary>
-/// Camp button back to the main menu (GameManager.RobbyToMenu saves the run). Shown only in the
-/// camp outside a raid.
+/// Camp button back to the main menu (GameManager.RobbyToMenu saves the run); shown, hidden and
+/// locked as the sleep button.
 /// </summary>
-public class RobbyToMenuBtn : DefaultBtn
+public class RobbyToMenuBtn : SleepBtn
 {
-	public static RobbyToMenuBtn instance;
+	public static new RobbyToMenuBtn instance;
 
-	public GameObject objRoot;
 	public UILabel lbText;
-
-	public bool isAble = true;
-
-	/// <summary>
-	/// False from Deactivate to Activate: the hidden button takes no clicks even when
-	/// RobbyBtnOverlapController sets isAble.
-	/// </summary>
-	private bool isActive = true;
 
 	void Awake()
 	{
@@ -29,49 +18,8 @@ public class RobbyToMenuBtn : DefaultBtn
 		lbText.text = LocalData.languagePack.commonDic["go_to_menu"];
 	}
 
-	void OnPress(bool isPress)
+	protected override void Go()
 	{
-		base.OnPress(isPress);
-		if (isPress)
-		{
-			MonoSingleton<AudioManager>.instance.OneShot(SOUND_ONESHOT.CLICK);
-		}
-	}
-
-	void OnClick()
-	{
-		if (!isAble || !isActive)
-			return;
-
-		// The camp sits behind the menu and other screens; the button only works in the camp.
-		if (ShareInternalDataManager.instance.gameState != GAME_STATE.ROBBY)
-			return;
-
 		GameManager.instance.RobbyToMenu();
-	}
-
-	/// <summary>
-	/// Clears a hide left by an earlier Deactivate, so a fade-out still finishing cannot switch
-	/// objRoot off after this fade-in.
-	/// </summary>
-	public void Activate()
-	{
-		isActive = true;
-		objRoot.SetActive(true);
-		TweenAlpha ta = TweenAlpha.Begin(gameObject, 0.25f, 1f);
-		ta.onFinished.Clear();
-	}
-
-	public void Deactivate()
-	{
-		isActive = false;
-		TweenAlpha ta = TweenAlpha.Begin(gameObject, 0.25f, 0f);
-		ta.onFinished.Clear();
-		ta.AddOnFinished(new EventDelegate(this, "TweenAlphaEnd"));
-	}
-
-	void TweenAlphaEnd()
-	{
-		objRoot.SetActive(false);
 	}
 }

@@ -41,6 +41,14 @@ public class SleepBtn : DefaultBtn
 		if (ShareInternalDataManager.instance.gameState != GAME_STATE.ROBBY)
 			return;
 
+		Go();
+	}
+
+	/// <summary>
+	/// What a click does in the camp; RobbyToMenuBtn goes to the menu instead.
+	/// </summary>
+	protected virtual void Go()
+	{
 		GameManager.instance.Sleep();
 	}
 

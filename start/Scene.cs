@@ -138,7 +138,7 @@ public static class Scene {
 	/// <summary>Panels whose Awake reads active widgets: their objTargetPanal starts active at alpha 0.</summary>
 	static readonly string[] startActive = { "EquipmentUpgradePanalManager" };
 
-	/// <summary>Panel methods that buttons wired in the scene call: each gets a button named Class.Method.</summary>
+	/// <summary>Panel methods that buttons wired in the scene call: each object of exactly that class gets a button named Class.Method.</summary>
 	static readonly string[] wiredButtons = {
 		"YesOrNoConfirmPanalManager: Ok Cancel",
 		"DefaultComfirmPanalManager: Ok",
@@ -192,7 +192,7 @@ public static class Scene {
 				Fill(new GameObject(t.Name).AddComponent(t), 0);
 		foreach (string line in wiredButtons) {
 			string[] parts = line.Split(':');
-			foreach (MonoBehaviour owner in AllOf(game.GetType(parts[0])).ToList())
+			foreach (MonoBehaviour owner in AllOf(game.GetType(parts[0])).Where(m => m.GetType().Name == parts[0]).ToList())
 				foreach (string method in parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries))
 					Wire(owner, method);
 		}
