@@ -18,11 +18,6 @@ public class EquipmentStateUI : MonoSingleton<EquipmentStateUI>
 	public UISprite spTorch;
 	public UILabel lbTorch;
 
-	public override void Init()
-	{
-		base.Init();
-	}
-
 	public void CheckAll()
 	{
 		CheckHelmet();

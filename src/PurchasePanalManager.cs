@@ -69,10 +69,8 @@ public class PurchasePanalManager : DefaultPanal
 
     void UpdateDonated()
     {
-        bool donated = LocalData.donated || PlayerPrefs.GetInt("donate") == 1;
-
-        lbDonate.gameObject.SetActive(!donated);
-        lbBuy.gameObject.SetActive(!donated);
-        lbThanks.gameObject.SetActive(donated);
+        lbDonate.gameObject.SetActive(!LocalData.donated);
+        lbBuy.gameObject.SetActive(!LocalData.donated);
+        lbThanks.gameObject.SetActive(LocalData.donated);
     }
 }

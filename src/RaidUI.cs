@@ -10,11 +10,6 @@ public class RaidUI : MonoSingleton<RaidUI>
 	public UISprite spGauge;
 	public UILabel lbCount;
 
-	public override void Init()
-	{
-		base.Init();
-	}
-
 	public void SetActive(bool able)
 	{
 		objRoot.SetActive(able);

@@ -8,11 +8,6 @@ public class ServicesManager : MonoSingleton<ServicesManager>
 {
 	private const int adRewardGem = 10;
 
-	public override void Init()
-	{
-		base.Init();
-	}
-
 	public void ShowRewardedAd()
 	{
 		Ads.RewardedAds.Show(OnRewardedAdFinished);

@@ -11,11 +11,6 @@ public class VisiterUI : MonoSingleton<VisiterUI>
 
 	private bool isConfirmed = false;
 
-	public override void Init()
-	{
-		base.Init();
-	}
-
 	/// <summary>
 	/// Marks the visitor as already known (a visit restored at launch), so the next SetNPC shows
 	/// the icon at rest instead of popping it in.

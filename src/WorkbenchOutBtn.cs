@@ -13,11 +13,6 @@ public class WorkbenchOutBtn : MonoSingleton<WorkbenchOutBtn>
 	[HideInInspector]
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-	public override void Init()
-	{
-		base.Init();
-	}
-
 	/// <summary>
 	/// Closes the panel silently from code (the tutorial being skipped), and drops any waiting
 	/// tutorial callback so it cannot fire on a later close.
