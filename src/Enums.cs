@@ -174,13 +174,13 @@ public enum DAY_COLOR_STATE
     NIGHT_TO_RAIN_OR_SNOW,
 }
 
-/// <summary>Day or night; saved as "Season_Day", where a fresh 0 is DAY_TIME.</summary>
+/// <summary>Day or night; saved as "Season_Day", where a fresh 0 is DAY_TIME. DAY and NORMAL, which the light, background and Next arrow test, are daytime too.</summary>
 public enum DAY_STATE
 {
     DAY_TIME,
     NIGHT_TIME,
-    DAY,
-    NORMAL,
+    DAY = DAY_TIME,
+    NORMAL = DAY_TIME,
 }
 
 /// <summary>Slot of a stored equipment piece; negative, and the sign flips to positive when equipped.</summary>
