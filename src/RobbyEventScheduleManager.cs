@@ -188,7 +188,7 @@ public class RobbyEventScheduleManager : MonoSingleton<RobbyEventScheduleManager
                 if (ShareInternalDataManager.instance.gameState == GAME_STATE.ROBBY) // Robby Scene
                 {
                     DeactiveNPC_AndIcon();
-                    // currentNPC is cleared only in the main menu. In game it keeps the last
+                    // currentNPC is cleared only in the camp. Elsewhere it keeps the last
                     // visitor after the UI is hidden.
                     currentNPC = NPC_INDEX.NONE;
                 }
