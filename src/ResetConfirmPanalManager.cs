@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -56,6 +57,17 @@ public class ResetConfirmPanalManager : DefaultPanal
 
         ItemDummyCharacter.instance.SetCharacterRoot(true);
         GameManager.instance.MenuBtnOverlapController(true);
+        StartCoroutine(CorNewGame());
+    }
+
+    /// <summary>
+    /// The old run's item buttons go at the end of this frame, so the new game and its start pack
+    /// begin on the next one.
+    /// </summary>
+    IEnumerator CorNewGame()
+    {
+        yield return null;
+
         NewGameBtn.instance.OnClick();
     }
 

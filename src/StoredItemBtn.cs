@@ -201,8 +201,15 @@ public class StoredItemBtn : MonoBehaviour
         spImg.color = equipmentData.condition > 0 ? Color.white : Color.gray;
     }
 
+    /// <summary>
+    /// A worn active-slot piece (the torch) is handed to GameManager to be turned off by itself, as
+    /// InitMakeBtns does at launch.
+    /// </summary>
     public void SetEquip(bool equip)
     {
         objEquip.SetActive(equip);
+
+        if (equip && equipmentData != null && equipmentData.slot == 5)
+            GameManager.instance.autoTurnOffTorchItemBtn = this;
     }
 }

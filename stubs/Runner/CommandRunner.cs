@@ -55,6 +55,7 @@ public static class CommandRunner
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		EngineLoop.DestroyDue();
 		EngineLoop.RunSeconds(SettleSeconds);
 	}
 

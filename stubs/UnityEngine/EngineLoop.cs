@@ -77,11 +77,17 @@ namespace UnityEngine
             foreach (var b in behaviours.ToArray()) if (b.started && !b.destroyed && b.isActiveAndEnabled) Send(b, "LateUpdate");
             phase++;
             RunCoroutines(true);
+            DestroyDue();
+            keysDown.Clear();
+        }
+
+        /// <summary>The end of a frame: the objects whose Destroy is due go (after a typed click too, which NGUI handles in a frame's Update).</summary>
+        public static void DestroyDue()
+        {
             var due = toDestroy.FindAll(d => d.at <= Time.timeD);
             toDestroy.RemoveAll(d => d.at <= Time.timeD);
             foreach (var d in due) DestroyNow(d.o);
             Compact();
-            keysDown.Clear();
         }
 
         static void RunCoroutines(bool endOfFrame)

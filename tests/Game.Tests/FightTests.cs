@@ -212,8 +212,10 @@ public class FightTests {
 	public void LitTorchInDaylightOrByTheCampfireAsksToBeTurnedOff() {
 		const string Torch = "<equipments><equipment name='torch' native_id='1' condition='15' slot='5'/></equipments>";
 		GameRun game = Saved();
-		File.WriteAllText(Path.Combine(game.dir, "equipment.xml"), Torch);
-		string screen = game.Play(Continue, "click SleepBtn", "wait 4", "show", "click YesOrNoConfirmPanalManager.Ok", "wait 1");
+		// A torch lit by hand in this session.
+		File.WriteAllText(Path.Combine(game.dir, "equipment.xml"), Torch.Replace("'5'", "'-5'"));
+		string screen = game.Play(Continue, "click BackpackBtn", "click StoredItem_torch_0", "click ItemEquipPanalManager.Equip", "click BackpackOutBtn",
+			"click SleepBtn", "wait 4", "show", "click YesOrNoConfirmPanalManager.Ok", "wait 1");
 		Assert.Contains("lbText = It is daytime. Put out your torch to save it?", screen);
 		Assert.Contains("slot=\"-5\"", game.SaveFile("equipment.xml"));
 

@@ -58,10 +58,12 @@ public class MenuTests {
 		Assert.Contains("ContinueBtn/lbText = Continue", screen.Substring(screen.LastIndexOf("> show")));
 		Assert.Equal(9, game.Pref("berry"));
 
-		screen = game.Play("wait 3", "click NewGameBtn", "click ResetConfirmPanalManager.Ok", "wait 2", "show");
+		screen = game.Play("wait 3", "click NewGameBtn", "click ResetConfirmPanalManager.Ok", "wait 2", "click BackpackBtn", "show", "click StoredItem_berry_3", "click ItemEatPanalManager.Use");
 		Assert.Contains("SeasonUI/lbDayCount = Days Survived 1", screen);
 		Assert.DoesNotContain("ConversationPanalManager", screen);
-		Assert.Equal(3, game.Pref("berry"));
+		Assert.Contains("StoredItem_berry_3/lbCount = 3", screen);
+		Assert.Contains("StoredItem_log_0/lbCount = 2", screen);
+		Assert.Equal(2, game.Pref("berry"));
 	}
 
 	[Fact]
@@ -82,19 +84,19 @@ public class MenuTests {
 	[Fact]
 	public void TheCampGoesBackToTheMenuWithTheRunSaved() {
 		GameRun game = new GameRun();
-		string screen = game.Play("wait 3", "click NewGameBtn", "wait 1", "click RobbyToMenuBtn", "show");
+		string screen = game.Play("wait 3", "click NewGameBtn", "wait 1", "click SleepBtn", "wait 5", "click RobbyToMenuBtn", "show");
 		Assert.Contains("MenuPanalManager/objTargetPanal", screen);
 		Assert.Contains("ContinueBtn/lbText = Continue", screen);
-		Assert.Equal(0, game.Pref("NewGame"));
+		Assert.Equal(98, game.Pref("Character_Hunger"));
 	}
 
 	[Fact]
 	public void EscapeAsksAndOkSavesAndEndsTheRun() {
 		GameRun game = new GameRun();
-		string screen = game.Play("wait 3", "click NewGameBtn", "wait 1", "key Escape", "show", "click ExitConfirmPanalManager.Ok", "show");
+		string screen = game.Play("wait 3", "click NewGameBtn", "wait 1", "click SleepBtn", "wait 5", "key Escape", "show", "click ExitConfirmPanalManager.Ok", "show");
 		Assert.Contains("ExitConfirmPanalManager/objTargetPanal/lbText = Your progress will be saved. Quit the game?", screen);
 		Assert.EndsWith("> click ExitConfirmPanalManager.Ok", screen.TrimEnd());
 		Assert.Equal("", game.SaveFile("stderr.txt"));
-		Assert.Equal(0, game.Pref("NewGame"));
+		Assert.Equal(98, game.Pref("Character_Hunger"));
 	}
 }
