@@ -1447,23 +1447,23 @@ public class LocalData : MonoBehaviour {
     // 일부러 정보를 되돌림 (맵 이벤트 아이템은 가져오지 못함.
     public void RevertNextMapPiecesEventCount(MAP_STATE mapState) {
         switch (mapState) {
-            case MAP_STATE.WASTE_LAND:
+            case MAP_STATE.FOREST:
                 nextMapPiecesEventCount[0] = MapEventShortRandomValue();
                 PlayerPrefs.SetInt("next_map_pieces_event_count_by_wasteland", nextMapPiecesEventCount[0]);
                 break;
-            case MAP_STATE.SWAMP:
+            case MAP_STATE.WASTE_LAND:
                 nextMapPiecesEventCount[1] = MapEventShortRandomValue();
                 PlayerPrefs.SetInt("next_map_pieces_event_count_by_swamp", nextMapPiecesEventCount[1]);
                 break;
-            case MAP_STATE.CAVE:
+            case MAP_STATE.SWAMP:
                 nextMapPiecesEventCount[2] = MapEventShortRandomValue();
                 PlayerPrefs.SetInt("next_map_pieces_event_count_by_cave", nextMapPiecesEventCount[2]);
                 break;
-            case MAP_STATE.RUINS:
+            case MAP_STATE.CAVE:
                 nextMapPiecesEventCount[3] = MapEventShortRandomValue();
                 PlayerPrefs.SetInt("next_map_pieces_event_count_by_ruins", nextMapPiecesEventCount[3]);
                 break;
-            case MAP_STATE.ROLAND:
+            case MAP_STATE.RUINS:
                 nextMapPiecesEventCount[4] = MapEventShortRandomValue();
                 PlayerPrefs.SetInt("next_map_pieces_event_count_by_roland", nextMapPiecesEventCount[4]);
                 break;

@@ -21,7 +21,6 @@ public static class Scene {
 
 	/// <summary>Array lengths the code's indexing implies: "Class: field length, ...".</summary>
 	static readonly Dictionary<string, string> arrays = Table(
-		"AttributesPanalManager: objUpAndDownBtnArr 8",
 		"AudioManager: oneShotClipArr 49, loopClipArr 25",
 		"BG_ItemManager: bgItemArr 1",
 		"BackgroundMapController: texArr 16",
@@ -127,7 +126,7 @@ public static class Scene {
 		"MonsterManager.objCurrentMonster", "BattleManager.monster" };
 
 	/// <summary>Fields whose objects start hidden until the code shows them.</summary>
-	static readonly string[] startHidden = { "CombinedItemBtn.objLock", "InGameEventScheduleManager.objEventBtn" };
+	static readonly string[] startHidden = { "CombinedItemBtn.objLock", "InGameEventScheduleManager.objEventBtn", "BlockingClickPanal.objTargetPanal" };
 
 	/// <summary>Classes the code adds to its own objects while it runs: the scene holds none.</summary>
 	static readonly string[] addedByCode = { "ActionEventCallbackBtn" };
@@ -135,8 +134,23 @@ public static class Scene {
 	/// <summary>Classes that walk every child of their own object: their fields' objects sit beside them.</summary>
 	static readonly string[] fieldsBeside = { "MeshManager", "TakeItemManager" };
 
-	/// <summary>Panels whose Awake reads active widgets: their objTargetPanal starts active at alpha 0.</summary>
-	static readonly string[] startActive = { "EquipmentUpgradePanalManager" };
+	/// <summary>Panels whose Awake reads active widgets, or whose buttons the code calls before the panel first opens: their
+	/// objTargetPanal starts active at alpha 0.</summary>
+	static readonly string[] startActive = { "EquipmentUpgradePanalManager", "MapPanalManager" };
+
+	/// <summary>Objects that sit under another, so that they show and take clicks only with it: "Parent: children". The parent is a
+	/// panel class (its objTargetPanal) or Class.field; a child the scene object of a class, or Class.field.</summary>
+	static readonly string[] under = {
+		"AttributesPanalManager: AttributePanalOkBtn AttributePanalResetBtn AttributesOutBtn", "BackpackPanalManager: BackpackOutBtn",
+		"CharacterInfoPanalManager: CharacterOutBtn", "CookingPanalManager: CookpotOutBtn", "EquipmentRepairPanalManager: RepairBtn RepairOutBtn",
+		"EventLogPanalManager: EventLogOutBtn", "EventLogPopupPanalManager: EventLogPopupOutBtn", "GameOverPanalManager: GameOverToMenuBtn",
+		"JOMT_PanalManager: JOMT_OutBtn", "LanguagePanalManager: LanguageOutBtn", "PurchasePanalManager: PurchaseOutBtn", "SettingPanalManager: SettingOutBtn",
+		"ToolMenuPanalManager: ToolMenuOutBtn", "ToolMenuPopPanalManager: ToolMeunPopOutBtn", "WorkBenchPanalManager: WorkbenchOutBtn",
+		"MapPanalManager: GoToForestBtn GoToWastelandBtn GoToSwampBtn GoToCaveBtn GoToRuinsBtn GoToRolandBtn MapOutBtn",
+		// The camp buttons that leave with OpenMapBtn (RobbyToInGame), and the shop and journal buttons inside their faders.
+		"GameManager.objRobbyBtnRoot: OpenMapBtn SleepBtn RobbyToMenuBtn JOMT_BTN_Controller EventLog_BTN_Controller FarmBtn",
+		"JOMT_BTN_Controller.objRoot: JOMT_Btn", "EventLog_BTN_Controller.objRoot: EventLogBtn", "RaidUI.objRoot: RaidUI.spGauge RaidUI.lbCount",
+	};
 
 	/// <summary>Panel methods that buttons wired in the scene call: each object of exactly that class gets a button named Class.Method.</summary>
 	static readonly string[] wiredButtons = {
@@ -197,6 +211,17 @@ public static class Scene {
 					Wire(owner, method);
 		}
 		Wire((MonoBehaviour)singletons[typeof(SettingPanalManager)], "In", "SettingBtn", null);
+		foreach (string line in under) {
+			string[] parts = line.Split(':');
+			Transform parent = parts[0].Contains('.') ? SceneObject(parts[0]).transform : Container(SceneComponent(parts[0]));
+			foreach (string child in parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries))
+				SceneObject(child).transform.SetParent(parent, false);
+		}
+		// Each attribute row's plus button, which the panel hides at 0 points.
+		AttributesPanalManager attributes = (AttributesPanalManager)singletons[typeof(AttributesPanalManager)];
+		attributes.objUpAndDownBtnArr = Enumerable.Range(0, attributes.tfAttrubuteRoot.childCount)
+			.Select(i => attributes.tfAttrubuteRoot.GetChild(i).Find("AttributeInfoItem.ClickPlus").gameObject).ToArray();
+		CommandRunner.clickBlocker = ((BlockingClickPanal)singletons[typeof(BlockingClickPanal)]).objTargetPanal;
 		// The tool buttons stand over the farm (shown there), outside the tool menu; the menu's colliders are its buttons', the popup's Ok its wired Ok.
 		ToolMenuPanalManager tools = (ToolMenuPanalManager)singletons[typeof(ToolMenuPanalManager)];
 		foreach (GameObject btn in tools.objToolBtnArr) {
@@ -219,9 +244,13 @@ public static class Scene {
 		yesOrNo.objToggle.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => yesOrNo.Toggle(check = !check)));
 		yesOrNo.lbSubText.transform.SetParent(yesOrNo.objToggle.transform, false);
 		yesOrNo.objToggle.SetActive(false);
-		// The barter panel's close button: the panel out, the camp buttons back on.
+		// The barter panel's close button: the panel out with the backpack and its item boxes, the camp buttons back on.
 		TradePanalManager trade = (TradePanalManager)singletons[typeof(TradePanalManager)];
-		Wire(trade, "Out", "TradePanalManager.Out", trade.objTargetPanal.transform).onClick.Add(new EventDelegate(() => GameManager.instance.RobbyBtnOverlapController(true)));
+		UIButton tradeOut = Wire(trade, "Out", "TradePanalManager.Out", trade.objTargetPanal.transform);
+		tradeOut.onClick.Add(new EventDelegate(() => GameManager.instance.RobbyBtnOverlapController(true)));
+		foreach (Type panal in new[] { typeof(ItemPanalManager), typeof(ItemEatPanalManager), typeof(ItemEquipPanalManager), typeof(ItemMaterialPanalManager),
+				typeof(ItemConfirmPanalManager), typeof(LivingThingsPanalManager), typeof(TradeItemConfirmPanalManager) })
+			tradeOut.onClick.Add(new EventDelegate((MonoBehaviour)singletons[panal], "Out"));
 		// The shop's "turn n" label sits on the shop button, on screen while the shop is closed.
 		((JOMT_PanalManager)singletons[typeof(JOMT_PanalManager)]).objJOMT_TurnLabel.transform.SetParent(singletons[typeof(JOMT_Btn)].transform, false);
 	}
@@ -251,6 +280,21 @@ public static class Scene {
 			}
 		}
 		return table;
+	}
+
+	/// <summary>The scene object of a class (a singleton or a button of its own).</summary>
+	static Component SceneComponent(string name) {
+		return AllOf(game.GetType(name)).First();
+	}
+
+	/// <summary>The object of "Class" or of the field "Class.field".</summary>
+	static GameObject SceneObject(string name) {
+		string[] parts = name.Split('.');
+		Component c = SceneComponent(parts[0]);
+		if (parts.Length == 1)
+			return c.gameObject;
+		object value = c.GetType().GetField(parts[1]).GetValue(c);
+		return value as GameObject ?? ((Component)value).gameObject;
 	}
 
 	static bool IsSingleton(Type t) {

@@ -41,15 +41,18 @@ public static class CommandRunner
 		output.Flush();
 	}
 
+	/// <summary>The click-blocking panel that the scene names: while it is up, clicks reach nothing under it.</summary>
+	public static GameObject clickBlocker;
+
 	/// <summary>NGUI's click on the first clickable match: OnPress(true), OnPress(false), then OnClick
 	/// (which also runs a UIButton's onClick).</summary>
 	static void Click(string name, TextWriter output)
 	{
 		List<GameObject> found = FindActive(name);
-		GameObject go = found.Find(Clickable);
+		GameObject go = found.Find(f => Refusal(f) == null);
 		if (go == null)
 		{
-			output.WriteLine(found.Count == 0 ? "nothing to click: " + name : "not clickable (collider off): " + name);
+			output.WriteLine(found.Count == 0 ? "nothing to click: " + name : "not clickable (" + Refusal(found[0]) + "): " + name);
 			return;
 		}
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
@@ -59,11 +62,19 @@ public static class CommandRunner
 		EngineLoop.RunSeconds(SettleSeconds);
 	}
 
-	/// <summary>As in NGUI, an object whose collider is switched off takes no click.</summary>
-	static bool Clickable(GameObject go)
+	/// <summary>Why NGUI's UICamera would not hit the object, or null: the click-blocking panel is up, its collider is off, or
+	/// the nearest widget or panel at or above it is transparent (alpha 0 with its panels').</summary>
+	static string Refusal(GameObject go)
 	{
+		if (clickBlocker != null && clickBlocker.activeInHierarchy) return "behind the click-blocking panel";
 		Collider col = go.GetComponent<Collider>();
-		return col == null || col.enabled;
+		if (col != null && !col.enabled) return "collider off";
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			UIRect rect = t.GetComponent<UIRect>();
+			if (rect != null) return rect.finalAlpha < 0.001f ? "not visible" : null;
+		}
+		return null;
 	}
 
 	static void Key(string name, TextWriter output)

@@ -113,7 +113,9 @@ public class BackpackTests {
 	[Fact]
 	public void RepairRestoresConditionAndSpendsItsCostOrShowsTheShortage() {
 		GameRun game = Saved(Helmets);
-		string screen = Continue(game, "click StoredItem_tier0_helmet_0", "click ItemEquipPanalManager.Repair", "show", "click RepairBtn", "wait 0.5", "show");
+		string screen = Continue(game, "click RepairBtn", "click StoredItem_tier0_helmet_0", "click ItemEquipPanalManager.Repair", "show", "click RepairBtn", "wait 0.5", "show");
+		// The button is on the repair panel: before it opens there is none to click.
+		Assert.Contains("nothing to click: RepairBtn", screen.Split("> show")[0]);
 		Assert.Contains("EquipmentRepairPanalManager/objTargetPanal/lbBeforeCondition = 25%", screen);
 		Assert.Contains("Message/objLabel = Wooden Helmet repaired!", screen);
 		Assert.Contains("native_id=\"11\" condition=\"20\"", game.SaveFile("equipment.xml"));

@@ -60,7 +60,8 @@ public class CampInfoTests {
 		Assert.Contains("lbCharacterExp = 30/212", screen);
 		Assert.Contains("tfAttrubuteRoot_3/lbAttributeValue = 8.0 - 11.0", screen);
 		Assert.Contains("lbCharacterAttributePoint = 0", screen);
-		// DMG stops at 20, minus at 0 does nothing, and no point is left for EVADE.
+		// DMG stops at 20, minus at 0 does nothing, and with no point left the plus buttons are gone (EVADE's too).
+		Assert.Contains("nothing to click: " + Row.Substring(6) + "7/AttributeInfoItem.ClickPlus", screen);
 		Assert.Contains("name=\"alice\" HP=\"1\" HUNGER=\"0\" MENTAL=\"0\" DMG=\"20\" DF=\"0\" CRIT=\"0\" LUCK=\"0\" EVADE=\"0\" TOTAL_POINT=\"21\" UNUSED_POINT=\"0\" USED_POINT=\"21\"",
 			game.SaveFile("attribute.xml"));
 
@@ -68,6 +69,8 @@ public class CampInfoTests {
 			Row + "0/AttributeInfoItem.ClickPlus", "click AttributesOutBtn", "wait 1");
 		Assert.Contains("tfAttrubuteRoot_3/lbPointValue = 20", screen);
 		Assert.Contains("lbCharacterAttributePoint = 21", Shows(screen)[1]);
+		// Reset brings the plus buttons back.
+		Assert.DoesNotContain("nothing to click", screen);
 		Assert.Contains("name=\"alice\" HP=\"0\" HUNGER=\"0\" MENTAL=\"0\" DMG=\"0\" DF=\"0\" CRIT=\"0\" LUCK=\"0\" EVADE=\"0\" TOTAL_POINT=\"21\" UNUSED_POINT=\"21\"",
 			game.SaveFile("attribute.xml"));
 	}
@@ -87,7 +90,7 @@ public class CampInfoTests {
 	public void JournalFindUnlocksItsEntryAndLockedEntriesIgnoreTaps() {
 		string screen = NewRun(("LOG_EVENT_FOREST_RANDOM2_NEXT_COUNT", 1), ("next_map_pieces_event_count_by_forest", 9)).Play(
 			Start, NewGame, "wait 3", "click OpenMapBtn", "wait 1", "click GoToForestBtn", "click GoToForestBtn", "wait 8",
-			"click objEventBtn", "wait 1", "show", "click EventLogPopupOutBtn", "wait 1", "click EventLogBtn", "wait 1",
+			"click objEventBtn", "wait 1", "show", "click EventLogPopupOutBtn", "wait 1", "click HomeBtn", "wait 3", "click EventLogBtn", "wait 1",
 			"click EventLogItem_FOREST_RANDOM2_0", "show", "click EventLogItem_FOREST_RANDOM2_1", "click EventLogOutBtn", "wait 1", "show");
 		Assert.Contains("EventLogPopupPanalManager/objTargetPanal/lbTitle = A Hunter's Diary # 1/8", screen);
 		string journal = Shows(screen)[1];
@@ -118,7 +121,7 @@ public class CampInfoTests {
 		GameRun game = NewRun(("current_npc", 3), ("turn_by_the_visited_npc", 1));
 		string screen = game.Play(Start, NewGame, "wait 3", "click NPC_TradeBtn", "wait 1",
 			"click TradeItem_0", "click TradeItemConfirmPanalManager.Trade", "wait 0.3", "show",
-			"click TradeItem_4", "click TradeItemConfirmPanalManager.Trade", "wait 0.3", "show", "click TradePanalManager.Out", "wait 1",
+			"click TradeItem_4", "click TradeItemConfirmPanalManager.Trade", "wait 0.3", "show", "click TradePanalManager.Out", "wait 1", "show",
 			"click SleepBtn", "wait 6", "click NPC_TradeBtn", "wait 1", "show");
 		// Antidote costs poison, which a new hero lacks; boards cost one of the two start logs.
 		Assert.Contains("Message/objLabel = Not enough materials.", Shows(screen)[0]);
@@ -126,7 +129,9 @@ public class CampInfoTests {
 		Assert.Contains("StoredItem_boards_5/lbCount = 1", screen);
 		Assert.Equal(1, game.Pref("log"));
 		Assert.Equal(1, game.Pref("boards"));
-		string end = Shows(screen)[2];
+		// The close takes the backpack out with the barter list.
+		Assert.DoesNotContain("ItemPanalManager/objTargetPanal", Shows(screen)[2]);
+		string end = Shows(screen)[3];
 		Assert.DoesNotContain("TradePanalManager", end);
 		Assert.DoesNotContain("VisiterUI/lbName", end);
 		Assert.Equal(0, game.Pref("current_npc"));

@@ -107,6 +107,11 @@ public class ExploreTests {
 		Assert.Contains("The Wasteland map is complete.", screen[2]);
 		Assert.Equal(4, game.Pref("map_pieces_count_by_wasteland"));
 		Assert.Equal(1, game.Pref("map_explore_count_by_wasteland"));
+
+		// A sign left unopened rolls its own countdown back to 2 or 3, less the next round's count.
+		game = Saved("next_map_pieces_event_count_by_wasteland", 1);
+		Enter(game, "Forest", "click NextBtn", "wait 3");
+		Assert.InRange(game.Pref("next_map_pieces_event_count_by_wasteland"), 1, 2);
 	}
 
 	[Fact]

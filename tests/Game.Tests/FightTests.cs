@@ -128,7 +128,7 @@ public class FightTests {
 		Assert.Contains("HpBarUI/lbValue = 55/100", shows[0]);
 		Assert.Contains("DayUI/lbDayTime = 7/12", shows[0]);
 		Assert.Contains("lbText = Night is falling. Light the campfire.", shows[0]);
-		Assert.Contains("RaidUI/lbCount = 6", shows[0]);
+		Assert.Contains("RaidUI/objRoot/lbCount = 6", shows[0]);
 		Assert.Contains("lbText = It is dark at camp. Light the campfire.", shows[1]);
 		Assert.Equal(8, game.Pref("Season_DayTime"));
 	}
@@ -138,6 +138,7 @@ public class FightTests {
 		GameRun game = Saved("raid_count", 1);
 		string screen = game.Play(Continue, "click SleepBtn", "wait 5", "show", "click HomeBtnByInBattle", "click EscapeBtn");
 		Assert.Contains("lbTargetName = Wolf", screen);
+		Assert.DoesNotContain("RaidUI/objRoot/lbCount", screen.Split("> show")[1]);
 		Assert.Contains("nothing to click: HomeBtnByInBattle", screen);
 		Assert.Contains("nothing to click: EscapeBtn", screen);
 		Assert.Equal(1, game.Pref("isRaiding"));
@@ -150,7 +151,7 @@ public class FightTests {
 
 		// The quit run restarts one turn before the raid, which now falls on entering the forest.
 		string[] shows = Shows(game.Play(Continue, "show", Forest, "wait 2", "show", Repeat("click targetBtnArr1\nwait 3", 12), "click HomeBtn", "wait 3", "show"));
-		Assert.Contains("RaidUI/lbCount = 1", shows[0]);
+		Assert.Contains("RaidUI/objRoot/lbCount = 1", shows[0]);
 		Assert.Contains("lbTargetName = Wolf", shows[1]);
 		Assert.DoesNotContain("FightPanalManager", shows[2]);
 		Assert.DoesNotContain("GuidePanalManager", shows[2]);
@@ -192,7 +193,10 @@ public class FightTests {
 	public void GameOverRewardsTheSurvivedDaysAndWipesTheRun() {
 		// Starving at 5 HP: the sleep's +5 cannot cover the 15 that hunger at 0 costs.
 		GameRun game = Saved("Character_Hp", 5f, "Character_Hunger", 0, "current_survival_day", 10, "exp_point", 7, "diamond", 100);
-		string[] shows = Shows(game.Play(Continue, "click SleepBtn", "wait 8", "show", "click GameOverToMenuBtn", "wait 3", "show"));
+		string screen = game.Play(Continue, "click GameOverToMenuBtn", "click SleepBtn", "wait 8", "show", "click GameOverToMenuBtn", "wait 3", "show");
+		string[] shows = Shows(screen);
+		// The button is on the game-over panel: before the death there is none to click.
+		Assert.Contains("nothing to click: GameOverToMenuBtn", screen.Split("> show")[0]);
 		Assert.Contains("GameOverPanalManager/objTargetPanal/lbCount = 10", shows[0]);
 		Assert.Contains("GameOverPanalManager/objTargetPanal/lbGemCount = 14", shows[0]);
 		Assert.Contains("MenuPanalManager/objTargetPanal", shows[1]);
