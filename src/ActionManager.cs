@@ -246,10 +246,6 @@ public class ActionManager : MonoSingleton<ActionManager>
         }
         if (conversationScheduleData.actionEventCallback != ACTION_EVENT_CALLBACK_STATE.NONE)
         {
-            // Clears the entry's event list only after its events have run. This changes the
-            // loaded conversation data, so replaying this entry later registers the callback but
-            // runs no events.
-            conversationScheduleData.actionEventList.Clear();
             AddEventCallBack(conversationScheduleData.actionEventCallback);
         }
     }

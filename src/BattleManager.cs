@@ -576,7 +576,7 @@ public class BattleManager : MonoBehaviour {
                 // the last monster.
                 for (int cnt = 0; cnt < monsterList.Count; cnt++) {
                     CamTween.instance.NotLookAtTarget();
-                    Character.instance.LookAt(tfLookMonsterArr[raidDeadCnt]);
+                    Character.instance.LookAt(tfLookMonsterArr[raidDeadCnt + raidIndex]);
 
                     rand = UnityEngine.Random.Range(0, 100);
                     int evade = CalculateEvade();

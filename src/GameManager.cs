@@ -2302,6 +2302,7 @@ public class GameManager : MonoBehaviour
                         else
                         {
                             Message.instance.ActiveMessage(MESSAGE_STATE.bag_is_full, 1, 0.2f);
+                            addCnt = 0;
                             break;
                         }
                     }
@@ -3473,6 +3474,7 @@ public class GameManager : MonoBehaviour
                 sb.Append(".");
                 break;
             default:
+                sb.Append(LocalData.languagePack.commonDic["exchanged_a"]);
                 sb.Append(" ");
                 sb.Append(LocalData.languagePack.itemDic[tradeItem.itemIndex]);
                 sb.Append(" ");
@@ -3876,7 +3878,7 @@ public class GameManager : MonoBehaviour
             {
                 LocalData.instance.UpdateColdCount();
 
-                addMental += -LocalData.instance.GetDecreasedMentalValueOnWet();
+                addMental += -LocalData.instance.GetDecreasedMentalValueOnCold();
 
                 if (LocalData.wetCount > 0)
                 {
@@ -4549,12 +4551,12 @@ public class GameManager : MonoBehaviour
                     break;
                 case (int)MAP_STATE.RUINS:
                     MapPanalManager.instance.SetBoss((int)curBoss - 1);
-                    GoToCaveBtn.instance.BossAppear();
+                    GoToRuinsBtn.instance.BossAppear();
                     AudioManager.instance.OneShot(SOUND_ONESHOT.BOSS_OGRE_ATTACK);
                     break;
                 case (int)MAP_STATE.ROLAND:
                     MapPanalManager.instance.SetBoss((int)curBoss - 1);
-                    GoToCaveBtn.instance.BossAppear();
+                    GoToRolandBtn.instance.BossAppear();
                     AudioManager.instance.OneShot(SOUND_ONESHOT.BOSS_CURSED_ROLAND_KNIGHT_ATTACK);
                     break;
                 default:

@@ -430,7 +430,7 @@ public class LocalData : MonoBehaviour {
         curMyCharacterData.maxMental = myCharacterDataList[(int)curCharacterIndex].maxMental;
 
         // 레벨 데이터 불러오기 
-        curMyCharacterData.dmg = myCharacterDataList[(int)curCharacterIndex].dmg;
+        curMyCharacterData.dmg = (float[])myCharacterDataList[(int)curCharacterIndex].dmg.Clone();
         curMyCharacterData.crit = myCharacterDataList[(int)curCharacterIndex].crit;
         curMyCharacterData.luck = myCharacterDataList[(int)curCharacterIndex].luck;
         curMyCharacterData.acc = myCharacterDataList[(int)curCharacterIndex].acc;
@@ -1156,7 +1156,7 @@ public class LocalData : MonoBehaviour {
 
         PlayerPrefs.SetInt("raid_count", raidMax);
         PlayerPrefs.SetInt("next_raid_remain_time", nextRaidRemain);
-        PlayerPrefs.SetInt("current_raid_max", nextRaidRemain);
+        PlayerPrefs.SetInt("current_raid_max", raidMax);
 
         curRaidData.x = PlayerPrefs.GetInt("raid_count");
         curRaidData.y = PlayerPrefs.GetInt("next_raid_remain_time");
@@ -1230,11 +1230,12 @@ public class LocalData : MonoBehaviour {
     /// 보스 데이터 복귀(레이드 중단 후 재시작 했을 때)
     /// </summary>
     public void RevertBossData() {
-        // boss_index is read straight from prefs. -1 means no boss is pending, in which case both
-        // fields take pass_boss_index.
+        // Both indexes are read straight from prefs. -1 means no boss is pending, in which case
+        // bossIndex takes pass_boss_index.
         bossIndex = PlayerPrefs.GetInt("boss_index");
+        passBossIndex = PlayerPrefs.GetInt("pass_boss_index");
         if (bossIndex == -1) {
-            bossIndex = passBossIndex = PlayerPrefs.GetInt("pass_boss_index");
+            bossIndex = passBossIndex;
         }
     }
 

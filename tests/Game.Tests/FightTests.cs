@@ -170,6 +170,12 @@ public class FightTests {
 		Assert.DoesNotContain("FightConfirmPanalManager", shows[1]);
 		Assert.Equal(-1, game.Pref("boss_index"));
 		Assert.Equal(0, game.Pref("pass_boss_index"));
+
+		// A later boss is scheduled; a relaunch keeps the passed one's index.
+		game.SetPref("boss_index", 1);
+		game.Play(Continue, "click RobbyToMenuBtn", "wait 1");
+		Assert.Equal(1, game.Pref("boss_index"));
+		Assert.Equal(0, game.Pref("pass_boss_index"));
 	}
 
 	[Fact]
@@ -187,6 +193,14 @@ public class FightTests {
 		Assert.Equal(-1, game.Pref("boss_index"));
 		Assert.Equal(2, game.Pref("bear_fur"));
 		Assert.Equal(3, game.Pref("meat"));
+
+		// With ten stacks in the bag, loot that has no stack there is dropped.
+		game = Saved("boss_index", 0, "herb", 1, "bone", 1);
+		File.WriteAllText(Path.Combine(game.dir, "equipment.xml"), Gear);
+		string screen = game.Play(Continue, Forest, "wait 2", "click FightConfirmPanalManager.Ok", "wait 3", Repeat("click targetBtnArr1\nwait 2", 14), "wait 3", "show", "click HomeBtn", "wait 3");
+		Assert.Contains("Message/objLabel = Your backpack is full.", screen);
+		Assert.Equal(0, game.Pref("bear_fur"));
+		Assert.Equal(0, game.Pref("meat"));
 	}
 
 	[Fact]

@@ -67,6 +67,16 @@ public class MenuTests {
 	}
 
 	[Fact]
+	public void ANewGameOverARunStartedInTheSameSessionKeepsTheHerosDamage() {
+		GameRun game = new GameRun();
+		game.SetPref("exp_point", 10);
+		game.SetPref("able_tutorial", 1);
+		string screen = game.Play("wait 3", "click Character_daisy_1", "click NewGameBtn", "wait 2", "click RobbyToMenuBtn", "wait 1",
+			"click NewGameBtn", "click ResetConfirmPanalManager.Ok", "wait 2", "click CharacterInfoBtn", "wait 1", "show");
+		Assert.Contains("CharacterInfoPanalManager/objTargetPanal/lbDmg = 3.0 - 6.0", screen);
+	}
+
+	[Fact]
 	public void ContinueBringsTheSavedRunBack() {
 		GameRun game = new GameRun();
 		game.Play("wait 3", "click NewGameBtn", "wait 1");

@@ -144,6 +144,15 @@ public class SettingsTests {
 	}
 
 	[Fact]
+	public void TutorialReplayedByAStepButtonLeftAfterASkipShowsItsStepsAgain() {
+		const string Next4 = "click conversationNextBtn\nclick conversationNextBtn\nclick conversationNextBtn\nclick conversationNextBtn";
+		string[] shows = new GameRun().Play("wait 1", "click NewGameBtn", "wait 2", Next4, "click ConversationPanalManager.Skip", "click YesOrNoConfirmPanalManager.Ok",
+			"click WorkBenchShortcutBtn", "wait 3", "show", Next4, "show").Split("> show");
+		Assert.Contains("ConversationPanalManager/objTargetPanal/lbText = Ugh... where am I?", shows[1]);
+		Assert.Contains("ConversationPanalManager/objTargetPanal/lbText = First I need a weapon.", shows[2]);
+	}
+
+	[Fact]
 	public void HelpCardsShowTheirTextAndClose() {
 		string[] shows = new GameRun().Play("wait 1", "click Character_alice_0/tutorialBtn", "show", "click TutorialConfirmPanalManager.Ok", "show",
 			"click NewGameBtn", "click BackpackBtn", "click ItemPanalManager/objTargetPanal/TutorialBtn", "show").Split("> show");
