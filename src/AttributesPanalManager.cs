@@ -336,12 +336,18 @@ public class AttributesPanalManager : DefaultPanal
 	}
 	
 	/// <summary>
-	/// Refunds one point. This method does not cap curPoint at curTotalPoint.
+	/// Refunds one point and brings back the plus buttons that the last point hid. This method
+	/// does not cap curPoint at curTotalPoint.
 	/// </summary>
 	public void MinusPoint()
 	{
 		this.curPoint ++;
 		lbCharacterAttributePoint.text = curPoint.ToString ();
+		
+		if(!ablePlusBtn)
+		{
+			SetPlusBtns(true);
+		}
 	}
 	/// <summary>
 	/// Declared with new, so a call through a DefaultPanal reference runs only base.In and leaves

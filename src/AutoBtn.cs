@@ -157,6 +157,10 @@ public class AutoBtn : DefaultBtn {
 			return;
 		}
 
+		TweenAlpha twAlpha = GetComponent<TweenAlpha>();
+		// Stops a running fade so it cannot overwrite the alpha set below.
+		if(twAlpha != null) { twAlpha.enabled = false; }
+
 		this.gameObject.GetComponent<UIWidget>().alpha = 1f;
 	}
 

@@ -210,17 +210,18 @@ public class CharacterInfoPanalManager : DefaultPanal {
 
     /// <summary>
     /// Sets flags from the hero's added values rather than from the buff list. A positive value
-    /// raises the up flag, and zero clears both. Goes through the static instance.
+    /// raises the up flag, a negative one the down flag, and zero clears both. Goes through the
+    /// static instance.
     /// </summary>
     public void CalculateStateAndUpdateTextColor()
     {
-        if(LocalData.curMyCharacterData.addedDmg[0] > 0f || LocalData.curMyCharacterData.addedDmg[0] > 0f)
+        if(LocalData.curMyCharacterData.addedDmg[0] > 0f || LocalData.curMyCharacterData.addedDmg[1] > 0f)
         {
             instance.dmgCheck[1] = true;
         }
-        else if(LocalData.curMyCharacterData.addedDmg[0] < 0f || LocalData.curMyCharacterData.addedDmg[0] < 0f)
+        else if(LocalData.curMyCharacterData.addedDmg[0] < 0f || LocalData.curMyCharacterData.addedDmg[1] < 0f)
         {
-            instance.dmgCheck[0] = false;
+            instance.dmgCheck[0] = true;
         }
         else
         {
@@ -233,7 +234,7 @@ public class CharacterInfoPanalManager : DefaultPanal {
         }
         else if(LocalData.curMyCharacterData.addedDf < 0f)
         {
-            instance.dfCheck[0] = false;
+            instance.dfCheck[0] = true;
         }
         else
         {
@@ -246,7 +247,7 @@ public class CharacterInfoPanalManager : DefaultPanal {
         }
         else if(LocalData.curMyCharacterData.addCrit < 0)
         {
-            instance.critCheck[0] = false;
+            instance.critCheck[0] = true;
         }
         else
         {
@@ -259,7 +260,7 @@ public class CharacterInfoPanalManager : DefaultPanal {
         }
         else if(LocalData.curMyCharacterData.addLuck < 0)
         {
-            instance.luckCheck[0] = false;
+            instance.luckCheck[0] = true;
         }
         else
         {
@@ -272,7 +273,7 @@ public class CharacterInfoPanalManager : DefaultPanal {
         }
         else if(LocalData.curMyCharacterData.addAcc < 0)
         {
-            instance.accCheck[0] = false;
+            instance.accCheck[0] = true;
         }
         else
         {
@@ -285,7 +286,7 @@ public class CharacterInfoPanalManager : DefaultPanal {
         }
         else if(LocalData.curMyCharacterData.addEvade < 0)
         {
-            instance.evadeCheck[0] = false;
+            instance.evadeCheck[0] = true;
         }
         else
         {

@@ -21,7 +21,7 @@ public class ConversationNextBtn : MonoBehaviour
 
 	public void ActivateArrow()
 	{
-		tpArrow.gameObject.SetActive(false);
+		tpArrow.gameObject.SetActive(true);
 	}
 
 	public void DeactivateArrow()

@@ -29,7 +29,8 @@ public class DefaultPanal : MonoBehaviour {
 			TweenAlpha.Begin(gameObject, 0.2f, 1f, 0f);
 		}
 
-		InTween();
+		if(objTargetPanal != null)
+			InTween();
     }
 
     public virtual void Out()

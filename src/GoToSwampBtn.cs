@@ -92,10 +92,7 @@ public class GoToSwampBtn : GoToBaseBtn
 
             if (LocalData.activeSlot == null && LocalData.curSeasonData.dayState == DAY_STATE.NIGHT_TIME)
             {
-                if (LocalData.curSeasonData.dayState != DAY_STATE.NIGHT_TIME)
-                {
-                    DefaultComfirmPanalManager.instance.In(LocalData.languagePack.commonDic["caution"], LocalData.languagePack.confirmPanalDic["night_caution_click_explore"], false);
-                }
+                DefaultComfirmPanalManager.instance.In(LocalData.languagePack.commonDic["caution"], LocalData.languagePack.confirmPanalDic["night_caution_click_explore"], false);
             }
         }
     }

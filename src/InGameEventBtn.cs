@@ -17,6 +17,8 @@ public class InGameEventBtn : MonoBehaviour
     public void Active()
     {
         ta.ResetToBeginning();
+        // The fade-in must not run the finish callback that Deactive left on the shared tween.
+        ta.onFinished.Clear();
         ta.from = 0f;
         ta.to = 1f;
         ta.duration = 0.25f;
@@ -29,7 +31,9 @@ public class InGameEventBtn : MonoBehaviour
         ta.from = 1f;
         ta.to = 0f;
         ta.duration = 0.25f;
-        // The object is deactivated when the fade-out finishes.
+        // The object is deactivated when the fade-out finishes, by one callback however often
+        // this is called.
+        ta.onFinished.Clear();
         ta.onFinished.Add(new EventDelegate(this, "OnFinished"));
         ta.Play();
     }

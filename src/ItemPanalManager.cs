@@ -792,8 +792,8 @@ public class ItemPanalManager : DefaultPanal
 
     string SignMaker(float value)
     {
-        // Positive gives "+", zero gives an empty string, and anything else gives "-". NaN also
-        // falls through to "-", because both comparisons are false for it.
+        // Positive gives "+", and anything else an empty string: a negative number prints its
+        // own "-".
         if(value > 0)
         {
             return "+";
@@ -802,7 +802,7 @@ public class ItemPanalManager : DefaultPanal
         {
             return string.Empty;
         }
-        return "-";
+        return string.Empty;
     }
 
     public GameObject GetCurrentStoredItem()
@@ -855,12 +855,12 @@ public class ItemPanalManager : DefaultPanal
                     }
 
                     recordCnt = 0;
-                    // The lock row takes slot 0 and pushes every material down one slot. The slots
-                    // switched on above cover only Total() entries, so the lock row relies on the
-                    // grid holding at least one extra child.
+                    // The lock row takes slot 0 and pushes every material down one slot, so one
+                    // slot past the Total() switched on above is switched on with it.
                     if (bpuData.reqTier > 0 && isLock)     // backpack or workbench 제작 하려는 경우, 잠금 상태라면 reqTier의 level이 표시됨.
                     {
                         objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName("backpack"), "backpack", 1, item.reqTier), true);
+                        objSourceItemList[cnt].SetActive(true);
                         ++recordCnt;
                     }
 
@@ -916,6 +916,7 @@ public class ItemPanalManager : DefaultPanal
                     if(wbuData.reqTier > 0 && isLock)     // backpack or workbench 제작 하려는 경우, 잠금 상태라면 reqTier의 level이 표시됨.
                     {
                         objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName("workbench"), "workbench", 1, item.reqTier), true);
+                        objSourceItemList[cnt].SetActive(true);
                         ++recordCnt;
                     }
 
@@ -1069,6 +1070,7 @@ public class ItemPanalManager : DefaultPanal
                     if(cpuData.reqTier > 0 && isLock)     // cookingpot, Cooking 제작 하려는 경우, 잠금 상태라면 reqTier의 level이 표시됨.
                     {
                         objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName("cookingpot"), "cookingpot", 1, item.reqTier), true);
+                        objSourceItemList[cnt].SetActive(true);
                         ++recordCnt;
                     }
 

@@ -549,8 +549,8 @@ public class JOMT_PanalManager : DefaultPanal
     }
 
     /// <summary>
-    /// Returns only the prefix: "+" for positive, empty for zero, "-" for negative. For example, 5
-    /// gives "+", so the text reads "+5", and 0 reads "0".
+    /// Returns only the prefix: "+" for positive, empty for zero and for negative, whose number
+    /// prints its own "-". For example, 5 gives "+", so the text reads "+5", and 0 reads "0".
     /// </summary>
     private string SignMaker(float value)
     {
@@ -564,7 +564,7 @@ public class JOMT_PanalManager : DefaultPanal
         }
         else
         {
-            return "-";
+            return string.Empty;
         }
     }
 }

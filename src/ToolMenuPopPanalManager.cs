@@ -704,6 +704,7 @@ public class ToolMenuPopPanalManager : DefaultPanal
 		else if(curSelectedMenuSlot.PlantedData.slotLock == true)
 		{
 			DefaultComfirmPanalManager.instance.In(LocalData.languagePack.commonDic["notice"], LocalData.languagePack.confirmPanalDic["slot_is_full"], false);
+			return;
 		}
 		// The player must own at least maxCount of the item. For example, planting on a farm needs
 		// 2 of it.
@@ -937,9 +938,9 @@ public class ToolMenuPopPanalManager : DefaultPanal
 		//인벤 계산.
 		GameManager.instance.SubTractItemWithCalculation(itemDataByTool.itemIndex.ToString().ToLower(), -itemDataByTool.maxCount);
 
-		// The slot is redrawn with the beehive's image and fill, whatever tool type was chosen.
-		curSelectedMenuSlot.SetImg(ITEM_INDEX.HONEY.ToString().ToLower());
-		curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[0], toolData.plantedDataList[0].remainGrowthTurn);
+		// The slot is redrawn with the chosen item and the fill of its tool type.
+		curSelectedMenuSlot.SetImg(plantedData.plantedItemIndex.ToString().ToLower());
+		curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[(int)itemDataByTool.toolType], plantedData.remainGrowthTurn);
 
 		ToolsManager.instance.SaveTools();
 	}

@@ -62,6 +62,7 @@ public class TradePanalManager : DefaultPanal
 		{
 			Destroy(tfTradeItemGrid.GetChild(i).gameObject);
 		}
+		objTradeItemList.Clear();
 		
 		InitMakeBtns();
 	}

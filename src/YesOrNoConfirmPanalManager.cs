@@ -175,8 +175,13 @@ public class YesOrNoConfirmPanalManager : DefaultPanal, IToolMenuSourceItemConfi
 
 	void IReviewRewardConfirm.Ok()
 	{
-		// WatchedAds marks the reward so it is given only once; the panel stays open until the
-		// delayed reward closes it.
+		// WatchedAds marks the reward as taken, so it is given only once, even to a second press
+		// while the panel stays open until the delayed reward closes it.
+		if(false == LocalData.bAbleReviewReward)
+		{
+			return;
+		}
+
 		Application.OpenURL("https://play.google.com/store/apps/details?id=com.BRAVADEX.PocketSurvival&reviewId=0");
 
 		// 한개만 받는다.

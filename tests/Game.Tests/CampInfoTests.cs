@@ -55,14 +55,15 @@ public class CampInfoTests {
 		string screen = game.Play(new[] { Start, NewGame, "wait 3", "click AttributesBtn", "wait 1" }
 			.Concat(Enumerable.Repeat(Row + "3/AttributeInfoItem.ClickPlus", 21))
 			.Concat(new[] { Row + "0/AttributeInfoItem.ClickMinus", Row + "0/AttributeInfoItem.ClickPlus", Row + "7/AttributeInfoItem.ClickPlus",
-				"show", "click AttributePanalOkBtn", "wait 1" }).ToArray());
+				"show", Row + "0/AttributeInfoItem.ClickMinus", Row + "7/AttributeInfoItem.ClickPlus", "click AttributePanalOkBtn", "wait 1" }).ToArray());
 		Assert.Contains("lbCharacterLv = lv 21", screen);
 		Assert.Contains("lbCharacterExp = 30/212", screen);
 		Assert.Contains("tfAttrubuteRoot_3/lbAttributeValue = 8.0 - 11.0", screen);
 		Assert.Contains("lbCharacterAttributePoint = 0", screen);
-		// DMG stops at 20, minus at 0 does nothing, and with no point left the plus buttons are gone (EVADE's too).
+		// DMG stops at 20, minus at 0 does nothing, and with no point left the plus buttons are gone (EVADE's too),
+		// until a minus gives the point back to spend on EVADE.
 		Assert.Contains("nothing to click: " + Row.Substring(6) + "7/AttributeInfoItem.ClickPlus", screen);
-		Assert.Contains("name=\"alice\" HP=\"1\" HUNGER=\"0\" MENTAL=\"0\" DMG=\"20\" DF=\"0\" CRIT=\"0\" LUCK=\"0\" EVADE=\"0\" TOTAL_POINT=\"21\" UNUSED_POINT=\"0\" USED_POINT=\"21\"",
+		Assert.Contains("name=\"alice\" HP=\"0\" HUNGER=\"0\" MENTAL=\"0\" DMG=\"20\" DF=\"0\" CRIT=\"0\" LUCK=\"0\" EVADE=\"1\" TOTAL_POINT=\"21\" UNUSED_POINT=\"0\" USED_POINT=\"21\"",
 			game.SaveFile("attribute.xml"));
 
 		screen = game.Play(Start, "click AttributesBtn", "wait 1", "show", "click AttributePanalResetBtn", "show",

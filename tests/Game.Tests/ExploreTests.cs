@@ -164,6 +164,15 @@ public class ExploreTests {
 	}
 
 	[Fact]
+	public void AtNightAnAreaWarnsOfTheDarkWithoutALightYetCanBeEntered() {
+		GameRun game = Saved("Season_DayTime", 9, "Season_Day", (int)DAY_STATE.NIGHT_TIME, "map_pieces_count_by_wasteland", 4);
+		string screen = game.Play("wait 3", "click ContinueBtn", "wait 3", "click OpenMapBtn", "wait 1", "click GoToWastelandBtn", "show",
+			"click DefaultComfirmPanalManager.Ok", "click GoToWastelandBtn", "wait 3");
+		Assert.Contains("lbText = It is night and you have no light. Exploring now is dangerous.", screen);
+		Assert.Equal(1, game.Pref("map_explore_count_by_wasteland"));
+	}
+
+	[Fact]
 	public void TheDarkCaveWarnsWithoutATorchAndCostsMental() {
 		GameRun game = Saved("map_pieces_count_by_cave", 4);
 		string[] screen = game.Play("wait 3", "click ContinueBtn", "wait 3", "click OpenMapBtn", "wait 1", "click GoToCaveBtn", "show",
