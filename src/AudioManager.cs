@@ -342,7 +342,7 @@ public class AudioManager : MonoSingleton<AudioManager>
                                 Loop(SOUND_LOOP.ROBBY_NIGHT);
                                 break;
                             case SEASON_STATE.WINTER:
-                                Loop(SOUND_LOOP.DEFAULT_DAY_WINTER, 0.5f);
+                                Loop(SOUND_LOOP.DEFAULT_NIGHT_WINTER, 0.5f);
                                 break;
                         }
                         break;
@@ -492,12 +492,12 @@ public class AudioManager : MonoSingleton<AudioManager>
                 Loop(SOUND_LOOP.CAVE_BG,0.5f);
                 if (isRain)
                 {
-                    Loop(SOUND_LOOP.CAVE,0.5f);
+                    Loop(SOUND_LOOP.CAVE_RAIN,0.5f);
                     break;
                 }
                 else
                 {
-                    Loop(SOUND_LOOP.CAVE_RAIN,0.5f);
+                    Loop(SOUND_LOOP.CAVE,0.5f);
                     break;
                 }
             // Ruins and Roland ignore day, season and rain, and Farm plays only its background

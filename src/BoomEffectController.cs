@@ -198,7 +198,7 @@ public class BoomEffectController : MonoBehaviour
 			makeCnt++;
 
 			if (makeCnt >= effectMaxCnt)
-				return;
+				break;
 		}
 
 		standArrCnt++;

@@ -760,7 +760,7 @@ public class Character : MonoBehaviour
             CamTween.instance.NotLookAtTarget();
         }
 
-        HOTween.To(transform, 0.333f, new TweenParms().Prop("position", initPos).Ease(EaseType.EaseOutSine));
+        HOTween.To(transform, 0.333f, new TweenParms().Prop("localPosition", initPos).Ease(EaseType.EaseOutSine));
     }
 
     /// <summary>

@@ -75,7 +75,7 @@ public class Chest : MonoBehaviour, IFieldItem
     /// </summary>
     public void Reset()
     {
-        tfTopPivot.transform.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+        tfTopPivot.transform.localRotation = Quaternion.identity;
 
         // Tween ids include the object name, so chests need distinct names, or a reset kills
         // another chest's tweens.
@@ -109,6 +109,7 @@ public class Chest : MonoBehaviour, IFieldItem
 
 		for(int i = 0; i < mtArr.Length; i++) {
 			mtArr[i].shader = ShaderManager.instance.GetShader("Alpha");
+			color.a = 0f;
 			mtArr[i].color = color;
 
             color.a = 1f;
@@ -138,7 +139,7 @@ public class Chest : MonoBehaviour, IFieldItem
 		for(int i = 0; i < mtArr.Length; i++) {
 			mtArr[i].shader = ShaderManager.instance.GetShader("Alpha");
             color = mtArr[i].color;
-            color.a = 0f;
+			color.a = 0f;
             HOTween.To(mtArr[i], 0.41f, new TweenParms().Prop("color", color)
                                                 .Ease(EaseType.EaseOutSine)
                                                 .Id("deactivate_" + name)

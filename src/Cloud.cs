@@ -37,6 +37,7 @@ public class Cloud : MonoBehaviour
 
         pos = initPos;
         pos.x -= 16f;
+        pos.z = transform.localPosition.z;
 
         // The random delay of up to 20 s applies only on enable, staggering the clouds. Later
         // passes start at once.
@@ -98,6 +99,7 @@ public class Cloud : MonoBehaviour
 
         pos = initPos;
         pos.x -= 16f;
+        pos.z = transform.localPosition.z;
 
         HOTween.To(transform, 40 - (scale * 8), new TweenParms().Prop("localPosition", pos).
                                                                 Ease(EaseType.Linear).

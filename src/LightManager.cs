@@ -81,6 +81,9 @@ public class LightManager : MonoSingleton<LightManager> {
 
 		// Value 12 snaps the sun to its start with no tween.
 		if (value == 12) {
+			if (corMoveSun != null) {
+				StopCoroutine(corMoveSun);
+			}
 			SetSun(true);
 			objSun.transform.rotation = initQt;
 			return;

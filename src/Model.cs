@@ -45,13 +45,16 @@ public class Model : MonoSingleton<Model> {
             return;
         }
 
-        // Only ids 8 and 18 show a coat. Any other id leaves both the body and the coats hidden.
+        // Only ids 8 and 18 show a coat. Any other id shows the body, as with no clothes.
         switch(data.id) {
             case 8:
                 objClothesList[0].SetActive(true);
             break;
             case 18:
                 objClothesList[1].SetActive(true);
+            break;
+            default:
+                objBody.SetActive(true);
             break;
         }
     }

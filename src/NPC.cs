@@ -17,6 +17,7 @@ public class NPC : MonoBehaviour
 	}
 	public void ImmediatelyActivate()
 	{
+		this.gameObject.SetActive (true);
 		this.transform.GetComponent<Renderer> ().material.shader = MonoSingleton<ShaderManager>.instance.GetShader ("Diffuse");
 	}
 	public void Deactivate()

@@ -62,6 +62,7 @@ public class WeatherManager : MonoSingleton<WeatherManager> {
 			if(isRainySeason) {
 				isRainySeason = false;
 				isRaining = false;
+				MonoSingleton<DayRotate>.instance.SetActive(true);
 
 				curRainState = RAIN_STATE.NONE;
 				MonoSingleton<CloudManager>.instance.SetRain(curRainState);
@@ -82,6 +83,7 @@ public class WeatherManager : MonoSingleton<WeatherManager> {
 			if(isRainySeason) {
 				isRainySeason = false;
 				isRaining = false;
+				MonoSingleton<DayRotate>.instance.SetActive(true);
 
 				curRainState = RAIN_STATE.NONE;
 				MonoSingleton<CloudManager>.instance.SetRain(curRainState);
@@ -96,6 +98,7 @@ public class WeatherManager : MonoSingleton<WeatherManager> {
 			if(isRaining) {
 				isRainySeason = false;
 				isRaining = false;
+				MonoSingleton<DayRotate>.instance.SetActive(true);
 
 				curRainState = RAIN_STATE.NONE;
 				MonoSingleton<CloudManager>.instance.SetRain(curRainState);
@@ -151,8 +154,8 @@ public class WeatherManager : MonoSingleton<WeatherManager> {
 					, isRaining
 				);
 			}
-			// In CAVE and ROLAND the rain intensity is held at LIGHT.
-			if(ShareInternalDataManager.instance.mapState == MAP_STATE.CAVE || ShareInternalDataManager.instance.mapState == MAP_STATE.ROLAND) {
+			// In CAVE and ROLAND the rain intensity is held at LIGHT while the rain lasts.
+			else if(ShareInternalDataManager.instance.mapState == MAP_STATE.CAVE || ShareInternalDataManager.instance.mapState == MAP_STATE.ROLAND) {
 				curRainState = RAIN_STATE.LIGHT;
 				MonoSingleton<CloudManager>.instance.SetRain(curRainState);
 			}
@@ -167,10 +170,12 @@ public class WeatherManager : MonoSingleton<WeatherManager> {
 				// is.
 				switch(curRainState) {
 				case RAIN_STATE.LIGHT:
-					MonoSingleton<CloudManager>.instance.SetRain(RAIN_STATE.MEDIUM);
+					curRainState = RAIN_STATE.MEDIUM;
+					MonoSingleton<CloudManager>.instance.SetRain(curRainState);
 					break;
 				case RAIN_STATE.MEDIUM:
-					MonoSingleton<CloudManager>.instance.SetRain(RAIN_STATE.LIGHT);
+					curRainState = RAIN_STATE.LIGHT;
+					MonoSingleton<CloudManager>.instance.SetRain(curRainState);
 					break;
 				}
 				if(ShareInternalDataManager.instance.mapState == MAP_STATE.CAVE || ShareInternalDataManager.instance.mapState == MAP_STATE.ROLAND) {
