@@ -139,7 +139,7 @@ public class Chest : MonoBehaviour, IFieldItem
 		for(int i = 0; i < mtArr.Length; i++) {
 			mtArr[i].shader = ShaderManager.instance.GetShader("Alpha");
             color = mtArr[i].color;
-			color.a = 0f;
+            color.a = 0f;
             HOTween.To(mtArr[i], 0.41f, new TweenParms().Prop("color", color)
                                                 .Ease(EaseType.EaseOutSine)
                                                 .Id("deactivate_" + name)
