@@ -143,7 +143,7 @@ public class JOMT_PanalManager : DefaultPanal
         {
             itemName = LocalData.instance.GetItemNameToIndex((ITEM_INDEX)i);
 
-            newItem = (GameObject)Instantiate(pfJOMT_ItemBtn);
+            newItem = Instantiate(pfJOMT_ItemBtn);
             newItem.name = preName + "_" + itemName + "_" + i.ToString();
 
             // Assigning transform.parent keeps the world transform, so local scale and z are reset

@@ -77,7 +77,7 @@ public class TradePanalManager : DefaultPanal
 		
 		for(int i = 0; i < maxCnt; ++i)
 		{
-			newBtn = Instantiate(pfTradeItemBtn) as GameObject;
+			newBtn = Instantiate(pfTradeItemBtn);
 			newBtn.name = preName + "_" + i;
 			
 			newBtn.transform.parent = tfTradeItemGrid;

@@ -77,7 +77,7 @@ public class WorkBenchPanalManager : DefaultPanal
 			// Cannot add BackpackItem Because already Max
 			if(LocalData.curBackpackLevel >= (LocalData.backpackUpgradeDataList.Count-1) )	continue;
 			
-			newBtn = Instantiate(pfCombinedItemBtn) as GameObject;
+			newBtn = Instantiate(pfCombinedItemBtn);
 			newBtn.name = preName + "_Backpack_" + cnt;
 			
 			newBtn.transform.parent = tfCombinedItemGrid;
@@ -97,7 +97,7 @@ public class WorkBenchPanalManager : DefaultPanal
 			if(LocalData.curWorkbenchLevel > data.reqTier) continue;
 			if(LocalData.curWorkbenchLevel > LocalData.workbenchUpgradeDataList.Count - 1) continue;
 			
-			newBtn = Instantiate(pfCombinedItemBtn) as GameObject;
+			newBtn = Instantiate(pfCombinedItemBtn);
 			newBtn.name = preName + "_Workbench_" + cnt;
 			
 			newBtn.transform.parent = tfCombinedItemGrid;
@@ -131,7 +131,7 @@ public class WorkBenchPanalManager : DefaultPanal
 				continue;
 			}
 			
-			newBtn = Instantiate(pfCombinedItemBtn) as GameObject;
+			newBtn = Instantiate(pfCombinedItemBtn);
 			newBtn.name = preName + "_" + data.name + "_" + cnt;
 			
 			newBtn.transform.parent = tfCombinedItemGrid;
@@ -158,7 +158,7 @@ public class WorkBenchPanalManager : DefaultPanal
 
 		foreach(var data in LocalData.materialBlueprintDataList)
 		{
-			newBtn = Instantiate(pfCombinedItemBtn) as GameObject;
+			newBtn = Instantiate(pfCombinedItemBtn);
 			newBtn.name = preName + "_" + data.name + "_" + cnt;
 			
 			newBtn.transform.parent = tfCombinedItemGrid;
