@@ -152,7 +152,7 @@ public class ToolMenuPopPanalManager : DefaultPanal
 						curSelectedMenuSlot = tfSingleSlot.GetComponent<ToolMenuSlot>();
 						curSelectedMenuSlot.PlantedData = toolData.plantedDataList[0];
 						curSelectedMenuSlot.SetImg(ITEM_INDEX.HONEY.ToString().ToLower());
-						curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[0], toolData.plantedDataList[0].remainGrowthTurn);
+						curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[(int)TOOL_TYPE.BEEHIVE], toolData.plantedDataList[0].remainGrowthTurn);
 
 						lbOk.text = LocalData.languagePack.commonDic["harvest"];
 
@@ -183,7 +183,7 @@ public class ToolMenuPopPanalManager : DefaultPanal
 						ITEM_INDEX indexByFarm = toolData.plantedDataList[0].plantedItemIndex;
 
 						curSelectedMenuSlot.SetImg(indexByFarm.ToString().ToLower());
-						curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[3], toolData.plantedDataList[0].remainGrowthTurn);
+						curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[(int)TOOL_TYPE.FARM], toolData.plantedDataList[0].remainGrowthTurn);
 
 						// remainGrowthTurn has three states: above 0 means still growing, -1 means
 						// empty and waiting for a choice, and 0 means ready to take.
@@ -230,7 +230,7 @@ public class ToolMenuPopPanalManager : DefaultPanal
 
 
 						curSelectedMenuSlot.SetImg(indexByTrap.ToString().ToLower());
-						curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[1], toolData.plantedDataList[0].remainGrowthTurn);
+						curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[(int)TOOL_TYPE.TRAP], toolData.plantedDataList[0].remainGrowthTurn);
 
 
 						if(toolData.plantedDataList[0].remainGrowthTurn > 0)
@@ -257,7 +257,7 @@ public class ToolMenuPopPanalManager : DefaultPanal
 							// A ready trap shows the predicted catch rather than the bait that was
 							// placed.
 							curSelectedMenuSlot.SetImg(curSelectedMenuSlot.PlantedData.predicationData.itemIndex.ToString().ToLower());
-							curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[1], toolData.plantedDataList[0].remainGrowthTurn);
+							curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[(int)TOOL_TYPE.TRAP], toolData.plantedDataList[0].remainGrowthTurn);
 							lbOk.text = LocalData.languagePack.commonDic["take"];
 							objNowTakeFocus.SetActive(true);
 						}
@@ -275,7 +275,7 @@ public class ToolMenuPopPanalManager : DefaultPanal
 
 						ITEM_INDEX indexByDryingRack = toolData.plantedDataList[0].plantedItemIndex;
 						curSelectedMenuSlot.SetImg(indexByDryingRack.ToString().ToLower());
-						curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[2], toolData.plantedDataList[0].remainGrowthTurn);
+						curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[(int)TOOL_TYPE.DRYING_RACK], toolData.plantedDataList[0].remainGrowthTurn);
 
 						if(toolData.plantedDataList[0].remainGrowthTurn > 0)
 						{
@@ -313,7 +313,7 @@ public class ToolMenuPopPanalManager : DefaultPanal
 									break;
 							}
 							curSelectedMenuSlot.SetImg(dryingMeatImgName);
-							curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[2], toolData.plantedDataList[0].remainGrowthTurn);
+							curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[(int)TOOL_TYPE.DRYING_RACK], toolData.plantedDataList[0].remainGrowthTurn);
 							lbOk.text = LocalData.languagePack.commonDic["take"];
 							objNowTakeFocus.SetActive(true);
 						}
@@ -738,11 +738,11 @@ public class ToolMenuPopPanalManager : DefaultPanal
 					// Picking an item only fills the slot's PlantedData and starts a full growth
 					// count. Nothing is charged until Ok.
 					curSelectedMenuSlot.PlantedData.plantedItemIndex = itemDataByTool.itemIndex;
-					curSelectedMenuSlot.PlantedData.remainGrowthTurn = ToolData.MaxGrowthTurn[3];
+					curSelectedMenuSlot.PlantedData.remainGrowthTurn = ToolData.MaxGrowthTurn[(int)TOOL_TYPE.FARM];
 					ToolData data = ToolsManager.instance.GetToolData(clickedToolBtnIndex);
 
 					curSelectedMenuSlot.SetImg(curSelectedMenuSlot.PlantedData.plantedItemIndex.ToString().ToLower());
-					curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[3], curSelectedMenuSlot.PlantedData.remainGrowthTurn);
+					curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[(int)TOOL_TYPE.FARM], curSelectedMenuSlot.PlantedData.remainGrowthTurn);
 
 					beforeSelectedSourceItemData = itemDataByTool;
 					SetOk(true);
@@ -765,11 +765,11 @@ public class ToolMenuPopPanalManager : DefaultPanal
 						}
 					}
 					curSelectedMenuSlot.PlantedData.plantedItemIndex = itemDataByTool.itemIndex;
-					curSelectedMenuSlot.PlantedData.remainGrowthTurn = ToolData.MaxGrowthTurn[1];
+					curSelectedMenuSlot.PlantedData.remainGrowthTurn = ToolData.MaxGrowthTurn[(int)TOOL_TYPE.TRAP];
 					ToolData data = ToolsManager.instance.GetToolData(clickedToolBtnIndex);
 
 					curSelectedMenuSlot.SetImg(curSelectedMenuSlot.PlantedData.plantedItemIndex.ToString().ToLower());
-					curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[1], curSelectedMenuSlot.PlantedData.remainGrowthTurn);
+					curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[(int)TOOL_TYPE.TRAP], curSelectedMenuSlot.PlantedData.remainGrowthTurn);
 
 					beforeSelectedSourceItemData = itemDataByTool;
 					SetOk(true);
@@ -792,11 +792,11 @@ public class ToolMenuPopPanalManager : DefaultPanal
 						}
 					}
 					curSelectedMenuSlot.PlantedData.plantedItemIndex = itemDataByTool.itemIndex;
-					curSelectedMenuSlot.PlantedData.remainGrowthTurn = ToolData.MaxGrowthTurn[2];
+					curSelectedMenuSlot.PlantedData.remainGrowthTurn = ToolData.MaxGrowthTurn[(int)TOOL_TYPE.DRYING_RACK];
 					ToolData data = ToolsManager.instance.GetToolData(clickedToolBtnIndex);
 
 					curSelectedMenuSlot.SetImg(curSelectedMenuSlot.PlantedData.plantedItemIndex.ToString().ToLower());
-					curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[2], curSelectedMenuSlot.PlantedData.remainGrowthTurn);
+					curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[(int)TOOL_TYPE.DRYING_RACK], curSelectedMenuSlot.PlantedData.remainGrowthTurn);
 
 					beforeSelectedSourceItemData = itemDataByTool;
 					SetOk(true);
