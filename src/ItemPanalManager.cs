@@ -825,7 +825,7 @@ public class ItemPanalManager : DefaultPanal
 
         string itemName = string.Empty;
 
-        bool check = true;
+        bool isLack = true;
 
         sbBluePrint.gameObject.SetActive(true);
 
@@ -869,21 +869,21 @@ public class ItemPanalManager : DefaultPanal
                         if (value.Value > 0)
                         {
                             itemName = value.Key;
-                            // check is true when the player holds fewer than required, which marks
+                            // isLack is true when the player holds fewer than required, which marks
                             // the material as missing. Needing 3 with 2 held gives true; needing 3
                             // with 3 held gives false. The key must exist in curItemsDic, because
                             // the indexer is read without a lookup guard.
                             if (value.Value > LocalData.curItemsDic[itemName])
                             {
-                                check = true;
+                                isLack = true;
                             }
                             else
                             {
-                                check = false;
+                                isLack = false;
                             }
 
-                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(itemName), itemName, value.Value), check);
-                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(LocalData.curItemsDic[itemName], check);
+                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(itemName), itemName, value.Value), isLack);
+                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(LocalData.curItemsDic[itemName], isLack);
                             ++recordCnt;
                         }
                     }
@@ -927,15 +927,15 @@ public class ItemPanalManager : DefaultPanal
                             itemName = value.Key;
                             if (value.Value > LocalData.curItemsDic[itemName])
                             {
-                                check = true;
+                                isLack = true;
                             }
                             else
                             {
-                                check = false;
+                                isLack = false;
                             }
 
-                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(itemName), itemName, value.Value), check);
-                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(LocalData.curItemsDic[itemName], check);
+                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(itemName), itemName, value.Value), isLack);
+                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(LocalData.curItemsDic[itemName], isLack);
                             ++recordCnt;
                         }
                     }
@@ -980,15 +980,15 @@ public class ItemPanalManager : DefaultPanal
                             itemName = value.Key;
                             if (value.Value > LocalData.curItemsDic[itemName])
                             {
-                                check = true;
+                                isLack = true;
                             }
                             else
                             {
-                                check = false;
+                                isLack = false;
                             }
 
-                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(itemName), itemName, value.Value), check);
-                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(LocalData.curItemsDic[itemName], check);
+                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(itemName), itemName, value.Value), isLack);
+                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(LocalData.curItemsDic[itemName], isLack);
                             ++recordCnt;
                         }
                     }
@@ -1029,15 +1029,15 @@ public class ItemPanalManager : DefaultPanal
                             itemName = value.Key;
                             if (value.Value > LocalData.curItemsDic[itemName])
                             {
-                                check = true;
+                                isLack = true;
                             }
                             else
                             {
-                                check = false;
+                                isLack = false;
                             }
 
-                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(itemName), itemName, value.Value), check);
-                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(LocalData.curItemsDic[itemName], check);
+                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(itemName), itemName, value.Value), isLack);
+                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(LocalData.curItemsDic[itemName], isLack);
                             ++recordCnt;
                         }
                     }
@@ -1081,15 +1081,15 @@ public class ItemPanalManager : DefaultPanal
                             itemName = value.Key;
                             if (value.Value > LocalData.curItemsDic[itemName])
                             {
-                                check = true;
+                                isLack = true;
                             }
                             else
                             {
-                                check = false;
+                                isLack = false;
                             }
 
-                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(itemName), itemName, value.Value), check);
-                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(LocalData.curItemsDic[itemName], check);
+                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(itemName), itemName, value.Value), isLack);
+                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(LocalData.curItemsDic[itemName], isLack);
                             ++recordCnt;
                         }
                     }
@@ -1131,15 +1131,15 @@ public class ItemPanalManager : DefaultPanal
                             itemName = value.Key;
                             if (value.Value > LocalData.curItemsDic[itemName])
                             {
-                                check = true;
+                                isLack = true;
                             }
                             else
                             {
-                                check = false;
+                                isLack = false;
                             }
 
-                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(itemName), itemName, value.Value), check);
-                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(LocalData.curItemsDic[itemName], check);
+                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(itemName), itemName, value.Value), isLack);
+                            objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(LocalData.curItemsDic[itemName], isLack);
                             ++recordCnt;
                         }
                     }
@@ -1212,7 +1212,7 @@ public class ItemPanalManager : DefaultPanal
 
         string itemName = string.Empty;
 
-        bool check = true;
+        bool isLack = true;
 
         cnt = 2;
 
@@ -1225,17 +1225,17 @@ public class ItemPanalManager : DefaultPanal
 
         recordCnt = 0;
 
-        // check is true only when the player holds none of tradeItem, so the trade source is
+        // isLack is true only when the player holds none of tradeItem, so the trade source is
         // marked missing. A count of 1 or more clears the mark.
         if(0 >= LocalData.curItemsDic[tradeItem.name])
         {
-            check = true;
+            isLack = true;
         }
         else
         {
-            check = false;
+            isLack = false;
         }
-        objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(tradeItem, check);
+        objSourceItemList[recordCnt].GetComponent<SourceItemBtn>().SetItem(tradeItem, isLack);
         ++recordCnt;
 
         for (; recordCnt < objSourceItemList.Count; ++recordCnt)

@@ -363,7 +363,7 @@ public class ToolMenuPopPanalManager : DefaultPanal
 		curReqTier = reqTier;
 		int informationCnt = 0;
 		int playerHasItemCount = 0;
-		bool isEnough = true;
+		bool isLack = true;
 		//해당하는 도구의 업그레이드 딕셔너리.
 		foreach (var item in curtoolUpgradeData.upgradeData[curReqTier].dicData)
 		{
@@ -375,16 +375,16 @@ public class ToolMenuPopPanalManager : DefaultPanal
 			//부족할때처리.
 			if(playerHasItemCount < item.Value)
 			{
-				isEnough = true;
+				isLack = true;
 				// One short material is enough to disable Ok for the whole menu.
 				notUseOk = true;
 			}
 			else
 			{
-				isEnough = false;
+				isLack = false;
 			}
-			tfScrollViewItemList[informationCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(item.Key), item.Key, item.Value), isEnough);
-			tfScrollViewItemList[informationCnt].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(playerHasItemCount, isEnough);
+			tfScrollViewItemList[informationCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(item.Key), item.Key, item.Value), isLack);
+			tfScrollViewItemList[informationCnt].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(playerHasItemCount, isLack);
 
 			informationCnt++;
 		}
@@ -418,7 +418,7 @@ public class ToolMenuPopPanalManager : DefaultPanal
 
 		int informationCnt = 0;
 		int cnt = 0;
-		bool isEnough = false;
+		bool isLack = false;
 		string itemName;
 
 		// The number of entries must not exceed the grid children cached in Awake, or the list
@@ -431,12 +431,12 @@ public class ToolMenuPopPanalManager : DefaultPanal
 			//부족할때처리.
 			if(LocalData.curItemsDic[itemName] > 0)
 			{
-				isEnough = false;
+				isLack = false;
 				cnt++;
 			}
 			else
 			{
-				isEnough = true;
+				isLack = true;
 			}
 
 			// This uses the popup's own toolType field, not the parameter. In passes the same
