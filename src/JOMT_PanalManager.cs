@@ -135,7 +135,7 @@ public class JOMT_PanalManager : DefaultPanal
     {
         GameObject newItem;
         Vector3 pos;
-        Item randomItem;
+        Item item;
         string itemName = null;
 
         // Index 0 is skipped. Indices 1 to 37 each get one button, in index order.
@@ -154,9 +154,9 @@ public class JOMT_PanalManager : DefaultPanal
             pos.z = 0;
             newItem.transform.localPosition = pos;
 
-            randomItem = new Item((ITEM_INDEX)i, itemName, -1, -1);
+            item = new Item((ITEM_INDEX)i, itemName, -1, -1);
 
-            newItem.GetComponent<JOMT_ItemBtn>().SetItem(randomItem);
+            newItem.GetComponent<JOMT_ItemBtn>().SetItem(item);
             objJOMT_ItemList.Add(newItem);
         }
     }
