@@ -37,7 +37,7 @@ public class ResetConfirmPanalManager : DefaultPanal
     }
 
     /// <summary>
-    /// GameOverToMenu is the tree's full run reset (every manager and LocalData.ResetAll). The
+    /// GameOverToMenu is the full run reset (every manager and LocalData.ResetAll). The
     /// menu selection is then applied to the fresh run and the new game begins.
     /// </summary>
     public void Ok()
