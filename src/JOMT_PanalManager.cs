@@ -135,7 +135,7 @@ public class JOMT_PanalManager : DefaultPanal
     {
         GameObject newItem;
         Vector3 pos;
-        Item randomItem;
+        Item item;
         string itemName = null;
 
         // Index 0 is skipped. Indices 1 to 37 each get one button, in index order.
@@ -143,7 +143,7 @@ public class JOMT_PanalManager : DefaultPanal
         {
             itemName = LocalData.instance.GetItemNameToIndex((ITEM_INDEX)i);
 
-            newItem = (GameObject)Instantiate(pfJOMT_ItemBtn);
+            newItem = Instantiate(pfJOMT_ItemBtn);
             newItem.name = preName + "_" + itemName + "_" + i.ToString();
 
             // Assigning transform.parent keeps the world transform, so local scale and z are reset
@@ -154,9 +154,9 @@ public class JOMT_PanalManager : DefaultPanal
             pos.z = 0;
             newItem.transform.localPosition = pos;
 
-            randomItem = new Item((ITEM_INDEX)i, itemName, -1, -1);
+            item = new Item((ITEM_INDEX)i, itemName, -1, -1);
 
-            newItem.GetComponent<JOMT_ItemBtn>().SetItem(randomItem);
+            newItem.GetComponent<JOMT_ItemBtn>().SetItem(item);
             objJOMT_ItemList.Add(newItem);
         }
     }

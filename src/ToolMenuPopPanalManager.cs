@@ -152,7 +152,7 @@ public class ToolMenuPopPanalManager : DefaultPanal
 						curSelectedMenuSlot = tfSingleSlot.GetComponent<ToolMenuSlot>();
 						curSelectedMenuSlot.PlantedData = toolData.plantedDataList[0];
 						curSelectedMenuSlot.SetImg(ITEM_INDEX.HONEY.ToString().ToLower());
-						curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[0], toolData.plantedDataList[0].remainGrowthTurn);
+						curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[(int)TOOL_TYPE.BEEHIVE], toolData.plantedDataList[0].remainGrowthTurn);
 
 						lbOk.text = LocalData.languagePack.commonDic["harvest"];
 
@@ -183,7 +183,7 @@ public class ToolMenuPopPanalManager : DefaultPanal
 						ITEM_INDEX indexByFarm = toolData.plantedDataList[0].plantedItemIndex;
 
 						curSelectedMenuSlot.SetImg(indexByFarm.ToString().ToLower());
-						curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[3], toolData.plantedDataList[0].remainGrowthTurn);
+						curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[(int)TOOL_TYPE.FARM], toolData.plantedDataList[0].remainGrowthTurn);
 
 						// remainGrowthTurn has three states: above 0 means still growing, -1 means
 						// empty and waiting for a choice, and 0 means ready to take.
@@ -230,7 +230,7 @@ public class ToolMenuPopPanalManager : DefaultPanal
 
 
 						curSelectedMenuSlot.SetImg(indexByTrap.ToString().ToLower());
-						curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[1], toolData.plantedDataList[0].remainGrowthTurn);
+						curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[(int)TOOL_TYPE.TRAP], toolData.plantedDataList[0].remainGrowthTurn);
 
 
 						if(toolData.plantedDataList[0].remainGrowthTurn > 0)
@@ -257,7 +257,7 @@ public class ToolMenuPopPanalManager : DefaultPanal
 							// A ready trap shows the predicted catch rather than the bait that was
 							// placed.
 							curSelectedMenuSlot.SetImg(curSelectedMenuSlot.PlantedData.predicationData.itemIndex.ToString().ToLower());
-							curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[1], toolData.plantedDataList[0].remainGrowthTurn);
+							curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[(int)TOOL_TYPE.TRAP], toolData.plantedDataList[0].remainGrowthTurn);
 							lbOk.text = LocalData.languagePack.commonDic["take"];
 							objNowTakeFocus.SetActive(true);
 						}
@@ -275,7 +275,7 @@ public class ToolMenuPopPanalManager : DefaultPanal
 
 						ITEM_INDEX indexByDryingRack = toolData.plantedDataList[0].plantedItemIndex;
 						curSelectedMenuSlot.SetImg(indexByDryingRack.ToString().ToLower());
-						curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[2], toolData.plantedDataList[0].remainGrowthTurn);
+						curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[(int)TOOL_TYPE.DRYING_RACK], toolData.plantedDataList[0].remainGrowthTurn);
 
 						if(toolData.plantedDataList[0].remainGrowthTurn > 0)
 						{
@@ -313,7 +313,7 @@ public class ToolMenuPopPanalManager : DefaultPanal
 									break;
 							}
 							curSelectedMenuSlot.SetImg(dryingMeatImgName);
-							curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[2], toolData.plantedDataList[0].remainGrowthTurn);
+							curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[(int)TOOL_TYPE.DRYING_RACK], toolData.plantedDataList[0].remainGrowthTurn);
 							lbOk.text = LocalData.languagePack.commonDic["take"];
 							objNowTakeFocus.SetActive(true);
 						}
@@ -363,7 +363,7 @@ public class ToolMenuPopPanalManager : DefaultPanal
 		curReqTier = reqTier;
 		int informationCnt = 0;
 		int playerHasItemCount = 0;
-		bool isEnough = true;
+		bool isLack = true;
 		//해당하는 도구의 업그레이드 딕셔너리.
 		foreach (var item in curtoolUpgradeData.upgradeData[curReqTier].dicData)
 		{
@@ -375,16 +375,16 @@ public class ToolMenuPopPanalManager : DefaultPanal
 			//부족할때처리.
 			if(playerHasItemCount < item.Value)
 			{
-				isEnough = true;
+				isLack = true;
 				// One short material is enough to disable Ok for the whole menu.
 				notUseOk = true;
 			}
 			else
 			{
-				isEnough = false;
+				isLack = false;
 			}
-			tfScrollViewItemList[informationCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(item.Key), item.Key, item.Value), isEnough);
-			tfScrollViewItemList[informationCnt].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(playerHasItemCount, isEnough);
+			tfScrollViewItemList[informationCnt].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(item.Key), item.Key, item.Value), isLack);
+			tfScrollViewItemList[informationCnt].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(playerHasItemCount, isLack);
 
 			informationCnt++;
 		}
@@ -418,7 +418,7 @@ public class ToolMenuPopPanalManager : DefaultPanal
 
 		int informationCnt = 0;
 		int cnt = 0;
-		bool isEnough = false;
+		bool isLack = false;
 		string itemName;
 
 		// The number of entries must not exceed the grid children cached in Awake, or the list
@@ -431,12 +431,12 @@ public class ToolMenuPopPanalManager : DefaultPanal
 			//부족할때처리.
 			if(LocalData.curItemsDic[itemName] > 0)
 			{
-				isEnough = false;
+				isLack = false;
 				cnt++;
 			}
 			else
 			{
-				isEnough = true;
+				isLack = true;
 			}
 
 			// This uses the popup's own toolType field, not the parameter. In passes the same
@@ -738,11 +738,11 @@ public class ToolMenuPopPanalManager : DefaultPanal
 					// Picking an item only fills the slot's PlantedData and starts a full growth
 					// count. Nothing is charged until Ok.
 					curSelectedMenuSlot.PlantedData.plantedItemIndex = itemDataByTool.itemIndex;
-					curSelectedMenuSlot.PlantedData.remainGrowthTurn = ToolData.MaxGrowthTurn[3];
+					curSelectedMenuSlot.PlantedData.remainGrowthTurn = ToolData.MaxGrowthTurn[(int)TOOL_TYPE.FARM];
 					ToolData data = ToolsManager.instance.GetToolData(clickedToolBtnIndex);
 
 					curSelectedMenuSlot.SetImg(curSelectedMenuSlot.PlantedData.plantedItemIndex.ToString().ToLower());
-					curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[3], curSelectedMenuSlot.PlantedData.remainGrowthTurn);
+					curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[(int)TOOL_TYPE.FARM], curSelectedMenuSlot.PlantedData.remainGrowthTurn);
 
 					beforeSelectedSourceItemData = itemDataByTool;
 					SetOk(true);
@@ -765,11 +765,11 @@ public class ToolMenuPopPanalManager : DefaultPanal
 						}
 					}
 					curSelectedMenuSlot.PlantedData.plantedItemIndex = itemDataByTool.itemIndex;
-					curSelectedMenuSlot.PlantedData.remainGrowthTurn = ToolData.MaxGrowthTurn[1];
+					curSelectedMenuSlot.PlantedData.remainGrowthTurn = ToolData.MaxGrowthTurn[(int)TOOL_TYPE.TRAP];
 					ToolData data = ToolsManager.instance.GetToolData(clickedToolBtnIndex);
 
 					curSelectedMenuSlot.SetImg(curSelectedMenuSlot.PlantedData.plantedItemIndex.ToString().ToLower());
-					curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[1], curSelectedMenuSlot.PlantedData.remainGrowthTurn);
+					curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[(int)TOOL_TYPE.TRAP], curSelectedMenuSlot.PlantedData.remainGrowthTurn);
 
 					beforeSelectedSourceItemData = itemDataByTool;
 					SetOk(true);
@@ -792,11 +792,11 @@ public class ToolMenuPopPanalManager : DefaultPanal
 						}
 					}
 					curSelectedMenuSlot.PlantedData.plantedItemIndex = itemDataByTool.itemIndex;
-					curSelectedMenuSlot.PlantedData.remainGrowthTurn = ToolData.MaxGrowthTurn[2];
+					curSelectedMenuSlot.PlantedData.remainGrowthTurn = ToolData.MaxGrowthTurn[(int)TOOL_TYPE.DRYING_RACK];
 					ToolData data = ToolsManager.instance.GetToolData(clickedToolBtnIndex);
 
 					curSelectedMenuSlot.SetImg(curSelectedMenuSlot.PlantedData.plantedItemIndex.ToString().ToLower());
-					curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[2], curSelectedMenuSlot.PlantedData.remainGrowthTurn);
+					curSelectedMenuSlot.SetFill(ToolData.MaxGrowthTurn[(int)TOOL_TYPE.DRYING_RACK], curSelectedMenuSlot.PlantedData.remainGrowthTurn);
 
 					beforeSelectedSourceItemData = itemDataByTool;
 					SetOk(true);
