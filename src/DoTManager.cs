@@ -38,7 +38,7 @@ public class DoTManager : MonoBehaviour {
 		// The pool is built once; each label starts inactive under tfRoot at the origin with unit
 		// scale.
 		for (int i = 0; i < maxCnt; i++) {
-			clone = Instantiate(pfScoreLabel) as GameObject;
+			clone = Instantiate(pfScoreLabel);
 			clone.transform.parent = tfRoot;
 			clone.transform.localPosition = Vector3.zero;
 			clone.transform.localScale = Vector3.one;

@@ -65,7 +65,7 @@ public class LightManager : MonoSingleton<LightManager> {
 		objSun.transform.localRotation = initQt;
 
 		for (int i = 0; i < maxValue; i++) {
-			objSun.transform.Rotate(0, 180f/(float)maxValue, 0, Space.Self);
+			objSun.transform.Rotate(0, 180f/maxValue, 0, Space.Self);
 			qtSunPositionList.Add(objSun.transform.rotation);
 		}
 

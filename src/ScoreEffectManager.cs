@@ -18,7 +18,7 @@ public class ScoreEffectManager : MonoBehaviour
     {
         for(int i = 0; i < maxCnt; ++i)
         {
-            clone = Instantiate(pfScoreLabel) as GameObject;
+            clone = Instantiate(pfScoreLabel);
             clone.transform.parent = tfRoot;
             clone.transform.localPosition = Vector3.zero;
             clone.transform.localScale = Vector3.one;
