@@ -195,7 +195,7 @@ public class AudioManager : MonoSingleton<AudioManager>
         }
         if (isAble)
         {
-            audioFire.clip = loopClipArr[0];
+            audioFire.clip = loopClipArr[(int)SOUND_LOOP.FIRE];
             audioFire.loop = true;
             audioFire.volume = 0.5f;
             audioFire.Play();
@@ -217,7 +217,7 @@ public class AudioManager : MonoSingleton<AudioManager>
         if (isAble)
         {
             // Heart and Mental set no volume, so they play at the source's current volume.
-            audioHeart.clip = loopClipArr[1];
+            audioHeart.clip = loopClipArr[(int)SOUND_LOOP.HEART];
             audioHeart.loop = true;
             audioHeart.Play();
         }
@@ -237,7 +237,7 @@ public class AudioManager : MonoSingleton<AudioManager>
         }
         if (isAble)
         {
-            audioMental.clip = loopClipArr[16];
+            audioMental.clip = loopClipArr[(int)SOUND_LOOP.MENTAL];
             audioMental.loop = true;
             audioMental.Play();
         }
@@ -277,7 +277,7 @@ public class AudioManager : MonoSingleton<AudioManager>
         {
             if (audioLoopSourceArr[i].clip != null)
             {
-                for (int z = 2; z <= 14; ++z)
+                for (int z = (int)SOUND_LOOP.ROBBY_DAY; z <= (int)SOUND_LOOP.CAVE_RAIN; ++z)
                 {
                     if (audioLoopSourceArr[i].clip.name.Equals(loopClipArr[z].name))
                     {

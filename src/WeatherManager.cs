@@ -217,7 +217,7 @@ public class WeatherManager : MonoSingleton<WeatherManager> {
 				MonoSingleton<SnowEffectController>.instance.SetActive(false);
 			}
 		}
-		if(randomChance < rainOrSnowSeasonChanceArr[3]) {
+		if(randomChance < rainOrSnowSeasonChanceArr[(int)SEASON_STATE.WINTER]) {
 			if(isSwoning) {
 				
 			}
