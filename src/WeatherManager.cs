@@ -116,7 +116,7 @@ public class WeatherManager : MonoSingleton<WeatherManager> {
 
 	// private void
 	// int => 장마 시작
-	private void DropRain(int rainySeasonTime, SEASON_STATE seasonTime) {
+	private void DropRain(int rainySeasonTime, SEASON_STATE seasonState) {
 		int randomChance = Random.Range(0, 100);
 
 		// rainy season time
@@ -164,7 +164,7 @@ public class WeatherManager : MonoSingleton<WeatherManager> {
 		// Random.Range(0, 100) yields 0..99, so an entry of 3 means about 3 hits per 100 calls.
 		// The entry is picked by the season's enum value, so the array order must follow
 		// SEASON_STATE.
-		if(randomChance < rainOrSnowSeasonChanceArr[(int)seasonTime]) {
+		if(randomChance < rainOrSnowSeasonChanceArr[(int)seasonState]) {
 			if(isRaining) {
 				// Swaps the shown intensity between LIGHT and MEDIUM. Any other state is left as
 				// is.
