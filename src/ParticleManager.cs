@@ -55,11 +55,9 @@ public class ParticleManager : MonoSingleton<ParticleManager>
     /// </summary>
     public void CheckLoopParticle()
     {
-        BUFF_KIND buff;
         foreach (BuffInfo b in LocalData.curBuffList)
         {
-            buff = b.kind;
-            switch (buff)
+            switch (b.kind)
             {
                 case BUFF_KIND.BUFF_HP_DOWN_BLEEDING:
                     if (corBleeding == null) { corBleeding = StartCoroutine(CorBleeding()); }
