@@ -22,7 +22,7 @@ public class CautionArrowManager : DefaultPanal
 	/// 8 yoyo legs of 0.5 s give 4 s of bobbing. The fade starts at (8-2)*0.5 = 3 s.
 	/// </summary>
 	private int loop = 8;
-	private float value = 0.2f;
+	private float distance = 0.2f;
 	private float duration = 0.5f;
 	
 	private UIPanel panal;
@@ -66,29 +66,29 @@ public class CautionArrowManager : DefaultPanal
 		switch (arrow)
 		{
 		case CAUTION_ARROW_DIRECTION.ARROW_LEFT:
-			tfArrow.DOMoveX (-value, duration).SetLoops (loop, LoopType.Yoyo).SetRelative (true);
+			tfArrow.DOMoveX (-distance, duration).SetLoops (loop, LoopType.Yoyo).SetRelative (true);
 			break;
 		case CAUTION_ARROW_DIRECTION.ARROW_RIGHT:
-			tfArrow.DOMoveX (value, duration).SetLoops (loop, LoopType.Yoyo).SetRelative (true);
+			tfArrow.DOMoveX (distance, duration).SetLoops (loop, LoopType.Yoyo).SetRelative (true);
 			break;
 		case CAUTION_ARROW_DIRECTION.ARROW_UP:
-			tfArrow.DOMoveY (value, duration).SetLoops (loop, LoopType.Yoyo).SetRelative (true);
+			tfArrow.DOMoveY (distance, duration).SetLoops (loop, LoopType.Yoyo).SetRelative (true);
 			break;
 		case CAUTION_ARROW_DIRECTION.ARROW_DOWN:
-			tfArrow.DOMoveY (-value, duration).SetLoops (loop, LoopType.Yoyo).SetRelative (true);
+			tfArrow.DOMoveY (-distance, duration).SetLoops (loop, LoopType.Yoyo).SetRelative (true);
 			break;
 		case CAUTION_ARROW_DIRECTION.ARROW_LEFT_UP:
 			// Diagonals use half the offset on each axis.
-			tfArrow.DOMove (new Vector3(-value/2, value/2, 0), duration).SetLoops (loop, LoopType.Yoyo).SetRelative (true);
+			tfArrow.DOMove (new Vector3(-distance/2, distance/2, 0), duration).SetLoops (loop, LoopType.Yoyo).SetRelative (true);
 			break;
 		case CAUTION_ARROW_DIRECTION.ARROW_LEFT_DOWN:
-			tfArrow.DOMove (new Vector3(-value/2, -value/2, 0), duration).SetLoops (loop, LoopType.Yoyo).SetRelative (true);
+			tfArrow.DOMove (new Vector3(-distance/2, -distance/2, 0), duration).SetLoops (loop, LoopType.Yoyo).SetRelative (true);
 			break;
 		case CAUTION_ARROW_DIRECTION.ARROW_RIGHT_UP:
-			tfArrow.DOMove (new Vector3(value/2, value/2, 0), duration).SetLoops (loop, LoopType.Yoyo).SetRelative (true);
+			tfArrow.DOMove (new Vector3(distance/2, distance/2, 0), duration).SetLoops (loop, LoopType.Yoyo).SetRelative (true);
 			break;
 		case CAUTION_ARROW_DIRECTION.ARROW_RIGHT_DOWN:
-			tfArrow.DOMove (new Vector3(value/2, -value/2, 0), duration).SetLoops (loop, LoopType.Yoyo).SetRelative (true);
+			tfArrow.DOMove (new Vector3(distance/2, -distance/2, 0), duration).SetLoops (loop, LoopType.Yoyo).SetRelative (true);
 			break;
 		}
 
@@ -145,9 +145,9 @@ public class CautionArrowManager : DefaultPanal
 	/// <summary>
 	/// Fades over ta.duration, then closes the panel and clears isRun.
 	/// </summary>
-	IEnumerator CorArrowEndAlphaTween (float value)
+	IEnumerator CorArrowEndAlphaTween (float delay)
 	{
-		yield return new WaitForSeconds(value);
+		yield return new WaitForSeconds(delay);
 		TweenAlpha.Begin(ta.gameObject, ta.duration, 0, 0);
 		
         yield return new WaitForSeconds(ta.duration);
