@@ -2,7 +2,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-/// <summary>The backpack and equipment, played through the start (issue 8).</summary>
+/// <summary>The backpack and equipment, played through the start.</summary>
 public class BackpackTests {
 	const string Grid = "ItemPanalManager/objTargetPanal/tfStoredItemGridHolder/ScrollView/tfStoredItemGrid/";
 	const string Helmets = "<equipments><equipment name=\"tier0_helmet\" native_id=\"11\" condition=\"5\" slot=\"-1\"/>"

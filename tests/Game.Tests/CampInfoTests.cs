@@ -2,7 +2,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-/// <summary>Character info, attribute points, the journal, NPC visits and barter, the gem shop (issue 11).</summary>
+/// <summary>Character info, attribute points, the journal, NPC visits and barter, the gem shop.</summary>
 public class CampInfoTests {
 	const string Start = "wait 3", NewGame = "click NewGameBtn", Row = "click AttributesPanalManager/objTargetPanal/tfAttrubuteRoot/tfAttrubuteRoot_";
 

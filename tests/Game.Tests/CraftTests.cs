@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>Workbench, cooking pot and campfire, played through the start (issue 9).</summary>
+/// <summary>Workbench, cooking pot and campfire, played through the start.</summary>
 public class CraftTests {
 	const string Make = "click MixedItemConfirmPanalManager.Make";
 

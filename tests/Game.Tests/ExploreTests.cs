@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Exploring: the map and its areas, rounds, field spots, events, days and weather (issue 6).</summary>
+/// <summary>Exploring: the map and its areas, rounds, field spots, events, days and weather.</summary>
 public class ExploreTests {
 	/// <summary>A new game saved once (tutorial done), copied into each test's own save folder.</summary>
 	static readonly Lazy<GameRun> saved = new Lazy<GameRun>(() => {

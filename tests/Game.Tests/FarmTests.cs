@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Xunit;
 
-/// <summary>The farm: going there, building, planting and harvesting, upgrading and removing tools (issue 10).</summary>
+/// <summary>The farm: going there, building, planting and harvesting, upgrading and removing tools.</summary>
 public class FarmTests {
 	const string NewGame = "wait 3\nclick NewGameBtn\nwait 3";
 	const string Continue = "wait 3\nclick ContinueBtn\nwait 3\nclick FarmBtn\nwait 3";

@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-/// <summary>Fights and the camp, played through the start (issue 7). GAME_SEED 1 makes each fight repeat.</summary>
+/// <summary>Fights and the camp, played through the start. GAME_SEED 1 makes each fight repeat.</summary>
 public class FightTests {
 	const string NewGame = "wait 3\nclick NewGameBtn\nwait 3";
 	const string Continue = "wait 3\nclick ContinueBtn\nwait 3";

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Launch and the menu, played through the start (issue 5).</summary>
+/// <summary>Launch and the menu, played through the start.</summary>
 public class MenuTests {
 	[Fact]
 	public void LaunchLoadsTheSaveAndShowsTheMenuInTheSavedLanguage() {

@@ -8,7 +8,7 @@ using Xunit;
 [CollectionDefinition("Game in the test process", DisableParallelization = true)]
 public class GameInTestProcess { }
 
-/// <summary>Settings, language, first-launch story, tutorial, help cards, ad reward, purchase and review (issue 12).</summary>
+/// <summary>Settings, language, first-launch story, tutorial, help cards, ad reward, purchase and review.</summary>
 [Collection("Game in the test process")]
 public class SettingsTests {
 	/// <summary>
