@@ -58,11 +58,11 @@ namespace UnityEngine
         /// <summary>Game classes: Unity's serialized fields (public or [SerializeField], of serializable types). Stand-in classes: all their fields.</summary>
         static void CopyDeclared(Type t, object src, object dst, Dictionary<object, object> map, int depth)
         {
-            bool stub = t.Assembly == typeof(Object).Assembly;
+            bool standIn = t.Assembly == typeof(Object).Assembly;
             foreach (var f in t.GetFields(Fields))
             {
                 if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
-                if (!stub && (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || !Serializable(f.FieldType))) continue;
+                if (!standIn && (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || !Serializable(f.FieldType))) continue;
                 f.SetValue(dst, Value(f.GetValue(src), map, depth));
             }
         }
