@@ -105,7 +105,7 @@ public class CampInfoTests {
 
 	[Fact]
 	public void UnlockedNpcVisitsTheCampAfterSomeRounds() {
-		GameRun game = NewRun(("bitmask_by_npc_trade_able", 4));
+		GameRun game = NewRun(("bitmask_by_npc_trade_able", (int)NPC_BITMASK.GOBLIN));
 		// Under this seed the goblin comes on the third sleep.
 		game.seed = 8;
 		string screen = game.Play(Start, NewGame, "wait 3", "show", "click SleepBtn", "wait 6", "click SleepBtn", "wait 6", "click SleepBtn", "wait 6",
@@ -113,13 +113,13 @@ public class CampInfoTests {
 		Assert.DoesNotContain("VisiterUI/lbName", Shows(screen)[0]);
 		Assert.Contains("VisiterUI/lbName = Goblin", screen);
 		Assert.Contains("TradeItem_4/lbName = Boards", screen);
-		Assert.Equal(3, game.Pref("current_npc"));
+		Assert.Equal((int)NPC_INDEX.GOBLIN, game.Pref("current_npc"));
 		Assert.Equal(7, game.Pref("turn_by_the_visited_npc"));
 	}
 
 	[Fact]
 	public void BarterSwapsOneHeldItemAndTheVisitorLeavesAfterItsLastRound() {
-		GameRun game = NewRun(("current_npc", 3), ("turn_by_the_visited_npc", 1));
+		GameRun game = NewRun(("current_npc", (int)NPC_INDEX.GOBLIN), ("turn_by_the_visited_npc", 1));
 		string screen = game.Play(Start, NewGame, "wait 3", "click NPC_TradeBtn", "wait 1",
 			"click TradeItem_0", "click TradeItemConfirmPanalManager.Trade", "wait 0.3", "show",
 			"click TradeItem_4", "click TradeItemConfirmPanalManager.Trade", "wait 0.3", "show", "click TradePanalManager.Out", "wait 1", "show",
@@ -135,7 +135,7 @@ public class CampInfoTests {
 		string end = Shows(screen)[3];
 		Assert.DoesNotContain("TradePanalManager", end);
 		Assert.DoesNotContain("VisiterUI/lbName", end);
-		Assert.Equal(0, game.Pref("current_npc"));
+		Assert.Equal((int)NPC_INDEX.NONE, game.Pref("current_npc"));
 	}
 
 	[Fact]
@@ -167,7 +167,7 @@ public class CampInfoTests {
 		game.Play(Start, NewGame, "wait 3");
 		foreach (string item in new[] { "stone", "herb", "mold", "poison", "bone" })
 			game.SetPref(item, 1);
-		game.SetPref("current_npc", 3);
+		game.SetPref("current_npc", (int)NPC_INDEX.GOBLIN);
 		game.SetPref("turn_by_the_visited_npc", 5);
 		string screen = game.Play(Start, "click ContinueBtn", "wait 3", "click NPC_TradeBtn", "wait 1", "click TradeItem_4",
 			"click TradeItemConfirmPanalManager.Trade", "wait 0.3", "show", "click TradePanalManager.Out", "click JOMT_Btn", "wait 1",

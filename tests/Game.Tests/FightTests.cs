@@ -163,7 +163,7 @@ public class FightTests {
 	[Fact]
 	public void ScheduledBossAppearsOnItsMapAndCancelPassesIt() {
 		// The last hour of the last winter day: the next turn starts spring, whose boss is the forest bear.
-		GameRun game = Saved("Season_SeasonTime", 47, "Season_DayTime", 12, "Season_State", 3);
+		GameRun game = Saved("Season_SeasonTime", 47, "Season_DayTime", 12, "Season_State", (int)SEASON_STATE.WINTER);
 		string[] shows = Shows(game.Play(Continue, "click SleepBtn", "wait 4", Forest, "wait 2", "show", "click FightConfirmPanalManager.Cancel", "wait 2", "show"));
 		Assert.Contains("FightConfirmPanalManager/objTargetPanal/lbTitle = Giant Bear", shows[0]);
 		Assert.DoesNotContain("FightPanalManager", shows[1]);
