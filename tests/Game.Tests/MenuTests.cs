@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 /// <summary>Launch and the menu, played through the start.</summary>
@@ -11,7 +12,7 @@ public class MenuTests {
 		Assert.Contains("HpBarUI/lbValue = 100/100", screen);
 		Assert.Equal(200, game.Pref("diamond"));
 
-		game.SetPref("language", 23);
+		game.SetPref("language", (int)SystemLanguage.Korean);
 		Assert.Contains("NewGameBtn/lbText = 새 게임", game.Play("wait 3", "show"));
 	}
 

@@ -61,7 +61,7 @@ public class SettingsTests {
 		string screen = run.Play("wait 1", "click SettingBtn", "show", "click SettingPanalManager.ToggleSound", "click SettingPanalManager.ToggleAO", "click SettingOutBtn", "show");
 		Assert.Contains("SettingPanalManager/objTargetPanal", screen.Split("> show")[1]);
 		Assert.DoesNotContain("SettingPanalManager/objTargetPanal", screen.Split("> show")[2]);
-		Assert.Equal(1, run.Pref("setting_value"));
+		Assert.Equal((int)SETTING_TOGGLE_TYPE.AO, run.Pref("setting_value"));
 
 		GameHere here = new GameHere(run);
 		here.Play("wait 1");
@@ -74,7 +74,7 @@ public class SettingsTests {
 		here.Play("click SettingBtn", "click SettingPanalManager.ToggleSound", "click SettingPanalManager.ToggleAO");
 		Assert.False((bool)((dynamic)here.Field("AudioManager", "audioFire")).mute);
 		Assert.False(here.Enabled(post.amplifyOcclusion[1]));
-		Assert.Equal(8, run.Pref("setting_value"));
+		Assert.Equal((int)SETTING_TOGGLE_TYPE.SOUND, run.Pref("setting_value"));
 	}
 
 	[Fact]
@@ -87,7 +87,7 @@ public class SettingsTests {
 		Assert.DoesNotContain("LanguageChangeConfirmPanalManager/objTargetPanal", shows[2]);
 		Assert.Contains("NewGameBtn/lbText = New Game", shows[2]);
 		Assert.Equal(3, shows.Length);
-		Assert.Equal(23, run.Pref("language"));
+		Assert.Equal((int)UnityEngine.SystemLanguage.Korean, run.Pref("language"));
 
 		screen = run.Play("wait 1", "show", "click LanguageSettingBtn", "click LanguageSelectBtnEnglish", "click LanguageChangeConfirmPanalManager.Ok");
 		Assert.Contains("NewGameBtn/lbText = 새 게임", screen);
