@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-/// <summary>Fights and the camp, played through the start (issue 7). GAME_SEED 1 makes each fight repeat.</summary>
+/// <summary>Fights and the camp, played through the start. GAME_SEED 1 makes each fight repeat.</summary>
 public class FightTests {
 	const string NewGame = "wait 3\nclick NewGameBtn\nwait 3";
 	const string Continue = "wait 3\nclick ContinueBtn\nwait 3";
@@ -163,7 +163,7 @@ public class FightTests {
 	[Fact]
 	public void ScheduledBossAppearsOnItsMapAndCancelPassesIt() {
 		// The last hour of the last winter day: the next turn starts spring, whose boss is the forest bear.
-		GameRun game = Saved("Season_SeasonTime", 47, "Season_DayTime", 12, "Season_State", 3);
+		GameRun game = Saved("Season_SeasonTime", 47, "Season_DayTime", 12, "Season_State", (int)SEASON_STATE.WINTER);
 		string[] shows = Shows(game.Play(Continue, "click SleepBtn", "wait 4", Forest, "wait 2", "show", "click FightConfirmPanalManager.Cancel", "wait 2", "show"));
 		Assert.Contains("FightConfirmPanalManager/objTargetPanal/lbTitle = Giant Bear", shows[0]);
 		Assert.DoesNotContain("FightPanalManager", shows[1]);
