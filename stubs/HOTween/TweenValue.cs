@@ -1,4 +1,4 @@
-// Helper of the HOTween and DOTween stand-ins: easing and interpolation of the tweened value types.
+// Helper of the HOTween stand-in: easing and interpolation of the tweened value types.
 using UnityEngine;
 
 namespace Holoville.HOTween

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Mathf: the float helpers the game and the tween stand-ins use.
+// Stand-in for Unity's Mathf: the float helpers the game and the Quaternion and Color stand-ins use.
 using System;
 
 namespace UnityEngine
