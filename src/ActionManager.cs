@@ -236,12 +236,12 @@ public class ActionManager : MonoSingleton<ActionManager>
         }
 
         ConversationScheduleData conversationScheduleData = conversationEventData.ConversationScheduleDataList[actionScheduleCnt];
-        foreach (ACTION_EVENT_STATE ACTION_EVENT_STATE in conversationScheduleData.actionEventList)
+        foreach (ACTION_EVENT_STATE actionEvent in conversationScheduleData.actionEventList)
         {
             // NONE entries are skipped.
-            if (ACTION_EVENT_STATE != ACTION_EVENT_STATE.NONE)
+            if (actionEvent != ACTION_EVENT_STATE.NONE)
             {
-                ExecuteAction(ACTION_EVENT_STATE, conversationScheduleData);
+                ExecuteAction(actionEvent, conversationScheduleData);
             }
         }
         if (conversationScheduleData.actionEventCallback != ACTION_EVENT_CALLBACK_STATE.NONE)
@@ -256,12 +256,12 @@ public class ActionManager : MonoSingleton<ActionManager>
         bool waite = true;
         
         ConversationScheduleData conversationScheduleData = conversationEventData.ConversationScheduleDataList[actionScheduleCnt];
-        foreach (ACTION_EVENT_STATE ACTION_EVENT_STATE in conversationScheduleData.actionEventList)
+        foreach (ACTION_EVENT_STATE actionEvent in conversationScheduleData.actionEventList)
         {
-            if (ACTION_EVENT_STATE != ACTION_EVENT_STATE.NONE)
+            if (actionEvent != ACTION_EVENT_STATE.NONE)
             {
                 
-                ExecuteAction(ACTION_EVENT_STATE, conversationScheduleData);
+                ExecuteAction(actionEvent, conversationScheduleData);
             }
         }
         if (conversationScheduleData.actionEventCallback != ACTION_EVENT_CALLBACK_STATE.NONE)
