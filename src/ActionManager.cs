@@ -253,7 +253,6 @@ public class ActionManager : MonoSingleton<ActionManager>
 
     IEnumerator CorAction()
     {
-        bool waite = true;
         
         ConversationScheduleData conversationScheduleData = conversationEventData.ConversationScheduleDataList[actionScheduleCnt];
         foreach (ACTION_EVENT_STATE actionEvent in conversationScheduleData.actionEventList)
