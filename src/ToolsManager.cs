@@ -44,7 +44,7 @@ public class ToolsManager : MonoBehaviour
             if (objCurrentToolList[i].GetComponent<Tool>().curToolData.toolType != TOOL_TYPE.BEEHIVE)
                 ToolMenuPanalManager.instance.objToolBtnArr[objCurrentToolList[i].GetComponent<Tool>().curToolData.clickedToolBtnIndex].GetComponent<ToolBtn>().UpdateTurn(-1, false);
             else
-                ToolMenuPanalManager.instance.objToolBtnArr[objCurrentToolList[i].GetComponent<Tool>().curToolData.clickedToolBtnIndex].GetComponent<ToolBtn>().UpdateTurn(ToolData.MaxGrowthTurn[0], true);
+                ToolMenuPanalManager.instance.objToolBtnArr[objCurrentToolList[i].GetComponent<Tool>().curToolData.clickedToolBtnIndex].GetComponent<ToolBtn>().UpdateTurn(ToolData.MaxGrowthTurn[(int)TOOL_TYPE.BEEHIVE], true);
         }
         SaveTools();
     }
