@@ -71,8 +71,7 @@ public class ToolsManager : MonoBehaviour
     {
         // Matches on slot index only, not tool type. It returns null when the slot is empty, and
         // callers other than MakeTool need a tool to be present.
-        GameObject obj = objCurrentToolList.Find(value => { return value.GetComponent<Tool>().curToolData.clickedToolBtnIndex == toolData.clickedToolBtnIndex; });
-        return obj;
+        return objCurrentToolList.Find(value => { return value.GetComponent<Tool>().curToolData.clickedToolBtnIndex == toolData.clickedToolBtnIndex; });
     }
 
     public ToolData GetToolData(int index)
@@ -84,8 +83,7 @@ public class ToolsManager : MonoBehaviour
 
     public GameObject GetBtnObject(int index)
     {
-        GameObject tObj = objCurrentToolList.Find(value => { return value.GetComponent<Tool>().curToolData.clickedToolBtnIndex == index; });
-        return tObj;
+        return objCurrentToolList.Find(value => { return value.GetComponent<Tool>().curToolData.clickedToolBtnIndex == index; });
     }
 
     public void Make(TOOL_TYPE toolType, int clickedToolBtnIndex)
@@ -124,8 +122,7 @@ public class ToolsManager : MonoBehaviour
 
     private GameObject MakeTool(ToolData toolData)
     {
-        GameObject findObj = GetObject(toolData);
-        if (findObj != null)
+        if (GetObject(toolData) != null)
         {
             return null;
         }
