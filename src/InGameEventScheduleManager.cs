@@ -773,10 +773,10 @@ public class InGameEventScheduleManager : MonoSingleton<InGameEventScheduleManag
             pieceStr += " (" + curMapPiecesCount.ToString() + "/4)";
 
             TutorialConfirmPanalManager.instance.In();
-            MAP_STATE preMapState = curMapState + 1;
+            MAP_STATE nextMapState = curMapState + 1;
             // The icon name is built from the enum name. For example, WASTE_LAND gives
             // "icon_waste_land_pieces".
-            TutorialConfirmPanalManager.instance.UpdateInfoByEvent(LocalData.languagePack.confirmPanalDic["found_map_pieces_title"], pieceStr, "icon_" + preMapState.ToString().ToLower() + "_pieces");
+            TutorialConfirmPanalManager.instance.UpdateInfoByEvent(LocalData.languagePack.confirmPanalDic["found_map_pieces_title"], pieceStr, "icon_" + nextMapState.ToString().ToLower() + "_pieces");
         } else {
             if(CheckEventLog(curEventObjectState)) {
                 ReleaseMadeObject();
