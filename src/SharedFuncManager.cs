@@ -18,7 +18,6 @@ public class SharedFuncManager : MonoBehaviour
     /// </summary>
     public Vector3 ThreeD_CamToTwoD_CamConverter(Camera threeD_Cam, Camera twoD_Cam, Vector3 pos)
     {
-        Vector3 viewPortPos = threeD_Cam.WorldToViewportPoint(pos);
-        return twoD_Cam.ViewportToWorldPoint(viewPortPos);
+        return twoD_Cam.ViewportToWorldPoint(threeD_Cam.WorldToViewportPoint(pos));
     }
 }
