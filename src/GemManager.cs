@@ -64,19 +64,19 @@ public class GemManager : MonoSingleton<GemManager>
         int cnt = startCnt;
         float deltaTime = 0;
         int interval = 1;
-        int tmp = 0;
+        int difference = 0;
        
         if(up)
         {
-            tmp = LocalData.gems - startCnt;
+            difference = LocalData.gems - startCnt;
         }
         else
         {
-            tmp = startCnt - LocalData.gems;
+            difference = startCnt - LocalData.gems;
         }
         // The step is a tenth of the gap and at least 1, so a gain of 30 moves 3 per frame over
         // ten frames.
-        interval = tmp / 10;
+        interval = difference / 10;
         if(interval == 0)
         {
             interval = 1;
