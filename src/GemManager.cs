@@ -52,11 +52,11 @@ public class GemManager : MonoSingleton<GemManager>
         Counting(LocalData.gems + value * -1, up);
         LocalData.instance.SaveDiamond();
     }
-    public void Counting(int destCnt, bool up)
+    public void Counting(int startCnt, bool up)
     {
         // Only one count may write the labels at a time.
         StopAllCoroutines();
-        StartCoroutine(CorCounting(destCnt, up));
+        StartCoroutine(CorCounting(startCnt, up));
     }
     IEnumerator CorCounting(int startCnt , bool up)
     {
