@@ -52,11 +52,11 @@ public class GemManager : MonoSingleton<GemManager>
         Counting(LocalData.gems + value * -1, up);
         LocalData.instance.SaveDiamond();
     }
-    public void Counting(int destCnt, bool up)
+    public void Counting(int startCnt, bool up)
     {
         // Only one count may write the labels at a time.
         StopAllCoroutines();
-        StartCoroutine(CorCounting(destCnt, up));
+        StartCoroutine(CorCounting(startCnt, up));
     }
     IEnumerator CorCounting(int startCnt , bool up)
     {
@@ -64,19 +64,19 @@ public class GemManager : MonoSingleton<GemManager>
         int cnt = startCnt;
         float deltaTime = 0;
         int interval = 1;
-        int tmp = 0;
+        int difference = 0;
        
         if(up)
         {
-            tmp = LocalData.gems - startCnt;
+            difference = LocalData.gems - startCnt;
         }
         else
         {
-            tmp = startCnt - LocalData.gems;
+            difference = startCnt - LocalData.gems;
         }
         // The step is a tenth of the gap and at least 1, so a gain of 30 moves 3 per frame over
         // ten frames.
-        interval = tmp / 10;
+        interval = difference / 10;
         if(interval == 0)
         {
             interval = 1;
