@@ -26,7 +26,7 @@ public class CharacterBuffUI : MonoBehaviour
 
 		foreach (BuffInfo buff in buffList)
 		{
-			GameObject obj = Instantiate(pfBuffIcon) as GameObject;
+			GameObject obj = Instantiate(pfBuffIcon);
 			obj.name = "Buff_" + buff.kind.ToString();
 			obj.transform.parent = grid.transform;
 			obj.transform.localScale = Vector3.one;

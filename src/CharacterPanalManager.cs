@@ -47,7 +47,7 @@ public class CharacterPanalManager : DefaultPanal {
 
         foreach(MyCharacterData data in LocalData.myCharacterDataList)
         {
-            obj = Instantiate(pfCharacterBtn) as GameObject;
+            obj = Instantiate(pfCharacterBtn);
             // The running counter keeps object names distinct even if two heroes share a name, for
             // example "Character_<name>_0".
             obj.name = preName + "_" + data.name + "_" + addCount.ToString();

@@ -62,7 +62,7 @@ public class CookingPanalManager : DefaultPanal
 			if(LocalData.curCookingPotLevel > cookingPotItem.reqTier)
 				continue;
 
-			go = Instantiate(pfCombinedItemBtn) as GameObject;
+			go = Instantiate(pfCombinedItemBtn);
 			go.name = preName + "_CookingPot_" + combineID;
 			go.transform.parent = tfCombinedItemGrid;
 			go.transform.localScale = Vector3.one;
@@ -82,7 +82,7 @@ public class CookingPanalManager : DefaultPanal
 		
 		foreach(CookBlueprintData cookBlueprintData in LocalData.cookBlueprintDataList)
 		{
-			go = Instantiate(pfCombinedItemBtn) as GameObject;
+			go = Instantiate(pfCombinedItemBtn);
 			go.name = preName + "_" + cookBlueprintData.name + "_" + combineID;
 			go.transform.parent = tfCombinedItemGrid;
 			go.transform.localScale = Vector3.one;

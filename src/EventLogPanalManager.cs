@@ -77,7 +77,7 @@ public class EventLogPanalManager : DefaultPanal {
 			for ( int number = 0; number < LocalData.logEventCountMax[eventIndex]; number++ ) {
 				System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
 
-				GameObject obj = Instantiate ( pfEventLogItemBtn ) as GameObject;
+				GameObject obj = Instantiate ( pfEventLogItemBtn );
 				
 				// Gives names like EventLogItem_<type>_0, EventLogItem_<type>_1.
 				obj.name = preName + "_" + ((LOG_EVENT_TYPE)eventIndex).ToString() + "_" + number.ToString();
