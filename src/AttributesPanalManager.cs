@@ -83,7 +83,7 @@ public class AttributesPanalManager : DefaultPanal
 			if(curExp < LocalData.expPointList[i])
 			{
 				experience = curExp;
-				maxExperience = (int)LocalData.expPointList[i];
+				maxExperience = LocalData.expPointList[i];
 				break;
 			}
 			else
@@ -185,7 +185,7 @@ public class AttributesPanalManager : DefaultPanal
 			if(curExp < LocalData.expPointList[i])
 			{
 				experience = curExp;
-				maxExperience = (int)LocalData.expPointList[i];
+				maxExperience = LocalData.expPointList[i];
 				break;
 			}
 			else

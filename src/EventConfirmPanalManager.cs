@@ -74,7 +74,7 @@ public class EventConfirmPanalManager : DefaultPanal {
             // Each item's count is set to what is left after giving.
             foreach( KeyValuePair<string, int> iter in dicCurrentGiveItem ) {
                 int value;
-                value = LocalData.curItemsDic[(string)iter.Key];
+                value = LocalData.curItemsDic[iter.Key];
                 GameManager.instance.SubtractItem(iter.Key, value - iter.Value);
             }
 
