@@ -307,7 +307,7 @@ public class FightPanalManager : DefaultPanal
         string textTwo = null;
 
         int hitResult = 0, addUpAcc = 0, addDownAcc = 0;
-        bool buff_hit = false, debuff_hit = false;
+        bool buff_acc_down = false, buff_acc_up = false;
         float buffDmgRate = 0, addUpDmg = 0, addDownDmg = 0;
         bool buff_dmg_down = false, buff_dmg_up = false;
         
@@ -360,16 +360,16 @@ public class FightPanalManager : DefaultPanal
         // ------------------- check acc buff
         if(LocalData.curBuffList.Exists(value => value.kind.Equals(BUFF_KIND.BUFF_ACC_DOWN)))
         {
-            buff_hit = true;
+            buff_acc_down = true;
         }
         if(LocalData.curBuffList.Exists(value => value.kind.Equals(BUFF_KIND.BUFF_ACC_UP)))
         {
-            debuff_hit = true;
+            buff_acc_up = true;
         }
 
-        if (buff_hit || debuff_hit)
+        if (buff_acc_down || buff_acc_up)
         {
-            if(buff_hit)
+            if(buff_acc_down)
             {
                 LocalData.buffDataList.ForEach(delegate(BuffData value)
                 {
@@ -380,7 +380,7 @@ public class FightPanalManager : DefaultPanal
                 });
             }
             
-            if(debuff_hit)
+            if(buff_acc_up)
             {
                 LocalData.buffDataList.ForEach(delegate(BuffData value)
                 {
@@ -404,7 +404,7 @@ public class FightPanalManager : DefaultPanal
 
         // Example: monster 70, character 40 and hitResult -10 give 100. Anything above 100 or
         // below 1 is clamped next.
-        if (buff_hit || debuff_hit)
+        if (buff_acc_down || buff_acc_up)
         {
             accArr[0] = monsterData.accArr[0] + characterData.GetCurAcc() + hitResult;
         }
@@ -446,7 +446,7 @@ public class FightPanalManager : DefaultPanal
         // skill 2
         FindAndSetAtlas(monsterData.name + "_01", spTargetImg01);
 
-        if (buff_hit || debuff_hit)
+        if (buff_acc_down || buff_acc_up)
         {
             accArr[1] = monsterData.accArr[1] + characterData.GetCurAcc() + hitResult;
         }
@@ -487,7 +487,7 @@ public class FightPanalManager : DefaultPanal
         // skill 3
         FindAndSetAtlas(monsterData.name + "_02", spTargetImg02);
 
-        if (buff_hit || debuff_hit)
+        if (buff_acc_down || buff_acc_up)
         {
             accArr[2] = monsterData.accArr[2] + characterData.GetCurAcc() + hitResult;
         }
