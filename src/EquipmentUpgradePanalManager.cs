@@ -198,19 +198,19 @@ public class EquipmentUpgradePanalManager : DefaultPanal {
         foreach( KeyValuePair<string, int> iter in equipmentData.dicData ) {
             if( iter.Value > 0 ) {
                 key = iter.Key;
-                bool flag;
+                bool resourceLack;
 
                 // curItemsDic must hold every cost key, or the lookup throws. A shortfall clears
                 // upgradeAble, but the loop continues so every cost is still shown.
                 if( iter.Value > LocalData.curItemsDic[key] ) {
-                    flag = true;
+                    resourceLack = true;
                     upgradeAble = false;
                 } else {
-                    flag = false;
+                    resourceLack = false;
                 }
 
-                objSourceItemList[index].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(key), key, iter.Value, -1), flag);
-                objSourceItemList[index].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(LocalData.curItemsDic[key], flag);
+                objSourceItemList[index].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(key), key, iter.Value, -1), resourceLack);
+                objSourceItemList[index].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(LocalData.curItemsDic[key], resourceLack);
                 index++;
             }
         }

@@ -218,20 +218,20 @@ public class EventConfirmPanalManager : DefaultPanal {
         dicCurrentGiveItem = null;
         dicCurrentGiveItem = tradeUpgradeData.dicData;
 
-        bool flag = false;
+        bool resourceLack = false;
         isLess = false;
 
         foreach( KeyValuePair<string, int> iter in tradeUpgradeData.dicData ) {
             if( iter.Value > 0 ) {
                 key = iter.Key;
                 if( iter.Value > LocalData.curItemsDic[key] ) {
-                    flag = isLess = true;
+                    resourceLack = isLess = true;
                 } else {
-                    flag = false;
+                    resourceLack = false;
                 }
 
-                objSourceItemList[index].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(key), key, iter.Value, -1), flag);
-                objSourceItemList[index].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(LocalData.curItemsDic[key], flag);
+                objSourceItemList[index].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(key), key, iter.Value, -1), resourceLack);
+                objSourceItemList[index].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(LocalData.curItemsDic[key], resourceLack);
                 index++;
             }
         }
