@@ -435,11 +435,11 @@ public class CharacterInfoPanalManager : DefaultPanal {
     /// <summary>
     /// Shows the buff's text only. The stat highlight is left where it is.
     /// </summary>
-    public void SetInfo(BuffInfo buffKind)
+    public void SetInfo(BuffInfo buffInfo)
     {
         lbInfo.gameObject.SetActive(true);
 
-        lbInfo.text = GetInfoText(buffKind.kind);
+        lbInfo.text = GetInfoText(buffInfo.kind);
     }
 
     public string GetInfoText(BUFF_KIND buffKind)

@@ -193,8 +193,8 @@ public class CharacterPanalManager : DefaultPanal {
     {
         for(int i = 0; i < objCharacterBtnList.Count; i++)
         {
-            var data = objCharacterBtnList[i].GetComponent<CharacterBtn>().GetCharacterIndex();
-            if(characterIndex.Equals(data))
+            var btnCharacterIndex = objCharacterBtnList[i].GetComponent<CharacterBtn>().GetCharacterIndex();
+            if(characterIndex.Equals(btnCharacterIndex))
             {
                 objCharacterBtnList[i].GetComponent<CharacterBtn>().InFocus();
                 tfCharacterGrid.GetComponent<UIGrid>().enabled = true;
