@@ -84,9 +84,8 @@ public class CombinedItemBtn : MonoBehaviour
         // item is assigned after In(), so In() cannot rely on it yet.
         MixedItemConfirmPanalManager.instance.item = item;
 
-        Vector3 btnTfPos = transform.position;
         // The confirm panel is placed at this button's world position.
-        MixedItemConfirmPanalManager.instance.SetPosition(btnTfPos);
+        MixedItemConfirmPanalManager.instance.SetPosition(transform.position);
 
         //포커스 표시
         InFocus();

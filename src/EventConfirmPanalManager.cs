@@ -73,9 +73,7 @@ public class EventConfirmPanalManager : DefaultPanal {
             // dicCurrentGiveItem is the NPC's own trade dictionary, including entries of zero.
             // Each item's count is set to what is left after giving.
             foreach( KeyValuePair<string, int> iter in dicCurrentGiveItem ) {
-                int value;
-                value = LocalData.curItemsDic[iter.Key];
-                GameManager.instance.SubtractItem(iter.Key, value - iter.Value);
+                GameManager.instance.SubtractItem(iter.Key, LocalData.curItemsDic[iter.Key] - iter.Value);
             }
 
             MonoSingleton<InGameEventScheduleManager>.instance.eventProgressState = EVENT_PROGRESS_STATE.SUCCESS;
