@@ -9,7 +9,7 @@ public class DeadToRobbyPanalManager : MonoBehaviour {
 
 	private Coroutine corInOut;
 
-	private float delay = 0.25f;
+	private float fadeDuration = 0.25f;
 
 	void Awake(){
 		instance = this;
@@ -17,12 +17,12 @@ public class DeadToRobbyPanalManager : MonoBehaviour {
 
 	void In(){
 		objPanal.GetComponent<UIPanel>().alpha = 0f;
-		TweenAlpha.Begin(objPanal, delay, 1f, 0f);
+		TweenAlpha.Begin(objPanal, fadeDuration, 1f, 0f);
 	
 	}
 
 	void Out(){
-		TweenAlpha.Begin(objPanal, delay, 0f, 0f);
+		TweenAlpha.Begin(objPanal, fadeDuration, 0f, 0f);
 
 	}
 
@@ -42,11 +42,11 @@ public class DeadToRobbyPanalManager : MonoBehaviour {
 		In();
 
 		// Each wait is the 0.25 s fade plus 0.05 s, so each fade ends before the next step starts.
-		yield return new WaitForSeconds(delay + 0.05f);
+		yield return new WaitForSeconds(fadeDuration + 0.05f);
 		Out();
 		GameManager.instance.GameOverToMenu();
 
-		yield return new WaitForSeconds(delay + 0.05f);
+		yield return new WaitForSeconds(fadeDuration + 0.05f);
 		objPanal.SetActive(false);
 	
 	}
