@@ -73,9 +73,7 @@ public class EventConfirmPanalManager : DefaultPanal {
             // dicCurrentGiveItem is the NPC's own trade dictionary, including entries of zero.
             // Each item's count is set to what is left after giving.
             foreach( KeyValuePair<string, int> iter in dicCurrentGiveItem ) {
-                int value;
-                value = LocalData.curItemsDic[(string)iter.Key];
-                GameManager.instance.SubtractItem(iter.Key, value - iter.Value);
+                GameManager.instance.SubtractItem(iter.Key, LocalData.curItemsDic[iter.Key] - iter.Value);
             }
 
             MonoSingleton<InGameEventScheduleManager>.instance.eventProgressState = EVENT_PROGRESS_STATE.SUCCESS;
@@ -218,20 +216,20 @@ public class EventConfirmPanalManager : DefaultPanal {
         dicCurrentGiveItem = null;
         dicCurrentGiveItem = tradeUpgradeData.dicData;
 
-        bool flag = false;
+        bool resourceLack = false;
         isLess = false;
 
         foreach( KeyValuePair<string, int> iter in tradeUpgradeData.dicData ) {
             if( iter.Value > 0 ) {
                 key = iter.Key;
                 if( iter.Value > LocalData.curItemsDic[key] ) {
-                    flag = isLess = true;
+                    resourceLack = isLess = true;
                 } else {
-                    flag = false;
+                    resourceLack = false;
                 }
 
-                objSourceItemList[index].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(key), key, iter.Value, -1), flag);
-                objSourceItemList[index].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(LocalData.curItemsDic[key], flag);
+                objSourceItemList[index].GetComponent<SourceItemBtn>().SetItem(new Item(LocalData.instance.GetItemIndexToName(key), key, iter.Value, -1), resourceLack);
+                objSourceItemList[index].GetComponent<SourceItemBtn>().ItemMaxCountUpdate(LocalData.curItemsDic[key], resourceLack);
                 index++;
             }
         }
