@@ -4527,34 +4527,34 @@ public class GameManager : MonoBehaviour
         {
             MAP_STATE curBoss = InGameEventScheduleManager.instance.GetCurrentBossSchedule();
 
-            switch ((int)curBoss)
+            switch (curBoss)
             {
-                case (int)MAP_STATE.FOREST:
+                case MAP_STATE.FOREST:
                     MapPanalManager.instance.SetBoss((int)curBoss - 1);
                     GoToForestBtn.instance.BossAppear();
                     AudioManager.instance.OneShot(SOUND_ONESHOT.BOSS_BEAR_ATTACK);
                     break;
-                case (int)MAP_STATE.WASTE_LAND:
+                case MAP_STATE.WASTE_LAND:
                     MapPanalManager.instance.SetBoss((int)curBoss - 1);
                     GoToWastelandBtn.instance.BossAppear();
                     AudioManager.instance.OneShot(SOUND_ONESHOT.BOSS_BEHEMOTH_ATTACK);
                     break;
-                case (int)MAP_STATE.SWAMP:
+                case MAP_STATE.SWAMP:
                     MapPanalManager.instance.SetBoss((int)curBoss - 1);
                     GoToSwampBtn.instance.BossAppear();
                     AudioManager.instance.OneShot(SOUND_ONESHOT.BOSS_HYDRA_ATTACK);
                     break;
-                case (int)MAP_STATE.CAVE:
+                case MAP_STATE.CAVE:
                     MapPanalManager.instance.SetBoss((int)curBoss - 1);
                     GoToCaveBtn.instance.BossAppear();
                     AudioManager.instance.OneShot(SOUND_ONESHOT.BOSS_GOLEM_ATTACK);
                     break;
-                case (int)MAP_STATE.RUINS:
+                case MAP_STATE.RUINS:
                     MapPanalManager.instance.SetBoss((int)curBoss - 1);
                     GoToRuinsBtn.instance.BossAppear();
                     AudioManager.instance.OneShot(SOUND_ONESHOT.BOSS_OGRE_ATTACK);
                     break;
-                case (int)MAP_STATE.ROLAND:
+                case MAP_STATE.ROLAND:
                     MapPanalManager.instance.SetBoss((int)curBoss - 1);
                     GoToRolandBtn.instance.BossAppear();
                     AudioManager.instance.OneShot(SOUND_ONESHOT.BOSS_CURSED_ROLAND_KNIGHT_ATTACK);
@@ -4569,24 +4569,24 @@ public class GameManager : MonoBehaviour
         {
             MAP_STATE curBoss = InGameEventScheduleManager.instance.GetCurrentBossSchedule();
 
-            switch ((int)curBoss)
+            switch (curBoss)
             {
-                case (int)MAP_STATE.FOREST:
+                case MAP_STATE.FOREST:
                     GoToForestBtn.instance.objBossMark.SetActive(true);
                     break;
-                case (int)MAP_STATE.WASTE_LAND:
+                case MAP_STATE.WASTE_LAND:
                     GoToWastelandBtn.instance.objBossMark.SetActive(true);
                     break;
-                case (int)MAP_STATE.SWAMP:
+                case MAP_STATE.SWAMP:
                     GoToSwampBtn.instance.objBossMark.SetActive(true);
                     break;
-                case (int)MAP_STATE.CAVE:
+                case MAP_STATE.CAVE:
                     GoToCaveBtn.instance.objBossMark.SetActive(true);
                     break;
-                case (int)MAP_STATE.RUINS:
+                case MAP_STATE.RUINS:
                     GoToRuinsBtn.instance.objBossMark.SetActive(true);
                     break;
-                case (int)MAP_STATE.ROLAND:
+                case MAP_STATE.ROLAND:
                     GoToRolandBtn.instance.objBossMark.SetActive(true);
                     break;
                 default:
