@@ -1988,8 +1988,7 @@ public class GameManager : MonoBehaviour
     public Vector3 GetThreeD_CameraToTwoD_CameraPosition(Vector3 TargetPos)
     {
         Vector3 viewPortPos = threeD_Cam.WorldToViewportPoint(TargetPos);
-        Vector3 worldPos = twoD_Cam.ViewportToWorldPoint(viewPortPos);
-        return worldPos;
+        return twoD_Cam.ViewportToWorldPoint(viewPortPos);
     }
 
     /// <summary>
