@@ -3302,9 +3302,9 @@ public class GameManager : MonoBehaviour
 
         Message.instance.ActiveMessage(sb.ToString(), 1, 0.2f);
 
-        bool mbUpgrade = false;
-        bool resUpgrade = false;
-        bool foodUpgrade = false;
+        bool workbenchMax = false;
+        bool backpackMax = false;
+        bool cookpotMax = false;
 
         if (item.itemCategory != ITEM_DATA_CATEGORY.ETC)
         {
@@ -3361,10 +3361,10 @@ public class GameManager : MonoBehaviour
                     if (LocalData.curBackpackLevel > LocalData.backpackUpgradeDataList.Count)
                     {
                         LocalData.curBackpackLevel = LocalData.backpackUpgradeDataList.Count;
-                        resUpgrade = true;
+                        backpackMax = true;
                     }
                     BackpackBtn.instance.UpdateLevel(LocalData.curBackpackLevel);
-                    WorkBenchPanalManager.instance.UpdateLock(LocalData.curWorkbenchLevel, LocalData.curBackpackLevel, mbUpgrade, resUpgrade);
+                    WorkBenchPanalManager.instance.UpdateLock(LocalData.curWorkbenchLevel, LocalData.curBackpackLevel, workbenchMax, backpackMax);
                     Message.instance.ActiveMessage(MESSAGE_STATE.backpack_upgrade, 1, 0.3f);
 
                     break;
@@ -3373,10 +3373,10 @@ public class GameManager : MonoBehaviour
                     if (LocalData.curCookingPotLevel > LocalData.cookingPotUpgradeDataList.Count)
                     {
                         LocalData.curCookingPotLevel = LocalData.cookingPotUpgradeDataList.Count;
-                        foodUpgrade = true;
+                        cookpotMax = true;
                     }
                     CookingTableShortcutBtn.instance.UpdateLevel(LocalData.curCookingPotLevel);
-                    CookingPanalManager.instance.UpdateLock(LocalData.curCookingPotLevel, foodUpgrade);
+                    CookingPanalManager.instance.UpdateLock(LocalData.curCookingPotLevel, cookpotMax);
                     Message.instance.ActiveMessage(MESSAGE_STATE.cookpot_upgrade, 1, 0.3f);
                     CookpotController.instance.UpdateTier(LocalData.curCookingPotLevel);
                     break;
@@ -3385,10 +3385,10 @@ public class GameManager : MonoBehaviour
                     if (LocalData.curWorkbenchLevel > LocalData.workbenchUpgradeDataList.Count)
                     {
                         LocalData.curWorkbenchLevel = LocalData.workbenchUpgradeDataList.Count;
-                        mbUpgrade = true;
+                        workbenchMax = true;
                     }
                     WorkBenchShortcutBtn.instance.UpdateLevel(LocalData.curWorkbenchLevel);
-                    WorkBenchPanalManager.instance.UpdateLock(LocalData.curWorkbenchLevel, LocalData.curBackpackLevel, mbUpgrade, resUpgrade);
+                    WorkBenchPanalManager.instance.UpdateLock(LocalData.curWorkbenchLevel, LocalData.curBackpackLevel, workbenchMax, backpackMax);
                     Message.instance.ActiveMessage(MESSAGE_STATE.workbench_upgrade, 1, 0.3f);
                     WorkbenchController.instance.UpdateTier(LocalData.curWorkbenchLevel);
                     break;
