@@ -3613,13 +3613,13 @@ public class GameManager : MonoBehaviour
     public bool UpdateCharacterState(float dmgedHp, int dmgedHunger, int dmgedMental)
     {
         bool died = false;
-        bool upMental = false;
+        bool upHp = false;
 
         if (dmgedHp > 0)
         {
             ParticleManager.instance.Active(PARTICLE.HP_UP);
 
-            upMental = true;
+            upHp = true;
         }
         else if (dmgedHp < 0)
         {
@@ -3628,7 +3628,7 @@ public class GameManager : MonoBehaviour
 
         if (dmgedMental > 0)
         {
-            if (!upMental)
+            if (!upHp)
             {
                 ParticleManager.instance.Active(PARTICLE.MENTAL_UP);
             }
