@@ -1742,18 +1742,18 @@ public class LocalData : MonoBehaviour {
     }
 
     /// <summary>
-    /// visited counts the entries still UNVISITED. The reset to UNVISITED happens only when that
+    /// unvisited counts the entries still UNVISITED. The reset to UNVISITED happens only when that
     /// count is 0.
     /// </summary>
     private void ClearNPC_VisitAbleCount() {
-        int visited = 0;
+        int unvisited = 0;
         for (int i = 0; i < NPC_visitAbleCount.Length; i++) {
             if (NPC_visitAbleCount[i] == (int)NPC_VISIT_COUNT_STATE.UNVISITED) {
-                visited++;
+                unvisited++;
             }
         }
 
-        if (visited == 0) {
+        if (unvisited == 0) {
             for (int i = 0; i < NPC_visitAbleCount.Length; i++) {
                 if (NPC_visitAbleCount[i] == (int)NPC_VISIT_COUNT_STATE.VISITED) {
                     NPC_visitAbleCount[i] = (int)NPC_VISIT_COUNT_STATE.UNVISITED;
