@@ -627,7 +627,7 @@ public class GameManager : MonoBehaviour
         {
             // Index 4 is past the last season and is folded back to SPRING. This runs only when
             // the computed state changed.
-            if ((int)LocalData.curSeasonData.seasonState > 3)
+            if (LocalData.curSeasonData.seasonState > SEASON_STATE.WINTER)
             {
                 LocalData.curSeasonData.seasonState = SEASON_STATE.SPRING;
             }

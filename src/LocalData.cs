@@ -129,7 +129,7 @@ public class LocalData : MonoBehaviour {
     public static int intervalOfColdFromWinter = 8;
 
     // 설정
-    public static int settingMaskValue = 8;
+    public static int settingMaskValue = (int)SETTING_TOGGLE_TYPE.SOUND;
 
     public static int farmObjectsMadeCnt = 0;
     public static int farmMadeCnt = 0;
