@@ -956,8 +956,7 @@ public class LocalData : MonoBehaviour {
             itemLootingMaxData.mapState = map.mapState;
 
             map.boxLootingDataList.ForEach(item => {
-                BOX_LOOTING_CATEGORY category = item.category;
-                if (category == BOX_LOOTING_CATEGORY.ITEM) {
+                if (item.category == BOX_LOOTING_CATEGORY.ITEM) {
                     itemLootingMaxData.value += item.value;
                 } else {
                     ShareInternalDataManager.instance.monsterLootingMax += item.value;
@@ -2819,16 +2818,13 @@ public class LocalData : MonoBehaviour {
         for(int i=0; i<temp.Length; i++) {
             sb.Append(temp[i]);
         }
-        int currentVersion = int.Parse(sb.ToString());
-
-        PlayerPrefs.SetInt("current_version", currentVersion);
+        PlayerPrefs.SetInt("current_version", int.Parse(sb.ToString()));
     }
 
     // 비 오는 턴당 감소값.
     public int GetDecreasedMentalValueOnWet() {
         // 1 plus one per full 10: 0 gives 1, 35 gives 4, 100 gives 11.
-        int n = wetCount / 10;
-        return (n + 1);
+        return wetCount / 10 + 1;
     }
 
     /// <summary>
@@ -2855,8 +2851,7 @@ public class LocalData : MonoBehaviour {
 
     // 추위 페널티 값
     public int GetDecreasedMentalValueOnCold() {
-        int n = wetCount / 10;
-        return (n + 1);
+        return wetCount / 10 + 1;
     }
 
     // 겨울 밤에 행동 시 추위 페널티 값.
