@@ -1783,11 +1783,11 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        ITEM_INDEX tmpName = (ITEM_INDEX)index;
+        ITEM_INDEX itemIndex = (ITEM_INDEX)index;
 
         // The field object is found by the lowercase item name. NONE means the item has no world
         // model, and tmpObj stays null.
-        FIELD_ITEM_INDEX fieldItem = SharedFunc.StringToEnum<FIELD_ITEM_INDEX>(tmpName.ToString().ToLower());
+        FIELD_ITEM_INDEX fieldItem = SharedFunc.StringToEnum<FIELD_ITEM_INDEX>(itemIndex.ToString().ToLower());
 
         GameObject tmpObj = null;
 
@@ -1813,7 +1813,7 @@ public class GameManager : MonoBehaviour
             tmpCount = 1;
         }
 
-        curChestIndexList.Add(new Item(tmpName, LocalData.instance.GetItemNameToIndex(tmpName), tmpCount, -1));
+        curChestIndexList.Add(new Item(itemIndex, LocalData.instance.GetItemNameToIndex(itemIndex), tmpCount, -1));
 
         return new FieldItemData(fieldItem, tmpObj);
     }
