@@ -627,7 +627,7 @@ public class GameManager : MonoBehaviour
         {
             // Index 4 is past the last season and is folded back to SPRING. This runs only when
             // the computed state changed.
-            if ((int)LocalData.curSeasonData.seasonState > 3)
+            if (LocalData.curSeasonData.seasonState > SEASON_STATE.WINTER)
             {
                 LocalData.curSeasonData.seasonState = SEASON_STATE.SPRING;
             }
@@ -1783,11 +1783,11 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        ITEM_INDEX tmpName = (ITEM_INDEX)index;
+        ITEM_INDEX itemIndex = (ITEM_INDEX)index;
 
         // The field object is found by the lowercase item name. NONE means the item has no world
         // model, and tmpObj stays null.
-        FIELD_ITEM_INDEX fieldItem = SharedFunc.StringToEnum<FIELD_ITEM_INDEX>(tmpName.ToString().ToLower());
+        FIELD_ITEM_INDEX fieldItem = SharedFunc.StringToEnum<FIELD_ITEM_INDEX>(itemIndex.ToString().ToLower());
 
         GameObject tmpObj = null;
 
@@ -1813,7 +1813,7 @@ public class GameManager : MonoBehaviour
             tmpCount = 1;
         }
 
-        curChestIndexList.Add(new Item(tmpName, LocalData.instance.GetItemNameToIndex(tmpName), tmpCount, -1));
+        curChestIndexList.Add(new Item(itemIndex, LocalData.instance.GetItemNameToIndex(itemIndex), tmpCount, -1));
 
         return new FieldItemData(fieldItem, tmpObj);
     }
@@ -1988,8 +1988,7 @@ public class GameManager : MonoBehaviour
     public Vector3 GetThreeD_CameraToTwoD_CameraPosition(Vector3 TargetPos)
     {
         Vector3 viewPortPos = threeD_Cam.WorldToViewportPoint(TargetPos);
-        Vector3 worldPos = twoD_Cam.ViewportToWorldPoint(viewPortPos);
-        return worldPos;
+        return twoD_Cam.ViewportToWorldPoint(viewPortPos);
     }
 
     /// <summary>
@@ -3303,9 +3302,9 @@ public class GameManager : MonoBehaviour
 
         Message.instance.ActiveMessage(sb.ToString(), 1, 0.2f);
 
-        bool mbUpgrade = false;
-        bool resUpgrade = false;
-        bool foodUpgrade = false;
+        bool workbenchMax = false;
+        bool backpackMax = false;
+        bool cookpotMax = false;
 
         if (item.itemCategory != ITEM_DATA_CATEGORY.ETC)
         {
@@ -3362,10 +3361,10 @@ public class GameManager : MonoBehaviour
                     if (LocalData.curBackpackLevel > LocalData.backpackUpgradeDataList.Count)
                     {
                         LocalData.curBackpackLevel = LocalData.backpackUpgradeDataList.Count;
-                        resUpgrade = true;
+                        backpackMax = true;
                     }
                     BackpackBtn.instance.UpdateLevel(LocalData.curBackpackLevel);
-                    WorkBenchPanalManager.instance.UpdateLock(LocalData.curWorkbenchLevel, LocalData.curBackpackLevel, mbUpgrade, resUpgrade);
+                    WorkBenchPanalManager.instance.UpdateLock(LocalData.curWorkbenchLevel, LocalData.curBackpackLevel, workbenchMax, backpackMax);
                     Message.instance.ActiveMessage(MESSAGE_STATE.backpack_upgrade, 1, 0.3f);
 
                     break;
@@ -3374,10 +3373,10 @@ public class GameManager : MonoBehaviour
                     if (LocalData.curCookingPotLevel > LocalData.cookingPotUpgradeDataList.Count)
                     {
                         LocalData.curCookingPotLevel = LocalData.cookingPotUpgradeDataList.Count;
-                        foodUpgrade = true;
+                        cookpotMax = true;
                     }
                     CookingTableShortcutBtn.instance.UpdateLevel(LocalData.curCookingPotLevel);
-                    CookingPanalManager.instance.UpdateLock(LocalData.curCookingPotLevel, foodUpgrade);
+                    CookingPanalManager.instance.UpdateLock(LocalData.curCookingPotLevel, cookpotMax);
                     Message.instance.ActiveMessage(MESSAGE_STATE.cookpot_upgrade, 1, 0.3f);
                     CookpotController.instance.UpdateTier(LocalData.curCookingPotLevel);
                     break;
@@ -3386,10 +3385,10 @@ public class GameManager : MonoBehaviour
                     if (LocalData.curWorkbenchLevel > LocalData.workbenchUpgradeDataList.Count)
                     {
                         LocalData.curWorkbenchLevel = LocalData.workbenchUpgradeDataList.Count;
-                        mbUpgrade = true;
+                        workbenchMax = true;
                     }
                     WorkBenchShortcutBtn.instance.UpdateLevel(LocalData.curWorkbenchLevel);
-                    WorkBenchPanalManager.instance.UpdateLock(LocalData.curWorkbenchLevel, LocalData.curBackpackLevel, mbUpgrade, resUpgrade);
+                    WorkBenchPanalManager.instance.UpdateLock(LocalData.curWorkbenchLevel, LocalData.curBackpackLevel, workbenchMax, backpackMax);
                     Message.instance.ActiveMessage(MESSAGE_STATE.workbench_upgrade, 1, 0.3f);
                     WorkbenchController.instance.UpdateTier(LocalData.curWorkbenchLevel);
                     break;
@@ -3614,13 +3613,13 @@ public class GameManager : MonoBehaviour
     public bool UpdateCharacterState(float dmgedHp, int dmgedHunger, int dmgedMental)
     {
         bool died = false;
-        bool upMental = false;
+        bool upHp = false;
 
         if (dmgedHp > 0)
         {
             ParticleManager.instance.Active(PARTICLE.HP_UP);
 
-            upMental = true;
+            upHp = true;
         }
         else if (dmgedHp < 0)
         {
@@ -3629,7 +3628,7 @@ public class GameManager : MonoBehaviour
 
         if (dmgedMental > 0)
         {
-            if (!upMental)
+            if (!upHp)
             {
                 ParticleManager.instance.Active(PARTICLE.MENTAL_UP);
             }
@@ -4527,34 +4526,34 @@ public class GameManager : MonoBehaviour
         {
             MAP_STATE curBoss = InGameEventScheduleManager.instance.GetCurrentBossSchedule();
 
-            switch ((int)curBoss)
+            switch (curBoss)
             {
-                case (int)MAP_STATE.FOREST:
+                case MAP_STATE.FOREST:
                     MapPanalManager.instance.SetBoss((int)curBoss - 1);
                     GoToForestBtn.instance.BossAppear();
                     AudioManager.instance.OneShot(SOUND_ONESHOT.BOSS_BEAR_ATTACK);
                     break;
-                case (int)MAP_STATE.WASTE_LAND:
+                case MAP_STATE.WASTE_LAND:
                     MapPanalManager.instance.SetBoss((int)curBoss - 1);
                     GoToWastelandBtn.instance.BossAppear();
                     AudioManager.instance.OneShot(SOUND_ONESHOT.BOSS_BEHEMOTH_ATTACK);
                     break;
-                case (int)MAP_STATE.SWAMP:
+                case MAP_STATE.SWAMP:
                     MapPanalManager.instance.SetBoss((int)curBoss - 1);
                     GoToSwampBtn.instance.BossAppear();
                     AudioManager.instance.OneShot(SOUND_ONESHOT.BOSS_HYDRA_ATTACK);
                     break;
-                case (int)MAP_STATE.CAVE:
+                case MAP_STATE.CAVE:
                     MapPanalManager.instance.SetBoss((int)curBoss - 1);
                     GoToCaveBtn.instance.BossAppear();
                     AudioManager.instance.OneShot(SOUND_ONESHOT.BOSS_GOLEM_ATTACK);
                     break;
-                case (int)MAP_STATE.RUINS:
+                case MAP_STATE.RUINS:
                     MapPanalManager.instance.SetBoss((int)curBoss - 1);
                     GoToRuinsBtn.instance.BossAppear();
                     AudioManager.instance.OneShot(SOUND_ONESHOT.BOSS_OGRE_ATTACK);
                     break;
-                case (int)MAP_STATE.ROLAND:
+                case MAP_STATE.ROLAND:
                     MapPanalManager.instance.SetBoss((int)curBoss - 1);
                     GoToRolandBtn.instance.BossAppear();
                     AudioManager.instance.OneShot(SOUND_ONESHOT.BOSS_CURSED_ROLAND_KNIGHT_ATTACK);
@@ -4569,24 +4568,24 @@ public class GameManager : MonoBehaviour
         {
             MAP_STATE curBoss = InGameEventScheduleManager.instance.GetCurrentBossSchedule();
 
-            switch ((int)curBoss)
+            switch (curBoss)
             {
-                case (int)MAP_STATE.FOREST:
+                case MAP_STATE.FOREST:
                     GoToForestBtn.instance.objBossMark.SetActive(true);
                     break;
-                case (int)MAP_STATE.WASTE_LAND:
+                case MAP_STATE.WASTE_LAND:
                     GoToWastelandBtn.instance.objBossMark.SetActive(true);
                     break;
-                case (int)MAP_STATE.SWAMP:
+                case MAP_STATE.SWAMP:
                     GoToSwampBtn.instance.objBossMark.SetActive(true);
                     break;
-                case (int)MAP_STATE.CAVE:
+                case MAP_STATE.CAVE:
                     GoToCaveBtn.instance.objBossMark.SetActive(true);
                     break;
-                case (int)MAP_STATE.RUINS:
+                case MAP_STATE.RUINS:
                     GoToRuinsBtn.instance.objBossMark.SetActive(true);
                     break;
-                case (int)MAP_STATE.ROLAND:
+                case MAP_STATE.ROLAND:
                     GoToRolandBtn.instance.objBossMark.SetActive(true);
                     break;
                 default:
