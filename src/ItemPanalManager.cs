@@ -798,10 +798,6 @@ public class ItemPanalManager : DefaultPanal
         {
             return "+";
         }
-        else if(value == 0)
-        {
-            return string.Empty;
-        }
         return string.Empty;
     }
 

@@ -558,10 +558,6 @@ public class JOMT_PanalManager : DefaultPanal
         {
             return "+";
         }
-        else if (value == 0)
-        {
-            return string.Empty;
-        }
         else
         {
             return string.Empty;
